@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.XPath;
+using System.Runtime.ExceptionServices;
+
+using MagiQpdSrv;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
+using Autodesk.Revit.Exceptions;
+
+using Welvidor;
+using Welvidor.Revit;
+using Welvidor.Revit.RevitAPI;
+using Welvidor.Revit.Common;
+using Welvidor.Revit.RevitAPI.Selection;
+using Welvidor.Revit.Launch;
+using Welvidor.RevitCommonUtils.Plugins;
+
+
+namespace Welvidor.RevitCommonUtils
+{
+    #region CPluginAhuFamily
+
+    public class CPluginAhuFamily : CProductFamily
+    {
+        //-------------------------------------------------------------
+        #region Protected Fields
+
+        protected XPathNavigator m_xmlBlock = null;
+        protected Dictionary<int, string> m_connectorParamNames = null;
+        protected CPluginAhu m_unit = null;
+        #endregion
+        //-------------------------------------------------------------
+        #region Properties
+
+        public unsafe CGmModel* gmModel
+        {
+            get { return m_gmModel; }
+        }
+
+        public XPathNavigator xmlBlock
+        {
+            get { return m_xmlBlock; }
+        }
+
+        public Dictionary<int, string> connectorParamNames
+        {
+            get { return m_connectorParamNames; }
+        }
+        #endregion
+        //-------------------------------------------------------------
+
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            return true;
+        }
+
+        protected void addDocumentToFamilyParams(CAhuDocument doc)
+        {
+            CFamilyParamDef f = null;
+            String fixedName = null;
+
+            // Only documents of type "url" become family parameters; others are ignored.
+            if (!doc.type.Equals("url"))
+            {
+                return;
+            }
+
+            fixedName = doc.description;
+            // Characters Revit rejects in parameter names are removed from the description, so two
+            // descriptions can map to the same name.
+            StaticUtils.RemoveIllegalRevitCharacters(ref fixedName);
+
+            f = new CFamilyParamDef(fixedName, ParameterType.URL, BuiltInParameterGroup.PG_GEOMETRY);
+            // Bound as a type parameter (not instance) under the family's built-in category, with
+            // the document value as its value.
+            f.categoryBindings.Add(new CCategoryBinding(
+                                        this.builtInCategory,       // system's category   not user-friendly!
+                                        false,                      // is instance, false == type parameter
+                                        false,                      //is default
+                                        doc.value,                  // param value
+                                        ""));
+
+            // Assumes m_familyParams is already created; it is only stored here and created in
+            // Revit later.
+            this.m_familyParams.Add(f);                 // add to the list of parameters to be added later on
+        }
+
+    }
+    #endregion
+    //-------------------------------------------------------------
+    #region Gas device product
+    public class CGasDeviceFamily : CProductFamily
+    {
+        protected Double m_pipeSize = 0.0;
+        public Double pipeSize
+        {
+            get { return m_pipeSize; }
+        }
+
+        #region Methods
+
+        public override Boolean skipConnector(Int32 qmdConnectorTypeId)
+        {
+            return false;
+        }
+        #endregion
+        //-------------------------------------------------------------
+    }
+    #endregion
+    //-------------------------------------------------------------
+    #region Substation product
+
+    public class CSubstationFamily : CPipeDeviceFamily
+    {
+        public override Boolean skipConnector(Int32 qmdConnectorTypeId)
+        {
+            return false;
+        }
+
+        public override Boolean linkConnectors()
+        {
+            CRevFamilyConnector origConn = null;
+            CRevFamilyConnector linkedConn = null;
+            Autodesk.Revit.Exceptions.ArgumentException invalidArgumentException = null;
+            Autodesk.Revit.Exceptions.InvalidOperationException opException = null;
+
+            foreach (CRevFamilyConnector c in this.rfaConnectors)
+            {
+                // handle the unique connector linking of the substation (one-to-one)
+                origConn = c;
+
+                // A connector with a linked id of zero or below has no partner and is skipped.
+                if (origConn.linkedQmdConnectorId <= 0) continue;
+                
+                // pick the linked connector
+                foreach (CRevFamilyConnector _c in this.rfaConnectors)
+                {
+                    linkedConn = _c as CRevFamilyConnector;
+                    // Pairs connectors by matching qmdTypeID to the linked id. Each linked pair is
+                    // visited from both sides, so SetLinkedConnectorElement may run twice per
+                    // pair.
+                    if (linkedConn.qmdTypeID == origConn.linkedQmdConnectorId)
+                    {
+                        try
+                        {
+                            // Connectors without a created Revit element cannot be linked and are
+                            // skipped silently.
+                            if (origConn.connectorElement != null && linkedConn.connectorElement != null)
+                            {
+                                origConn.connectorElement.SetLinkedConnectorElement(linkedConn.connectorElement);
+                            }
+                        }
+                        catch (Autodesk.Revit.Exceptions.InvalidOperationException e)
+                        {
+                            opException = e;
+                            // Link failures are traced and the loop goes on; the method returns
+                            // true whether or not any link succeeded.
+                            StaticUtils.traceError(origConn.connectorElement.Document.Application, "CFamilyBuilder::linkConnectors exception: " + opException.ToString());
+                        }
+                        catch (Autodesk.Revit.Exceptions.ArgumentException e)
+                        {
+                            invalidArgumentException = e;
+                            StaticUtils.traceError(origConn.connectorElement.Document.Application, "CFamilyBuilder::linkConnectors exception: " + invalidArgumentException.ToString());
+                        }
+                    }
+                }
+            }
+
+            return true;
+        }
+
+        #region IDisposable Members
+
+        [HandleProcessCorruptedStateExceptions]             // for handling access violations
+        protected override unsafe void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // Managed resources (= IDisposable objects created in this class) released here.
+                // Set also unmanaged references to null
+
+                try
+                {
+                    // release 2D
+                    if (m_mcs2Dsymbol != null)
+                    {
+                        unsafe
+                        {
+                            // The 2D symbol is freed here, and then base.Dispose frees it again
+                            // whenever m_mcs2Dsymbol is still not null. Only base sets the field
+                            // to null.
+                            CSymbolUtils.deleteSymbolModel(this.m_mcs2Dsymbol);
+                        }
+                    }
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+
+        #endregion
+    }
+    #endregion
+    //-------------------------------------------------------------
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using BelviLix.Plugins.Revit.BL;
+
+namespace BelviLix.Plugins.Revit.BL
+{
+    /// <summary>
+    /// The class's own AllowElement filter is not used by the pick methods, which pass DuctFilter
+    /// or BendDuctFilter instead.
+    /// </summary>
+    public class DuctSelection : ISelectionFilter
+    {
+        private UIDocument activeDocument = null;
+
+        public DuctSelection(UIDocument activeDocument)
+        {
+            this.activeDocument = activeDocument;
+        }
+
+        public List<Element> SelectDucts(string statusBarTip)
+        {
+            List<Element> elements = new List<Element>();
+
+            // Picking cannot run in an internal view, so the user is told and an empty result is
+            // returned.
+            if (activeDocument.ActiveView.ViewType == ViewType.Internal)
+            {
+                MessageBox.Show("Select the active view first and try again.", "Select ducts", MessageBoxButton.OK);
+                return elements;
+            }
+            else
+            {
+                IList<Reference> selectedElements;
+                try
+                {
+                    // Esc cancels PickObjects with an exception. It is treated as an empty
+                    // selection, not as an error.
+                    selectedElements = activeDocument.Selection.PickObjects(ObjectType.Element, new DuctFilter(), statusBarTip);
+                }
+                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
+                    /* When operation is cancelled, return empty list */
+                    return elements;
+                }
+
+                foreach (Reference el in selectedElements)
+                {
+                    elements.Add(activeDocument.Document.GetElement(el));
+                }
+            }
+
+            return elements;
+        }
+
+        public Element SelectBendDuct(string statusBarTip)
+        {
+            Element elem = null;
+
+            if (activeDocument.ActiveView.ViewType == ViewType.Internal)
+            {
+                MessageBox.Show("Select the active view first and try again.", "Select bend duct", MessageBoxButton.OK);
+                return elem;
+            }
+            else
+            {
+                Reference selectedElement;
+                try
+                {
+                    // Single pick restricted to bends. Cancelling returns null.
+                    selectedElement = activeDocument.Selection.PickObject(ObjectType.Element, new BendDuctFilter(), statusBarTip);
+                }
+                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
+                    /* When operation is cancelled, return null */
+                    return elem;
+                }
+                elem = activeDocument.Document.GetElement(selectedElement);
+            }
+
+            return elem;
+        }
+
+	    public bool AllowElement(Element element)
+	    {
+		    return (element as MEPCurve) != null;
+	    }
+
+	    public bool AllowReference(Reference refer, XYZ point)
+	    {
+		    return true;
+	    }
+    }
+}

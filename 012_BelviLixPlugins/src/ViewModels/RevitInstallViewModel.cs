@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using BelviLix.Plugins.Models;
+using BelviLix.Plugins.Models.AHU;
+
+namespace BelviLix.Plugins.ViewModels
+{
+    /// <summary>
+    /// Install view model for Revit that keeps a preview in step with the current unit or
+    /// component.
+    /// </summary>
+    public class RevitInstallViewModel : InstallViewModel
+    {
+        public RevitInstallViewModel(CustomerData customerData, List<BelviLixProjectSystem> belviLixProjectSystem, AhuProject project, InstallViewMode mode, bool validateSystems = true)
+            : base(PluginPlatform.Revit, customerData, belviLixProjectSystem, project, mode, validateSystems, true)
+        {
+            this.PreviewViewModel = new PreviewViewModel();
+            // Passing the base value through the new setter gives the preview its first unit.
+            this.CurrentAhuOrComponent = base.CurrentAhuOrComponent;
+        }
+
+        /// <summary>
+        /// Hides the base property so that each assignment made through this type also updates the
+        /// preview.
+        /// </summary>
+        public new PluginAhu CurrentAhuOrComponent
+        {
+            get => base.CurrentAhuOrComponent;
+            set
+            {
+                base.CurrentAhuOrComponent = value;
+                this.PreviewViewModel.Ahu = value;
+            }
+        }
+
+        public PreviewViewModel PreviewViewModel { get; set; }
+
+        /// <summary>
+        /// Returns false instead of throwing when the preview fails to dispose.
+        /// </summary>
+        public bool Dispose()
+        {
+            try
+            {
+                this.PreviewViewModel?.Dispose();
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            return true;
+        }
+    }
+}

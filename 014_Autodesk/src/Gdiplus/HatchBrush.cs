@@ -1,0 +1,15 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Gdiplus
+{
+    /// <summary>
+    /// Size forces 24 bytes; the long field occupies only the first 8.
+    /// </summary>
+    [NativeCppClass]
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal struct HatchBrush
+    {
+        private long m_storage;
+    }
+}

@@ -1,0 +1,5 @@
+namespace Welvidor.RevitAPI.Parameter {
+    public interface IParameterIdentifier {
+        string IdentifierString { get; }
+    }
+}
