@@ -7,7 +7,7 @@ namespace BrivoLin.Utils
 	/// <summary>
 	/// Template selector enabling defining generic template selector in-line.
 	/// </summary>
-	public class CommonTemplateSelector : DataTemplateSelector
+	public partial class CommonTemplateSelector : DataTemplateSelector
 	{
 		private Func<object, DependencyObject, DataTemplate> templateSelectionFunc;
 

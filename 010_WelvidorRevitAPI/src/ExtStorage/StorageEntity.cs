@@ -29,7 +29,7 @@ namespace Welvidor.RevitAPI.ExtStorage
             return newEntity;
         }
 
-        public void SaveTo(Element targetElement)
+        public void SaveTo(Autodesk.Revit.DB.Element targetElement)
         {
             SaveTo(targetElement, false);
         }
@@ -38,7 +38,7 @@ namespace Welvidor.RevitAPI.ExtStorage
         /// Writes to the element only when a value changed or forceSave is set, then clears the
         /// pending flag.
         /// </summary>
-        public void SaveTo(Element targetElement, bool forceSave)
+        public void SaveTo(Autodesk.Revit.DB.Element targetElement, bool forceSave)
         {
             if (forceSave || ChangesPending)
             {

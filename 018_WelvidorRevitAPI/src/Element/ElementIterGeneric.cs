@@ -220,5 +220,14 @@ namespace Welvidor.RevitAPI.Element
     {
       return document.FetchElement<T>(new ElementId(id));
     }
+
+    /// <summary>
+    /// Generic fetch of elements by element id; null where the element is missing or of another type
+    /// </summary>
+    public static T FetchElement<T>(this Document document, ElementId id)
+      where T : Autodesk.Revit.DB.Element
+    {
+      return document.GetElement(id) as T;
+    }
   }
 }

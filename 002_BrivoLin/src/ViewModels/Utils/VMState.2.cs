@@ -5,11 +5,11 @@ namespace BrivoLin.ViewModels.Utils
 {
    /// <summary>Class stores state of control (ex. either view model or UI control). State is basically a string, but array can be used
    /// to store other data as type strings as.</summary>
-   public class VMState
+   public partial class VMState
    {
       #region attributes
 
-      private Dictionary<string, string> data;
+      private readonly Dictionary<string, string> data = new Dictionary<string, string>();
       #endregion
 
       #region construction
@@ -19,7 +19,6 @@ namespace BrivoLin.ViewModels.Utils
       /// </summary>
       public VMState()
       {
-         data = new Dictionary<string, string>();
       }
       #endregion
 

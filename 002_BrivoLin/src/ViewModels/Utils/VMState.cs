@@ -10,7 +10,7 @@ namespace BrivoLin.ViewModels.Utils
     /// Store and restore programms properties to maintain them when the program is unloaded and 
     /// reloaded again.
     /// </summary>
-    public class VMState
+    public partial class VMState
     {
         /// <summary>
         /// Keyed by property name; nested properties hold a VMState, others a copy or the value

@@ -1,0 +1,313 @@
+// Stand-in for the host's Revit API (not the host's code): the in-memory document, its
+// categories and its transactions (changes are undone on rollback).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace Autodesk.Revit.DB
+{
+    public class Document : IDisposable
+    {
+        private readonly List<Element> elements = new List<Element>();
+        private readonly Dictionary<int, Element> byId = new Dictionary<int, Element>();
+        private readonly Dictionary<BuiltInCategory, Category> categories = new Dictionary<BuiltInCategory, Category>();
+        private int nextId = 1000;
+        internal readonly Stack<List<Action>> undoScopes = new Stack<List<Action>>();
+
+        internal Document(ApplicationServices.Application application, bool isFamilyDocument, string title)
+        {
+            Application = application;
+            IsFamilyDocument = isFamilyDocument;
+            Title = title;
+            Create = new Creation.Document(this);
+            if (isFamilyDocument) FamilyCreate = new Creation.FamilyItemFactory(this);
+            Settings = new Settings(this);
+        }
+
+        public ApplicationServices.Application Application { get; }
+        public bool IsFamilyDocument { get; }
+        public string Title { get; internal set; }
+        public string PathName { get; internal set; } = string.Empty;
+        public bool IsModified { get; internal set; }
+        public bool IsReadOnly => false;
+        public bool IsValidObject => !Closed;
+        internal bool Closed { get; private set; }
+        public View ActiveView { get; internal set; }
+        public Creation.Document Create { get; }
+        public Creation.FamilyItemFactory FamilyCreate { get; }
+        public Settings Settings { get; }
+
+        public Element GetElement(ElementId id) =>
+            id != null && byId.TryGetValue(id.IntegerValue, out Element e) ? e : null;
+
+        public Element GetElement(string uniqueId) => elements.FirstOrDefault(e => e.UniqueId == uniqueId);
+
+        public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
+
+        public ICollection<ElementId> Delete(ElementId elementId)
+        {
+            Element e = GetElement(elementId);
+            if (e == null) throw new Exceptions.ArgumentException("The element does not exist in the document.", "elementId");
+            var deleted = new List<ElementId>();
+            // Elements that depend on the deleted one go with it: the types of a family, the
+            // instances of a type.
+            foreach (Element dependent in elements.Where(d => d != e && DependsOn(d, e)).ToList())
+                deleted.AddRange(Delete(dependent.Id));
+            RemoveElement(e);
+            deleted.Add(elementId);
+            return deleted;
+        }
+
+        public ICollection<ElementId> Delete(ICollection<ElementId> elementIds)
+        {
+            var deleted = new List<ElementId>();
+            foreach (ElementId id in elementIds.ToList())
+                if (GetElement(id) != null) deleted.AddRange(Delete(id));
+            return deleted;
+        }
+
+        private static bool DependsOn(Element d, Element e) =>
+            (d is FamilySymbol fs && fs.Family == e) || (d.GetTypeId() == e.Id && !(e is Family)) ||
+            (d is FamilyInstance fi && fi.Host == e) || d.OwnerViewId == e.Id;
+
+        public void Regenerate() { }
+
+        public bool Close() => Close(true);
+
+        public bool Close(bool saveModified)
+        {
+            Closed = true;
+            Application.documents.Remove(this);
+            return true;
+        }
+
+        public void Dispose() { }
+
+        public override string ToString() => Title;
+
+        // ---- the stand-in's own bookkeeping ----
+
+        internal T AddElement<T>(T element) where T : Element
+        {
+            element.Id = new ElementId(nextId++);
+            elements.Add(element);
+            byId[element.Id.IntegerValue] = element;
+            IsModified = true;
+            Record(() => RemoveElement(element));
+            return element;
+        }
+
+        private void RemoveElement(Element e)
+        {
+            int index = elements.IndexOf(e);
+            if (index < 0) return;
+            elements.RemoveAt(index);
+            byId.Remove(e.Id.IntegerValue);
+            IsModified = true;
+            Record(() => { elements.Insert(Math.Min(index, elements.Count), e); byId[e.Id.IntegerValue] = e; });
+        }
+
+        internal bool Contains(Element e) => byId.TryGetValue(e.Id.IntegerValue, out Element found) && found == e;
+
+        internal IEnumerable<Element> AllElements => elements;
+
+        internal IEnumerable<T> OfType<T>() => elements.OfType<T>();
+
+        internal int NewId() => nextId++;
+
+        internal Category GetCategory(BuiltInCategory bic)
+        {
+            if (bic == BuiltInCategory.INVALID) return null;
+            if (!categories.TryGetValue(bic, out Category c))
+                categories[bic] = c = new Category(this, bic, null);
+            return c;
+        }
+
+        internal IEnumerable<Category> AllCategories => categories.Values;
+
+        /// <summary>Records how to undo a change, when a transaction is open.</summary>
+        internal void Record(Action undo)
+        {
+            if (undoScopes.Count > 0) undoScopes.Peek().Add(undo);
+        }
+    }
+
+    public class Settings
+    {
+        internal Settings(Document document) { Categories = new Categories(document); }
+        public Categories Categories { get; }
+    }
+
+    public class Categories : System.Collections.IEnumerable
+    {
+        private readonly Document document;
+        internal Categories(Document document) { this.document = document; }
+
+        public Category get_Item(BuiltInCategory category) => document.GetCategory(category);
+        public Category get_Item(string name) => document.AllCategories.FirstOrDefault(c => c.Name == name);
+
+        public Category NewSubcategory(Category parentCategory, string name)
+        {
+            var sub = new Category(document, BuiltInCategory.INVALID, parentCategory) { Name = name };
+            parentCategory.SubCategories.Insert(name, sub);
+            return sub;
+        }
+
+        public System.Collections.IEnumerator GetEnumerator() => document.AllCategories.GetEnumerator();
+    }
+
+    public class Category
+    {
+        internal Category(Document document, BuiltInCategory bic, Category parent)
+        {
+            BuiltInCategory = bic;
+            Parent = parent;
+            Id = bic == BuiltInCategory.INVALID ? new ElementId(document.NewId()) : new ElementId((int)bic);
+            // "OST_MechanicalEquipment" reads "Mechanical Equipment".
+            Name = bic == BuiltInCategory.INVALID ? string.Empty : Regex.Replace(bic.ToString().Substring(4), "(?<=[a-z])(?=[A-Z])", " ");
+        }
+
+        internal BuiltInCategory BuiltInCategory { get; }
+        public ElementId Id { get; }
+        public string Name { get; internal set; }
+        public Category Parent { get; }
+        public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
+        public bool AllowsBoundParameters => true;
+        public bool IsValid => true;
+
+        public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.GetCategory(categoryId);
+        public static Category GetCategory(Document document, ElementId categoryId) => document.GetCategory((BuiltInCategory)categoryId.IntegerValue);
+
+        public override string ToString() => Name;
+    }
+
+    public class CategoryNameMap : System.Collections.IEnumerable
+    {
+        private readonly Dictionary<string, Category> map = new Dictionary<string, Category>();
+        public Category this[string name] => map[name];
+        public bool Contains(string name) => map.ContainsKey(name);
+        public int Size => map.Count;
+        public bool IsEmpty => map.Count == 0;
+        public bool Insert(string name, Category category) { if (map.ContainsKey(name)) return false; map[name] = category; return true; }
+        public System.Collections.IEnumerator GetEnumerator() => map.Values.GetEnumerator();
+    }
+
+    public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5, Proceed = 6 }
+
+    /// <summary>Shared logic of transactions, sub-transactions and groups: a scope of undo steps.</summary>
+    public abstract class TransactionScopeBase : IDisposable
+    {
+        private List<Action> steps;
+        protected readonly Document document;
+        private TransactionStatus status = TransactionStatus.Uninitialized;
+
+        protected TransactionScopeBase(Document document) { this.document = document; }
+
+        public TransactionStatus GetStatus() => status;
+        public bool HasStarted() => status == TransactionStatus.Started;
+        public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;
+
+        protected TransactionStatus Begin()
+        {
+            if (status == TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The scope has already been started.");
+            steps = new List<Action>();
+            document.undoScopes.Push(steps);
+            return status = TransactionStatus.Started;
+        }
+
+        protected void CheckOpen()
+        {
+            if (status != TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The scope has not been started.");
+            if (document.undoScopes.Peek() != steps) throw new Exceptions.InvalidOperationException("An inner scope is still open.");
+        }
+
+        public virtual TransactionStatus Commit()
+        {
+            CheckOpen();
+            document.undoScopes.Pop();
+            // An outer scope can still undo what this one did.
+            if (document.undoScopes.Count > 0) document.undoScopes.Peek().AddRange(steps);
+            return status = TransactionStatus.Committed;
+        }
+
+        public virtual TransactionStatus RollBack()
+        {
+            CheckOpen();
+            document.undoScopes.Pop();
+            for (int i = steps.Count - 1; i >= 0; i--) steps[i]();
+            return status = TransactionStatus.RolledBack;
+        }
+
+        public void Dispose()
+        {
+            if (status == TransactionStatus.Started && document.undoScopes.Count > 0 && document.undoScopes.Peek() == steps) RollBack();
+        }
+    }
+
+    public class Transaction : TransactionScopeBase
+    {
+        private FailureHandlingOptions options = new FailureHandlingOptions();
+
+        public Transaction(Document document) : base(document) { }
+        public Transaction(Document document, string name) : base(document) { Name = name; }
+
+        public string Name { get; private set; }
+
+        public TransactionStatus Start() => Begin();
+        public TransactionStatus Start(string name) { Name = name; return Begin(); }
+
+        public FailureHandlingOptions GetFailureHandlingOptions() => options;
+        public void SetFailureHandlingOptions(FailureHandlingOptions failureHandlingOptions) => options = failureHandlingOptions;
+    }
+
+    public class SubTransaction : TransactionScopeBase
+    {
+        public SubTransaction(Document document) : base(document) { }
+        public TransactionStatus Start() => Begin();
+    }
+
+    public class TransactionGroup : TransactionScopeBase
+    {
+        public TransactionGroup(Document document) : base(document) { }
+        public TransactionGroup(Document document, string name) : base(document) { Name = name; }
+        public string Name { get; private set; }
+        public TransactionStatus Start() => Begin();
+        public TransactionStatus Start(string name) { Name = name; return Begin(); }
+        public TransactionStatus Assimilate() => Commit();
+    }
+
+    public class FailureHandlingOptions
+    {
+        internal IFailuresPreprocessor Preprocessor { get; private set; }
+        public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor) { Preprocessor = preprocessor; return this; }
+        public FailureHandlingOptions SetClearAfterRollback(bool clear) => this;
+        public FailureHandlingOptions SetForcedModalHandling(bool forced) => this;
+    }
+
+    public interface IFailuresPreprocessor
+    {
+        FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor);
+    }
+
+    public enum FailureProcessingResult { Continue = 0, ProceedWithRollBack = 1, ProceedWithCommit = 2, WaitForUserInput = 3 }
+
+    public class FailuresAccessor
+    {
+        internal FailuresAccessor(Document document) { Document = document; }
+        public Document GetDocument() => Document;
+        internal Document Document { get; }
+    }
+}
+
+namespace Autodesk.Revit.DB.Events
+{
+    public class FailuresProcessingEventArgs : System.EventArgs
+    {
+        private readonly FailuresAccessor accessor;
+        internal FailuresProcessingEventArgs(FailuresAccessor accessor) { this.accessor = accessor; }
+        public FailuresAccessor GetFailuresAccessor() => accessor;
+        public void SetProcessingResult(FailureProcessingResult result) { ProcessingResult = result; }
+        internal FailureProcessingResult ProcessingResult { get; private set; }
+    }
+}
