@@ -16,13 +16,22 @@ namespace Autodesk.Revit.UI
 
         public ApplicationServices.Application Application { get; }
         public UIDocument ActiveUIDocument { get; private set; }
+        public ExternalApplicationArray LoadedApplications { get; } = new ExternalApplicationArray();
+
+        /// <summary>The ribbon's panels by tab id ("Add-Ins", "Analyze"), then by panel name.</summary>
+        internal static readonly Dictionary<string, Dictionary<string, RibbonPanel>> RibbonItemDictionary =
+            new Dictionary<string, Dictionary<string, RibbonPanel>>
+            {
+                { "Add-Ins", new Dictionary<string, RibbonPanel>() },
+                { "Analyze", new Dictionary<string, RibbonPanel>() },
+            };
 
         public event EventHandler<IdlingEventArgs> Idling;
 
         /// <summary>Makes the document the active one (the host's part).</summary>
         internal UIDocument Activate(Document document)
         {
-            ActiveUIDocument = new UIDocument(document);
+            ActiveUIDocument = new UIDocument(this, document);
             return ActiveUIDocument;
         }
 
@@ -37,13 +46,17 @@ namespace Autodesk.Revit.UI
     public class UIDocument
     {
         public UIDocument(Document document)
+            : this(new UIApplication((document ?? throw new Exceptions.ArgumentNullException("document")).Application), document) { }
+
+        internal UIDocument(UIApplication application, Document document)
         {
+            Application = application;
             Document = document ?? throw new Exceptions.ArgumentNullException("document");
             Selection = new Selection.Selection(this);
         }
 
         public Document Document { get; }
-        public ApplicationServices.Application Application => Document.Application;
+        public UIApplication Application { get; }
         public Selection.Selection Selection { get; }
 
         public View ActiveView

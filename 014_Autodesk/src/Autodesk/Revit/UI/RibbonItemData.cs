@@ -3,7 +3,7 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// Holds name, tooltip texts, tooltip image and contextual help for one item.
     /// </summary>
-    public class RibbonItemData
+    public partial class RibbonItemData
     {
         private string m_name;
 
@@ -11,7 +11,9 @@ namespace Autodesk.Revit.UI
 
         private string m_longDescription;
 
-        private System.Windows.Media.ImageSource m_tooltipImage;
+        // Any image object the caller hands over: a WPF-typed field would keep the class (and the
+        // button data built on it) from loading under Mono.
+        private object m_tooltipImage;
 
         private ContextualHelp m_contextualHelp;
     }
