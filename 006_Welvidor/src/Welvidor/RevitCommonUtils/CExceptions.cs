@@ -21,7 +21,14 @@ namespace Welvidor.RevitCommonUtils
         /// <summary>
         /// 無効なパートクラスです。
         /// </summary>
-        INVALID_PART_CLASS
+        INVALID_PART_CLASS,
+        InternalDefinitionNotFound,
+        SharedParamFileNotFound,
+        SharedParamFileEmpty,
+        SharedParamFileInvalid,
+        SharedParamNotInFile,
+        DuplicateSharedParam,
+        RegistryError
     };
     #endregion
 

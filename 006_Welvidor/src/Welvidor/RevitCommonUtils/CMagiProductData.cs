@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Autodesk.Revit.DB;
-using Welvidor.RevitUtils;
 using Welvidor.RevitAPI.Element;
 
 namespace Welvidor.RevitCommonUtils

@@ -10,7 +10,7 @@ namespace Welvidor.RevitCommonUtils
     /// Wraps one element parameter together with its definition. A null parameter stands for "not
     /// found on the element", and the readers then return default values.
     /// </summary>
-    public class CParameter : IDisposable
+    public partial class CParameter : IDisposable
     {
         protected Parameter m_parameter;
         protected Element m_element;
@@ -234,7 +234,7 @@ namespace Welvidor.RevitCommonUtils
     /// <summary>
     /// プロジェクト/ファミリ共通パラメータにアクセスするクラス。
     /// </summary>
-    public class CSharedParameter : CParameter
+    public partial class CSharedParameter : CParameter
     {
         public CSharedParameter(CSharedParamDef definition, Element element)
         {

@@ -9,12 +9,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.Exceptions;
 
 using Welvidor;
-using Welvidor.Revit;
-using Welvidor.Revit.RevitAPI;
-using Welvidor.Revit.Common;
-using Welvidor.Revit.RevitAPI.Selection;
-using Welvidor.Revit.Launch;
-using Welvidor.RevitCommonUtils.Plugins;
 
 
 namespace Welvidor.RevitCommonUtils
@@ -53,6 +47,12 @@ namespace Welvidor.RevitCommonUtils
         public override unsafe Boolean init(CQbase* qb)
         {
             return true;
+        }
+
+        /// <summary>The Revit category of the unit's family.</summary>
+        public BuiltInCategory builtInCategory
+        {
+            get { return (BuiltInCategory)m_rfaCategory; }
         }
 
         protected void addDocumentToFamilyParams(CAhuDocument doc)

@@ -6,13 +6,7 @@ using MagiQpdSrv;
 using Autodesk.Revit.DB;
 
 using Welvidor;
-using Welvidor.Revit;
-using Welvidor.Revit.RevitAPI;
-using Welvidor.Revit.Common;
-using Welvidor.Revit.RevitAPI.Selection;
-using Welvidor.Revit.Launch;
 using Autodesk.Revit.Exceptions;
-using Welvidor.RevitCommonUtils.Plugins;
 
 
 namespace Welvidor.RevitCommonUtils

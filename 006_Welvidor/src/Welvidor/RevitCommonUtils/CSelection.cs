@@ -8,11 +8,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
-using Welvidor.Revit;
-using Welvidor.Revit.Launch;
-using Welvidor.Revit.Common;
-using Welvidor.Revit.RevitAPI;
-using Welvidor.Revit.RevitAPI.Selection;
 using Welvidor.RevitAPI.Common;
 
 

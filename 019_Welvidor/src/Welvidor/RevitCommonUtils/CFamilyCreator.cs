@@ -411,7 +411,8 @@ public partial class CFamilyCreator : IDisposable
             refId = "";
             refUniqueId = "";
             ip = _familyDoc.FamilyManager.get_Parameter("SketchPlaneIDs");
-            if (ip != null)
+            FamilyParameter noteParam = _familyDoc.FamilyManager.get_Parameter("SketchPlaneIDsNote");
+            if (ip != null && noteParam != null)
             {
                 sketchPlaneIds = _familyDoc.FamilyManager.CurrentType.AsString((FamilyParameter)ip);
                 separators = new char[1] { ';' };
@@ -419,7 +420,10 @@ public partial class CFamilyCreator : IDisposable
                 refId = splitString[0];
                 refUniqueId = splitString[1];
                 if (isDelete)
+                {
                     _familyDoc.FamilyManager.RemoveParameter((FamilyParameter)ip);
+                    _familyDoc.FamilyManager.RemoveParameter(noteParam);
+                }
             }
 
             foreach (Element element in elementList)

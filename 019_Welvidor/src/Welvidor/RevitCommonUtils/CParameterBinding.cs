@@ -295,7 +295,7 @@ namespace Welvidor.RevitCommonUtils
         }
     } // class CPartClassBinding
 
-    public class CParameterManager : IDisposable
+    public partial class CParameterManager : IDisposable
     {
         private Document m_document;
         private Autodesk.Revit.ApplicationServices.Application m_application;
