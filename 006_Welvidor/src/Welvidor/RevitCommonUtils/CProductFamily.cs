@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 
-using MagiQpdSrv;
 using Autodesk.Revit.DB;
 
 using Welvidor;
