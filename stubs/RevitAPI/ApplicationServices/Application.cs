@@ -1,6 +1,7 @@
 // Stand-in for the host's Revit API (not the host's code): the application and its open
 // documents.
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.ApplicationServices
@@ -20,6 +21,47 @@ namespace Autodesk.Revit.ApplicationServices
         public double ShortCurveTolerance => 1.0 / 256;
         public Creation.Application Create { get; }
         public string SharedParametersFilename { get; set; } = string.Empty;
+
+        /// <summary>The shared-parameter file named by SharedParametersFilename; null where none is named or it does not exist.</summary>
+        public DefinitionFile OpenSharedParameterFile()
+        {
+            if (string.IsNullOrEmpty(SharedParametersFilename)) return null;
+            string path = Xml.LocalPath(SharedParametersFilename);
+            if (!System.IO.File.Exists(path)) return null;
+            try { return DefinitionFile.Read(path); }
+            catch (System.FormatException e) { throw new Exceptions.InvalidOperationException("The shared parameter file is not valid: " + e.Message); }
+        }
+
+        /// <summary>Opens a document saved in the stand-in's XML form (a project, a family or a family template).</summary>
+        public Document OpenDocumentFile(string modelPath) => Open(modelPath, true);
+
+        internal Document Open(string modelPath, bool keep)
+        {
+            if (string.IsNullOrEmpty(modelPath)) throw new Exceptions.ArgumentNullException("modelPath");
+            string path = Xml.LocalPath(modelPath);
+            if (!System.IO.File.Exists(path)) throw new System.IO.FileNotFoundException("The file \"" + modelPath + "\" does not exist.", modelPath);
+            System.Xml.Linq.XElement root;
+            try { root = System.Xml.Linq.XElement.Load(path); }
+            catch (System.Xml.XmlException e) { throw new Exceptions.InvalidOperationException("The file is not a document: " + e.Message); }
+            Document doc = Xml.Load(this, root, System.IO.Path.GetFileNameWithoutExtension(path));
+            doc.PathName = modelPath;
+            if (keep) documents.Add(doc);
+            return doc;
+        }
+
+        /// <summary>A new, empty family document of the category (the host's and the tests' way to make family templates).</summary>
+        internal Document NewFamilyDocument(BuiltInCategory category, string title)
+        {
+            var doc = new Document(this, true, title);
+            doc.OwnerFamily.FamilyCategory = doc.GetCategory(category);
+            foreach (var p in new[] { (BuiltInParameter.ALL_MODEL_TYPE_COMMENTS, ParameterType.Text, false), (BuiltInParameter.FAMILY_ALLOW_CUT_WITH_VOIDS, ParameterType.YesNo, false),
+                                      (BuiltInParameter.CONNECTOR_BASE_CONNECTOR_ID, ParameterType.Integer, true) })
+                doc.FamilyManager.Add(new FamilyParameter(doc.FamilyManager, new InternalDefinition(p.Item1) { ParameterType = p.Item2, ParameterGroup = BuiltInParameterGroup.PG_IDENTITY_DATA },
+                    Definition.StorageOf(p.Item2), p.Item3));
+            documents.Add(doc);
+            doc.IsModified = false;
+            return doc;
+        }
 
         public DocumentSet Documents
         {
@@ -61,8 +103,33 @@ namespace Autodesk.Revit.ApplicationServices
 
 namespace Autodesk.Revit.Creation
 {
+    /// <summary>Makes geometry and parameter objects that belong to no document.</summary>
     public class Application
     {
         internal Application() { }
+
+        public Plane NewPlane(XYZ normal, XYZ origin) => new Plane(normal, origin);
+        public Plane NewPlane(XYZ xVec, XYZ yVec, XYZ origin) => new Plane(xVec, yVec, origin);
+        public Plane NewPlane(CurveArray curves)
+        {
+            Plane plane = CurveLoop.Create(curves.ToList()).GetPlane();
+            return plane ?? throw new Exceptions.ArgumentException("The curves are not planar.", "curves");
+        }
+
+        public XYZ NewXYZ(double x, double y, double z) => new XYZ(x, y, z);
+        public CurveArray NewCurveArray() => new CurveArray();
+        public CurveArrArray NewCurveArrArray() => new CurveArrArray();
+        public CategorySet NewCategorySet() => new CategorySet();
+        public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
+        public InstanceBinding NewInstanceBinding() => new InstanceBinding();
+        public TypeBinding NewTypeBinding(CategorySet categorySet) => new TypeBinding(categorySet);
+        public TypeBinding NewTypeBinding() => new TypeBinding();
+
+        public CurveLoopsProfile NewCurveLoopsProfile(CurveArrArray curves)
+        {
+            if (curves == null || curves.IsEmpty) throw new Exceptions.ArgumentException("The profile is empty.", "curves");
+            foreach (CurveArray loop in curves) FormGeometry.CheckClosed(loop, "curves");
+            return new CurveLoopsProfile(FormGeometry.Transformed(curves, Transform.Identity));
+        }
     }
 }

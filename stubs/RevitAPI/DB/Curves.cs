@@ -60,17 +60,39 @@ namespace Autodesk.Revit.DB
 
         internal virtual double ClosestParameter(XYZ point)
         {
-            double best = Start, bestDistance = double.MaxValue;
+            double best = Start, bestDistance = double.MaxValue, step = (End - Start) / 720;
             for (int i = 0; i <= 720; i++)
             {
-                double t = Start + (End - Start) * i / 720;
+                double t = Start + step * i;
                 double d = PointAt(t).DistanceTo(point);
                 if (d < bestDistance) { bestDistance = d; best = t; }
             }
-            return best;
+            // Golden-section search in the samples either side of the best one.
+            double lo = Math.Max(Math.Min(Start, End), best - Math.Abs(step)), hi = Math.Min(Math.Max(Start, End), best + Math.Abs(step));
+            double g = (Math.Sqrt(5) - 1) / 2;
+            for (int k = 0; k < 60; k++)
+            {
+                double m1 = hi - g * (hi - lo), m2 = lo + g * (hi - lo);
+                if (PointAt(m1).DistanceTo(point) < PointAt(m2).DistanceTo(point)) hi = m2; else lo = m1;
+            }
+            double refined = (lo + hi) / 2;
+            return PointAt(refined).DistanceTo(point) < bestDistance ? refined : best;
         }
 
+        /// <summary>The parameter of the nearest point, not clamped to the bound range where the curve allows.</summary>
+        internal virtual double ClosestRaw(XYZ point) => ClosestParameter(point);
+
         public double Distance(XYZ point) => Project(point).DistanceTo(point);
+
+        /// <summary>Whether the raw parameter lies in the bound range (any parameter on an unbound curve).</summary>
+        internal virtual bool InRange(ref double t, double tolerance) =>
+            !IsBound || (t >= Math.Min(Start, End) - tolerance && t <= Math.Max(Start, End) + tolerance);
+
+        /// <summary>Points where the two curves meet, with the parameter on each (see CurveIntersection).</summary>
+        public SetComparisonResult Intersect(Curve curve, out IntersectionResultArray resultArray) =>
+            CurveIntersection.Intersect(this, curve, out resultArray);
+
+        public SetComparisonResult Intersect(Curve curve) => Intersect(curve, out _);
     }
 
     public class Line : Curve
@@ -102,6 +124,8 @@ namespace Autodesk.Revit.DB
             return IsBound ? Math.Max(Math.Min(Start, End), Math.Min(Math.Max(Start, End), t)) : t;
         }
 
+        internal override double ClosestRaw(XYZ point) => point.Subtract(Origin).DotProduct(Direction);
+
         public override Curve CreateTransformed(Transform transform)
         {
             XYZ o = transform.OfPoint(Origin);
@@ -111,7 +135,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Arc : Curve
+    public class Arc : Curve, IConic
     {
         private Arc(XYZ center, double radius, XYZ xAxis, XYZ yAxis, double start, double end)
         {
@@ -127,6 +151,8 @@ namespace Autodesk.Revit.DB
         public XYZ Normal { get; }
         public override bool IsCyclic => true;
         public override double Period => 2 * Math.PI;
+        double IConic.RadiusX => Radius;
+        double IConic.RadiusY => Radius;
 
         /// <summary>Arc through three points: the ends and a point on the arc.</summary>
         public static Arc Create(XYZ end0, XYZ end1, XYZ pointOnArc)
@@ -183,6 +209,17 @@ namespace Autodesk.Revit.DB
         internal override XYZ PointAt(double t) =>
             Center.Add(XDirection.Multiply(Radius * Math.Cos(t))).Add(YDirection.Multiply(Radius * Math.Sin(t)));
         internal override Curve Copy() => new Arc(Center, Radius, XDirection, YDirection, Start, End) { IsBound = IsBound, Reference = Reference };
+
+        internal override double ClosestParameter(XYZ point)
+        {
+            XYZ d = point.Subtract(Center);
+            double t = Math.Atan2(d.DotProduct(YDirection), d.DotProduct(XDirection));
+            if (InRange(ref t, 1e-9)) return t;
+            // Outside the arc: the nearer end.
+            return GetEndPoint(0).DistanceTo(point) <= GetEndPoint(1).DistanceTo(point) ? Start : End;
+        }
+
+        internal override bool InRange(ref double t, double tolerance) => CurveIntersection.InAngleRange(ref t, Start, End, IsBound, tolerance);
 
         public override Curve CreateTransformed(Transform transform)
         {
@@ -252,6 +289,7 @@ namespace Autodesk.Revit.DB
     public abstract class Face : GeometryObject
     {
         public Reference Reference { get; internal set; }
+        public abstract SetComparisonResult Intersect(Curve curve, out IntersectionResultArray results);
     }
 
     /// <summary>A closed profile swept straight along a direction (the only solid the stand-in builds).</summary>
@@ -263,13 +301,59 @@ namespace Autodesk.Revit.DB
             ProfilePlane = profile[0].GetPlane();
         }
 
+        /// <summary>A solid known only by some of its faces (the flat ends of a blend or revolution).</summary>
+        internal Solid(List<Face> faces) { explicitFaces = faces; }
+
+        private readonly List<Face> explicitFaces;
+
+        /// <summary>The element whose geometry this is: its faces are referenced as faces of that element.</summary>
+        internal ElementId OwnerId { get; set; }
+
         internal IList<CurveLoop> Profile { get; }
         internal XYZ Direction { get; }
         internal double Distance { get; }
         internal Plane ProfilePlane { get; }
 
+        /// <summary>The two caps, and a flat side face for each straight edge of the profile.</summary>
+        public FaceArray Faces
+        {
+            get
+            {
+                if (explicitFaces != null) return Referenced(explicitFaces);
+                var loops = Profile.Select(l => l.SelectMany(c => c.Tessellate().Take(c is Line ? 1 : int.MaxValue)).ToList()).ToList();
+                XYZ n = ProfilePlane.Normal, shift = Direction.Multiply(Distance);
+                XYZ bottomNormal = Direction.DotProduct(n) > 0 ? n.Negate() : n;
+                var faces = new List<Face>
+                {
+                    new PlanarFace(ProfilePlane.Origin, bottomNormal, ProfilePlane.XVec, loops),
+                    new PlanarFace(ProfilePlane.Origin.Add(shift), bottomNormal.Negate(), ProfilePlane.XVec,
+                        loops.Select(l => l.Select(p => p.Add(shift)).ToList()).ToList()),
+                };
+                var cap = (PlanarFace)faces[0];
+                foreach (CurveLoop loop in Profile)
+                    foreach (Line edge in loop.OfType<Line>())
+                    {
+                        XYZ a = edge.GetEndPoint(0), b = edge.GetEndPoint(1);
+                        XYZ normal = b.Subtract(a).CrossProduct(Direction).Normalize();
+                        // Outward: a point just beyond the edge's middle, in the profile plane, lies outside.
+                        XYZ probe = a.Add(b).Divide(2).Add(normal.Subtract(n.Multiply(normal.DotProduct(n))).Normalize().Multiply(1e-4));
+                        if (cap.Contains(probe)) normal = normal.Negate();
+                        faces.Add(new PlanarFace(a, normal, b.Subtract(a).Normalize(),
+                            new List<List<XYZ>> { new List<XYZ> { a, b, b.Add(shift), a.Add(shift) } }));
+                    }
+                return Referenced(faces);
+            }
+        }
+
+        private FaceArray Referenced(List<Face> faces)
+        {
+            if (OwnerId != null)
+                for (int i = 0; i < faces.Count; i++) faces[i].Reference = new Reference(OwnerId, Reference.FaceIndex + i);
+            return new FaceArray(faces);
+        }
+
         /// <summary>Area of the outer loop times the height along the sweep direction.</summary>
-        public double Volume => Math.Abs(PolygonArea(Outer2D()) * Distance * Direction.DotProduct(ProfilePlane.Normal));
+        public double Volume => explicitFaces != null ? throw new Exceptions.InvalidOperationException("The stand-in computes the volume of extrusions only.") : Math.Abs(PolygonArea(Outer2D()) * Distance * Direction.DotProduct(ProfilePlane.Normal));
 
         private List<UV> Outer2D() => Profile[0].SelectMany(c => c.Tessellate()).Select(p => ProfilePlane.Project(p)).ToList();
 

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 
 namespace Autodesk.Revit.DB
 {
-    public class Document : IDisposable
+    public partial class Document : IDisposable
     {
         private readonly List<Element> elements = new List<Element>();
         private readonly Dictionary<int, Element> byId = new Dictionary<int, Element>();
@@ -21,8 +21,12 @@ namespace Autodesk.Revit.DB
             IsFamilyDocument = isFamilyDocument;
             Title = title;
             Create = new Creation.Document(this);
-            if (isFamilyDocument) FamilyCreate = new Creation.FamilyItemFactory(this);
             Settings = new Settings(this);
+            ParameterBindings = new BindingMap(this);
+            if (!isFamilyDocument) return;
+            FamilyCreate = new Creation.FamilyItemFactory(this);
+            FamilyManager = new FamilyManager(this);
+            OwnerFamily = AddElement(new Family(this) { Name = title });
         }
 
         public ApplicationServices.Application Application { get; }
@@ -37,6 +41,42 @@ namespace Autodesk.Revit.DB
         public Creation.Document Create { get; }
         public Creation.FamilyItemFactory FamilyCreate { get; }
         public Settings Settings { get; }
+        /// <summary>The parameters and types of a family document (null for a project).</summary>
+        public FamilyManager FamilyManager { get; }
+        /// <summary>The family a family document defines (null for a project).</summary>
+        public Family OwnerFamily { get; private set; }
+
+        internal void OwnerFamilyRestored(Family family) { if (family != null) OwnerFamily = family; }
+        /// <summary>Shared parameters bound to categories (projects only).</summary>
+        public BindingMap ParameterBindings { get; }
+        internal readonly Dictionary<ElementTypeGroup, ElementId> defaultTypes = new Dictionary<ElementTypeGroup, ElementId>();
+        /// <summary>The family in the project that this document was opened from by EditFamily.</summary>
+        internal Family EditedFamily { get; set; }
+
+        /// <summary>The default type of the group: the one set, else the first type of its class.</summary>
+        public ElementId GetDefaultElementTypeId(ElementTypeGroup defaultTypeId)
+        {
+            if (defaultTypes.TryGetValue(defaultTypeId, out ElementId id) && GetElement(id) != null) return id;
+            Type type = defaultTypeId == ElementTypeGroup.TextNoteType ? typeof(TextNoteType)
+                : defaultTypeId == ElementTypeGroup.ModelTextType ? typeof(ModelTextType)
+                : defaultTypeId == ElementTypeGroup.FilledRegionType ? typeof(FilledRegionType) : typeof(DimensionType);
+            return elements.FirstOrDefault(e => type.IsInstanceOfType(e))?.Id ?? ElementId.InvalidElementId;
+        }
+
+        public void SetDefaultElementTypeId(ElementTypeGroup defaultTypeId, ElementId typeId) => defaultTypes[defaultTypeId] = typeId;
+
+        /// <summary>Joins forms of a family into one combination.</summary>
+        public GeomCombination CombineElements(CombinableElementArray members)
+        {
+            if (!IsFamilyDocument) throw new Exceptions.InvalidOperationException("Forms are combined in family documents only.");
+            if (members == null || members.Size < 2) throw new Exceptions.ArgumentException("At least two forms are needed.", "members");
+            foreach (CombinableElement m in members)
+                if (m == null || !Contains(m)) throw new Exceptions.ArgumentException("A form is not of this document.", "members");
+            if (!members.OfType<GenericForm>().Any(f => f.IsSolid)) throw new Exceptions.ArgumentException("No solid form is among the members.", "members");
+            var c = new GeomCombination(this);
+            foreach (CombinableElement m in members) c.Members.Add(m.Id);
+            return AddElement(c);
+        }
 
         public Element GetElement(ElementId id) =>
             id != null && byId.TryGetValue(id.IntegerValue, out Element e) ? e : null;
@@ -69,7 +109,7 @@ namespace Autodesk.Revit.DB
 
         private static bool DependsOn(Element d, Element e) =>
             (d is FamilySymbol fs && fs.Family == e) || (d.GetTypeId() == e.Id && !(e is Family)) ||
-            (d is FamilyInstance fi && fi.Host == e) || d.OwnerViewId == e.Id;
+            (d is FamilyInstance fi && fi.Host == e) || d.OwnerViewId == e.Id || d.DependsOn(e);
 
         public void Regenerate() { }
 
@@ -95,6 +135,7 @@ namespace Autodesk.Revit.DB
             byId[element.Id.IntegerValue] = element;
             IsModified = true;
             Record(() => RemoveElement(element));
+            ParameterBindings?.Apply(element);
             return element;
         }
 
@@ -126,6 +167,13 @@ namespace Autodesk.Revit.DB
 
         internal IEnumerable<Category> AllCategories => categories.Values;
 
+        internal readonly Dictionary<int, Category> subcategories = new Dictionary<int, Category>();
+
+        /// <summary>A built-in category or a subcategory of this document, by id.</summary>
+        internal Category GetCategory(ElementId id) =>
+            id == null || id == ElementId.InvalidElementId ? null
+            : subcategories.TryGetValue(id.IntegerValue, out Category sub) ? sub : GetCategory((BuiltInCategory)id.IntegerValue);
+
         /// <summary>Records how to undo a change, when a transaction is open.</summary>
         internal void Record(Action undo)
         {
@@ -149,8 +197,10 @@ namespace Autodesk.Revit.DB
 
         public Category NewSubcategory(Category parentCategory, string name)
         {
+            if (parentCategory.SubCategories.Contains(name)) throw new Exceptions.ArgumentException("The subcategory exists already.", "name");
             var sub = new Category(document, BuiltInCategory.INVALID, parentCategory) { Name = name };
             parentCategory.SubCategories.Insert(name, sub);
+            document.subcategories[sub.Id.IntegerValue] = sub;
             return sub;
         }
 
@@ -169,7 +219,7 @@ namespace Autodesk.Revit.DB
         }
 
         internal BuiltInCategory BuiltInCategory { get; }
-        public ElementId Id { get; }
+        public ElementId Id { get; internal set; }
         public string Name { get; internal set; }
         public Category Parent { get; }
         public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
@@ -177,7 +227,7 @@ namespace Autodesk.Revit.DB
         public bool IsValid => true;
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.GetCategory(categoryId);
-        public static Category GetCategory(Document document, ElementId categoryId) => document.GetCategory((BuiltInCategory)categoryId.IntegerValue);
+        public static Category GetCategory(Document document, ElementId categoryId) => document.GetCategory(categoryId);
 
         public override string ToString() => Name;
     }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB.ExtensibleStorage;
+using System.Xml.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -11,8 +12,8 @@ namespace Autodesk.Revit.DB
         private string name = string.Empty;
         private Category category;
         private ElementId typeId = ElementId.InvalidElementId;
-        internal readonly List<Parameter> parameterList = new List<Parameter>();
-        internal readonly Dictionary<Guid, Entity> entities = new Dictionary<Guid, Entity>();
+        internal List<Parameter> parameterList = new List<Parameter>();
+        internal Dictionary<Guid, Entity> entities = new Dictionary<Guid, Entity>();
 
         internal Element(Document document)
         {
@@ -112,6 +113,18 @@ namespace Autodesk.Revit.DB
 
         public IList<Guid> GetEntitySchemaGuids() => entities.Keys.ToList();
 
+        /// <summary>The element's geometry: a solid for the forms of a family, null for other elements.</summary>
+        public GeometryElement get_Geometry(Options options)
+        {
+            if (options == null) throw new Exceptions.ArgumentNullException("options");
+            Solid solid = BuildSolid();
+            if (solid == null) return null;
+            solid.OwnerId = Id;
+            return new GeometryElement(new List<GeometryObject> { solid });
+        }
+
+        internal virtual Solid BuildSolid() => null;
+
         /// <summary>The element's extent, or null where it has no geometry.</summary>
         public BoundingBoxXYZ get_BoundingBox(View view)
         {
@@ -138,12 +151,80 @@ namespace Autodesk.Revit.DB
         public void Dispose() { }
 
         public override string ToString() => GetType().Name + " " + Id + " \"" + Name + "\"";
+
+        /// <summary>Moves and turns the element's geometry (its location here; subclasses add their own).</summary>
+        internal virtual void TransformBy(Transform t)
+        {
+            if (Location is LocationPoint lp)
+            {
+                lp.Point = t.OfPoint(lp.Point);
+                XYZ x = t.OfVector(Transform.CreateRotation(XYZ.BasisZ, lp.Rotation).OfVector(XYZ.BasisX));
+                lp.Rotation = XYZ.BasisX.AngleOnPlaneTo(x, XYZ.BasisZ);
+            }
+            else if (Location is LocationCurve lc) lc.Curve = lc.Curve.CreateTransformed(t);
+        }
+
+        /// <summary>Whether the element goes when the other one is deleted (beyond types, instances and views).</summary>
+        internal virtual bool DependsOn(Element other) => false;
+
+        /// <summary>A copy for the same document, not yet added: its own parameters, entities and location.</summary>
+        internal Element Clone()
+        {
+            var copy = (Element)MemberwiseClone();
+            copy.Id = ElementId.InvalidElementId;
+            copy.UniqueId = Guid.NewGuid().ToString();
+            copy.parameterList = new List<Parameter>();
+            foreach (Parameter p in parameterList)
+            {
+                var cp = new Parameter(copy, p.Definition, p.StorageType, p.IsReadOnly);
+                cp.SetRawQuiet(p.RawValue);
+                copy.parameterList.Add(cp);
+            }
+            copy.entities = entities.ToDictionary(kv => kv.Key, kv => new Entity(kv.Value));
+            copy.Location = Location?.Copy();
+            copy.CopyState(this);
+            return copy;
+        }
+
+        /// <summary>The element's own state in the XML form (see Xml).</summary>
+        internal virtual void WriteData(XElement x) { }
+
+        /// <summary>Reads what WriteData wrote; every element of the document exists by then.</summary>
+        internal virtual void ReadData(XElement x, Dictionary<string, Definition> shared) { }
+
+        internal void SetNameQuiet(string value) => name = value;
+
+        /// <summary>After a copy is added: points references among the copied elements at their copies, copies owned parts.</summary>
+        internal virtual void AfterCopy(Dictionary<ElementId, ElementId> copies, Transform t) { }
+
+        /// <summary>Deep-copies what a subclass holds by reference (called on the copy).</summary>
+        internal virtual void CopyState(Element source) { }
+
+        /// <summary>Adds the built-in parameters the element kind carries, where missing.</summary>
+        internal void Seed(params object[] idStorageValue)
+        {
+            for (int i = 0; i + 2 < idStorageValue.Length; i += 3)
+                if (get_Parameter((BuiltInParameter)idStorageValue[i]) == null)
+                    AddBuiltInParameter((BuiltInParameter)idStorageValue[i], (StorageType)idStorageValue[i + 1], idStorageValue[i + 2]);
+        }
     }
 
     public class ElementType : Element
     {
         internal ElementType(Document document) : base(document) { }
         public string FamilyName => this is FamilySymbol fs && fs.Family != null ? fs.Family.Name : GetType().Name;
+
+        /// <summary>A copy of the type under a new name, with the same parameter values.</summary>
+        public virtual ElementType Duplicate(string name)
+        {
+            if (string.IsNullOrEmpty(name)) throw new Exceptions.ArgumentException("The name is empty.", "name");
+            if (Document.OfType<ElementType>().Any(t => t.GetType() == GetType() && t.Name == name && t.FamilyName == FamilyName))
+                throw new Exceptions.ArgumentException("A type of this name exists already.", "name");
+            var copy = (ElementType)Clone();
+            Document.AddElement(copy);
+            copy.Name = name;
+            return copy;
+        }
     }
 
     public class HostObject : Element
@@ -168,6 +249,9 @@ namespace Autodesk.Revit.DB
         public double Elevation { get; set; }
         public double ProjectElevation => Elevation;
 
+        internal override void WriteData(XElement x) => x.SetAttributeValue("elevation", Xml.D(Elevation));
+        internal override void ReadData(XElement x, Dictionary<string, Definition> shared) => Elevation = Xml.D((string)x.Attribute("elevation"));
+
         public static Level Create(Document document, double elevation)
         {
             var level = new Level(document) { Elevation = elevation };
@@ -182,6 +266,7 @@ namespace Autodesk.Revit.DB
     {
         public virtual bool Move(XYZ translation) => false;
         public virtual bool Rotate(Line axis, double angle) => false;
+        internal abstract Location Copy();
     }
 
     public class LocationPoint : Location
@@ -191,6 +276,7 @@ namespace Autodesk.Revit.DB
         public double Rotation { get; internal set; }
 
         public override bool Move(XYZ translation) { Point = Point.Add(translation); return true; }
+        internal override Location Copy() => new LocationPoint(Point) { Rotation = Rotation };
 
         public override bool Rotate(Line axis, double angle)
         {
@@ -206,6 +292,7 @@ namespace Autodesk.Revit.DB
         public Curve Curve { get; set; }
 
         public override bool Move(XYZ translation) { Curve = Curve.CreateTransformed(Transform.CreateTranslation(translation)); return true; }
+        internal override Location Copy() => new LocationCurve(Curve);
 
         public override bool Rotate(Line axis, double angle)
         {
@@ -216,6 +303,11 @@ namespace Autodesk.Revit.DB
 
     public class Reference
     {
+        /// <summary>Index of a reference to the centre of an arc or ellipse (0 and 1 are the curve's ends).</summary>
+        internal const int CenterIndex = 2;
+        /// <summary>Indexes from here on are faces of the element's geometry, in the order its solid lists them.</summary>
+        internal const int FaceIndex = 100;
+
         internal Reference(ElementId elementId, int index = -1) { ElementId = elementId; Index = index; }
         public Reference(Element element) : this(element.Id) { }
         public ElementId ElementId { get; }

@@ -153,7 +153,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
     public class Entity
     {
-        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         /// <summary>An invalid entity: what an element without data of a schema gives.</summary>
         public Entity() { }
