@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.UI;
+using ElementId = NativeSupport.ElementId;
 
 internal partial class Module1
 {

@@ -749,7 +749,7 @@ internal partial class Module1
         }
     }
 
-    internal static void ConvertDockablePaneIdToPublic(DockablePaneIdProxy pProxyObj, ref DockablePaneId pPublicObj)
+    internal static void ConvertDockablePaneIdToPublic(DockablePaneIdProxy pProxyObj, ref Autodesk.Revit.UI.DockablePaneId pPublicObj)
     {
         ToPublicDockablePaneId(pProxyObj, ref pPublicObj);
     }

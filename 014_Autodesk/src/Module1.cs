@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
+using ElementId = NativeSupport.ElementId;
 
 internal partial class Module1
 {

@@ -1,13 +1,13 @@
 // Stand-in for the host's Revit API (not the host's code): the host's exception types.
 namespace Autodesk.Revit.Exceptions
 {
-    public class ArgumentException : System.ArgumentException
+    public partial class ArgumentException : System.ArgumentException
     {
         public ArgumentException(string message) : base(message) { }
         public ArgumentException(string message, string paramName) : base(message, paramName) { }
     }
 
-    public class ArgumentNullException : System.ArgumentNullException
+    public partial class ArgumentNullException : System.ArgumentNullException
     {
         public ArgumentNullException(string paramName) : base(paramName) { }
     }

@@ -20,29 +20,21 @@ namespace Autodesk.Revit.UI
 
         internal UIApplication UIApplication { get; }
 
-        /// <summary>A new panel on the tab; a panel of that name already there is an ArgumentException.</summary>
+        /// <summary>
+        /// A new panel on the tab; a panel of that name already there is an ArgumentException. The
+        /// tab is found and the name checked by folder 014's own ribbon functions (Module1).
+        /// </summary>
         public RibbonPanel CreateRibbonPanel(Tab tab, string panelName)
         {
             if (panelName == null) throw new Exceptions.ArgumentNullException("panelName");
-            Dictionary<string, RibbonPanel> panels = UIApplication.RibbonItemDictionary[TabId(tab)];
-            if (panels.ContainsKey(panelName))
-                throw new Exceptions.ArgumentException("The panel with name " + panelName + " already exists!", "panelName");
+            string tabId = Module1.GetTargetTab(tab).Id;
+            Module1.VerifyPanelNameIsUnique(tabId, panelName);
             var panel = new RibbonPanel(panelName);
-            panels.Add(panelName, panel);
+            UIApplication.RibbonItemDictionary[tabId].Add(panelName, panel);
             return panel;
         }
 
-        public List<RibbonPanel> GetRibbonPanels(Tab tab) => UIApplication.RibbonItemDictionary[TabId(tab)].Values.ToList();
-
-        private static string TabId(Tab tab)
-        {
-            switch (tab)
-            {
-                case Tab.AddIns: return "Add-Ins";
-                case Tab.Analyze: return "Analyze";
-            }
-            throw new Exceptions.ArgumentException("Unexpected tab", "tab");
-        }
+        public List<RibbonPanel> GetRibbonPanels(Tab tab) => Module1.GetPanelsOfTab(Module1.GetTargetTab(tab));
 
         /// <summary>Loads an add-in: it joins the loaded applications and its OnStartup runs (the host's part).</summary>
         internal Result StartUp(IExternalApplication application)

@@ -13,6 +13,11 @@ namespace Autodesk.Revit.UI.Selection
 
         internal Selection(UIDocument owner) { this.owner = owner; }
 
+        /// <summary>One made by folder 014 from a proxy of the native half (not in the project).</summary>
+        internal Selection(object proxy) { this.proxy = proxy; }
+
+        private readonly object proxy;
+
         /// <summary>The element ids the user will pick next, in order (the host's part).</summary>
         internal static readonly Queue<ElementId> PendingPicks = new Queue<ElementId>();
 

@@ -14,6 +14,11 @@ namespace Autodesk.Revit.UI
             Application = application ?? throw new Exceptions.ArgumentNullException("application");
         }
 
+        /// <summary>One made by folder 014 from a proxy of the native half (not in the project).</summary>
+        internal UIApplication(object proxy) { this.proxy = proxy; }
+
+        private readonly object proxy;
+
         public ApplicationServices.Application Application { get; }
         public UIDocument ActiveUIDocument { get; private set; }
         public ExternalApplicationArray LoadedApplications { get; } = new ExternalApplicationArray();
@@ -47,6 +52,11 @@ namespace Autodesk.Revit.UI
     {
         public UIDocument(Document document)
             : this(new UIApplication((document ?? throw new Exceptions.ArgumentNullException("document")).Application), document) { }
+
+        /// <summary>One made by folder 014 from a proxy of the native half (not in the project).</summary>
+        internal UIDocument(object proxy) { this.proxy = proxy; }
+
+        private readonly object proxy;
 
         internal UIDocument(UIApplication application, Document document)
         {
@@ -132,6 +142,10 @@ namespace Autodesk.Revit.UI.Events
 {
     public class IdlingEventArgs : EventArgs
     {
+        private readonly object proxy;
+        internal IdlingEventArgs() { }
+        internal IdlingEventArgs(object proxy) { this.proxy = proxy; }
+
         public void SetRaiseWithoutDelay() { }
     }
 }

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.UI
     /// Presents a native external resource UI server as an IExternalResourceUIServer to managed
     /// code.
     /// </summary>
-    internal class IExternalResourceUIServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, IExternalResourceUIServer
+    internal partial class IExternalResourceUIServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, IExternalResourceUIServer
     {
         internal IExternalResourceUIServerProxy(object pNativeWrapper)
           : base(pNativeWrapper as Autodesk.Revit.Proxy.UI.IExternalResourceUIServerNativeWrapper)

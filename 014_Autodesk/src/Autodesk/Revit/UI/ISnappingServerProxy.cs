@@ -7,7 +7,7 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// Presents a native snapping server as an ISnappingServer to managed code.
     /// </summary>
-    internal class ISnappingServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, ISnappingServer
+    internal partial class ISnappingServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, ISnappingServer
     {
         internal ISnappingServerProxy(object pNativeWrapper)
           : base(pNativeWrapper as Autodesk.Revit.Proxy.UI.ISnappingServerNativeWrapper)

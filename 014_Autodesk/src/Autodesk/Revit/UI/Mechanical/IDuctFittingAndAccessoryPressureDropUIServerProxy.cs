@@ -7,7 +7,7 @@ namespace Autodesk.Revit.UI.Mechanical
     /// <summary>
     /// Exposes a native server to managed code as an IDuctFittingAndAccessoryPressureDropUIServer.
     /// </summary>
-    internal class IDuctFittingAndAccessoryPressureDropUIServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, IDuctFittingAndAccessoryPressureDropUIServer
+    internal partial class IDuctFittingAndAccessoryPressureDropUIServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, IDuctFittingAndAccessoryPressureDropUIServer
     {
         internal IDuctFittingAndAccessoryPressureDropUIServerProxy(object pNativeWrapper)
           : base(pNativeWrapper as Autodesk.Revit.Proxy.UI.Mechanical.IDuctFittingAndAccessoryPressureDropUIServerNativeWrapper)

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.UI.Plumbing
     /// Presents a native pipe pressure-drop UI server as an
     /// IPipeFittingAndAccessoryPressureDropUIServer.
     /// </summary>
-    internal class IPipeFittingAndAccessoryPressureDropUIServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, IPipeFittingAndAccessoryPressureDropUIServer
+    internal partial class IPipeFittingAndAccessoryPressureDropUIServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, IPipeFittingAndAccessoryPressureDropUIServer
     {
         internal IPipeFittingAndAccessoryPressureDropUIServerProxy(object pNativeWrapper)
           : base(pNativeWrapper as Autodesk.Revit.Proxy.UI.Plumbing.IPipeFittingAndAccessoryPressureDropUIServerNativeWrapper)
