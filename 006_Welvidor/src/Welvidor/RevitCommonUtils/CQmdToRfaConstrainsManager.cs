@@ -215,7 +215,7 @@ namespace Welvidor.RevitCommonUtils
             ModelCurve dimCv;
             Arc fCircleArc;
             ModelCurve ce;
-            CRfaPoint axisCenter;
+            CRfaProfilePoint axisCenter;
             Line lCenssd, lDebug;
             Line lSketchLine;
             Line l2;
@@ -381,8 +381,8 @@ namespace Welvidor.RevitCommonUtils
             ModelCurve dimCv;
             ModelCurve fCv, rCv, rfaCvAxis;
             CRfaCurve rfaCvOut;
-            CRfaPoint axisCenter;
-            CRfaPoint refAxisCenter;
+            CRfaProfilePoint axisCenter;
+            CRfaProfilePoint refAxisCenter;
             Line lRefAxis, ldebug;
             Line lSketchLine;
             Line l2;

@@ -562,5 +562,24 @@ namespace Welvidor.RevitCommonUtils {
             SketchPlane sketch = SketchPlane.Create(familyDoc, new Plane(nPln, pnt0));
             return (sketch);
         }
+        /// <summary>
+        /// The planar face of the form's solid whose plane passes through pointOnFace; null when
+        /// none does.
+        /// </summary>
+        public static PlanarFace planarFaceFromSolid(Element form, XYZ pointOnFace) {
+            foreach (GeometryObject geometry in form.get_Geometry(new Options())) {
+                Solid solid = geometry as Solid;
+                if (solid == null) {
+                    continue;
+                }
+                foreach (Face face in solid.Faces) {
+                    PlanarFace planarFace = face as PlanarFace;
+                    if (planarFace != null && Math.Abs(distanceToPlane(new Plane(planarFace.FaceNormal, planarFace.Origin), planarFace.Origin, pointOnFace)) < 1e-6) {
+                        return (planarFace);
+                    }
+                }
+            }
+            return (null);
+        }
     }
 }

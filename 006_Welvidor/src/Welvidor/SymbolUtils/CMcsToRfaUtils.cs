@@ -4,8 +4,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Welvidor.RevitCommonUtils;
-using Welvidor.SymbolUtils.XMLTools;
-using Welvidor.SupportedCableTypes;
 using Welvidor.SymbolUtils;
 
 namespace Welvidor.SymbolUtils

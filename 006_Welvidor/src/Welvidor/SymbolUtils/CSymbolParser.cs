@@ -16,10 +16,7 @@ using WinForm = System.Windows.Forms;
 using WpfForm = System.Windows.Forms;
 using System.Windows;
 using System.Windows.Controls;
-using Welvidor.SymbolUtils.XMLTools;
 using Welvidor.RevitCommonUtils;
-using Welvidor.INTLLighting;
-using Welvidor.SupportedCableTypes;
 
 
 

@@ -7,15 +7,9 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 
-using Welvidor.Revit;
-using Welvidor.Revit.Common;
-using Welvidor.Revit.RevitAPI;
-using Welvidor.Revit.RevitAPI.UI;
-using Welvidor.Revit.Launch;
 
 using Welvidor.RevitCommonUtils;
 using Welvidor.RevitCommonUtils.Developer;
-using Welvidor.RevitAPI.Export;
 
 #endregion
 

@@ -962,7 +962,7 @@ namespace Welvidor.RevitCommonUtils.RFAValidation
                                     // location. If none does, the method returns false.
                                     if (result != null && result.Size == 1)
                                     {
-                                        Autodesk.Revit.DB.IntersectionResult iResult = result.get_Item(0);
+                                        Autodesk.Revit.DB.IntersectionResult iResult = result[0];
                                         profileLocation = iResult.XYZPoint;
                                         profileNormal = planarFace.FaceNormal;
                                         return true;

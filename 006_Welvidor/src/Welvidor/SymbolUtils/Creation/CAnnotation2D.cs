@@ -7,8 +7,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using Welvidor.RevitCommonUtils;
 using Welvidor.RevitAPI.Element;
-using Welvidor.RevitCommonUtils.Revit.GeometryHelpers;
-using Welvidor.RevitCommonUtils.Revit.Parameters;
 using Welvidor.SymbolUtils.Utility;
 using Welvidor.SymbolUtils.Geometry;
 
@@ -476,6 +474,30 @@ namespace Welvidor.SymbolUtils.Creation
                     i++;
                 }
 
+                return trans.commit();
+            }
+        }
+
+        /// <summary>
+        /// Places the labels of a circuit symbol as createLabels does, then adds to the family the
+        /// shared parameter each attribute tag stands for (e.g. GN, the circuit number), bound to
+        /// the family's category.
+        /// </summary>
+        public bool createCircuitSymbolLabels(List<CTextAttribute> textAttributeList)
+        {
+            if (!createLabels(textAttributeList))
+            {
+                return false;
+            }
+
+            using (CTransaction trans = new CTransaction(m_familyDocument, "Family Document 13"))
+            {
+                trans.start();
+                BuiltInCategory category = (BuiltInCategory)m_familyDocument.OwnerFamily.FamilyCategory.Id.IntegerValue;
+                foreach (CTextAttribute labelData in textAttributeList)
+                {
+                    CTextAttribute2D.createAssosiateFamilyParameter(m_familyDocument, labelData.tag, category, -1, symbolTemplateType.CircuitSymbol);
+                }
                 return trans.commit();
             }
         }

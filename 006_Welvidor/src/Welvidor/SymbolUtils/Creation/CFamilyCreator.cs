@@ -4,7 +4,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.ApplicationServices;
 using Welvidor.SymbolUtils.Utility;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using Welvidor.SymbolUtils.Extensible_Storage;
 using Welvidor.RevitCommonUtils;
 using Welvidor.RevitAPI.Element;
 
@@ -77,6 +76,16 @@ namespace Welvidor.SymbolUtils.Creation
         public double textSize
         {
             get { return m_textSize; }
+        }
+
+        public TextAlignFlags hAlign
+        {
+            get { return m_hAlign; }
+        }
+
+        public TextAlignFlags vAlign
+        {
+            get { return m_vAlign; }
         }
 
         public textAlignmentFlag textAlignFlag
@@ -239,6 +248,11 @@ namespace Welvidor.SymbolUtils.Creation
         public double textSize
         {
             get { return m_textSize; }
+        }
+
+        public HorizontalAlign horizontalAlign
+        {
+            get { return m_horizontalAlign; }
         }
 
         public textAlignmentFlag textAlignFlag

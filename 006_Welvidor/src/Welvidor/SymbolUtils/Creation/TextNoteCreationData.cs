@@ -98,6 +98,11 @@ namespace Welvidor.SymbolUtils.Creation
             }
         }
 
+        public HorizontalTextAlignment textAlign
+        {
+            get { return m_textAlign; }
+        }
+
         
        #endregion
 

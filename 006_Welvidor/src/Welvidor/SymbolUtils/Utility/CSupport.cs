@@ -417,6 +417,23 @@ namespace Welvidor.SymbolUtils.Utility
 
 
 
+        /// <summary>
+        /// The curves that meet the connector line.
+        /// </summary>
+        public static List<Curve> curvesOnPoints(List<Curve> curves, Line connectorLine)
+        {
+            List<Curve> touching = new List<Curve>();
+            foreach (Curve curve in curves)
+            {
+                IntersectionResultArray results = null;
+                if (curve.Intersect(connectorLine, out results) != SetComparisonResult.Disjoint)
+                {
+                    touching.Add(curve);
+                }
+            }
+            return touching;
+        }
+
         #endregion
 
 
