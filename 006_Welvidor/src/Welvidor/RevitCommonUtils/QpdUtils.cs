@@ -105,6 +105,12 @@ namespace Welvidor.RevitCommonUtils
 		/// case sensitive; an empty or unknown name throws, and a null name also falls through to
 		/// the throw.
 		/// </summary>
+		/// <summary>
+		/// Opens the product database (qpd) with its dictionary (ddq) into qb.
+		/// </summary>
+		[System.Runtime.InteropServices.DllImport("WelvidorNative")]
+		static public extern unsafe bool openQb (CQbase* qb, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPWStr)] string ddqFileName, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPWStr)] string qpdFileName, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool readOnly);
+
 		static public int partClassNameToId (string partClassName)
 		{
 			int partClassId;
