@@ -126,12 +126,11 @@ namespace RevitHost
             output.WriteLine(line);
         }
 
-        /// <summary>A new project, or the stand-in file given, made the active document.</summary>
+        /// <summary>A new project, or the document saved in the stand-in's XML form, made the active document.</summary>
         public Document OpenDocument(string path)
         {
             RevitApplication application = uiApplication.Application;
-            if (path != null) throw new NotSupportedException("--open: the RevitAPI stand-in opens no files yet");
-            Document document = application.NewProjectDocument(string.Empty);
+            Document document = path == null ? application.NewProjectDocument(string.Empty) : application.OpenDocumentFile(path);
             uiApplication.Activate(document);
             output.WriteLine("Document \"" + document.Title + "\"");
             return document;
