@@ -21,7 +21,20 @@ namespace Autodesk.Revit.UI.Selection
         /// <summary>The element ids the user will pick next, in order (the host's part).</summary>
         internal static readonly Queue<ElementId> PendingPicks = new Queue<ElementId>();
 
+        /// <summary>The points the user will pick next, in order (the host's part).</summary>
+        internal static readonly Queue<XYZ> PendingPoints = new Queue<XYZ>();
+
         public ICollection<ElementId> GetElementIds() => selected.ToList();
+
+        /// <summary>The next point picked; Esc (no more points) cancels.</summary>
+        public XYZ PickPoint(string statusPrompt)
+        {
+            if (PendingPoints.Count == 0)
+                throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
+            return PendingPoints.Dequeue();
+        }
+
+        public XYZ PickPoint() => PickPoint(string.Empty);
 
         public void SetElementIds(ICollection<ElementId> elementIds)
         {

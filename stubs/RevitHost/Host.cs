@@ -4,8 +4,9 @@
 // answered from the command line, raised external events run when idle), prints the document's
 // families, types, instances and parameters, and shuts the applications down.
 //
-//   mono RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [COMMAND]...
+//   mono RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]... [COMMAND]...
 //
+// --point gives a picked point, in feet.
 // COMMAND is a command's class name, a Command entry's name in the manifest, or a ribbon button's
 // name. The exit code is 1 when an application or a command failed.
 using System;
@@ -38,16 +39,22 @@ namespace RevitHost
         {
             if (args.Length == 0 || args[0].StartsWith("--"))
             {
-                Console.Error.WriteLine("usage: RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [COMMAND]...");
+                Console.Error.WriteLine("usage: RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]... [COMMAND]...");
                 return 2;
             }
             string open = null;
             var picks = new List<int>();
+            var points = new List<XYZ>();
             var commands = new List<string>();
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "--open" && i + 1 < args.Length) open = args[++i];
                 else if (args[i] == "--pick" && i + 1 < args.Length) picks.Add(int.Parse(args[++i]));
+                else if (args[i] == "--point" && i + 1 < args.Length)
+                {
+                    double[] c = args[++i].Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                    points.Add(new XYZ(c[0], c[1], c[2]));
+                }
                 else commands.Add(args[i]);
             }
 
@@ -57,6 +64,8 @@ namespace RevitHost
             Document document = host.OpenDocument(open);
             foreach (int pick in picks)
                 Autodesk.Revit.UI.Selection.Selection.PendingPicks.Enqueue(new ElementId(pick));
+            foreach (XYZ point in points)
+                Autodesk.Revit.UI.Selection.Selection.PendingPoints.Enqueue(point);
             foreach (string command in commands)
                 ok &= host.RunCommand(command) != Result.Failed;
             host.PrintDocument(document);
