@@ -13,7 +13,7 @@ namespace Welvidor.RevitCommonUtils
     /// Owns the copied product database file and the XML parser, so create one per request and
     /// dispose it to remove the temporary copy.
     /// </summary>
-    public class CPluginFamilyCreator : IDisposable
+    public partial class CPluginFamilyCreator : IDisposable
     {
         private Autodesk.Revit.ApplicationServices.Application m_app;
 

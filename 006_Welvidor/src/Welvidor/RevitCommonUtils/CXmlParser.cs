@@ -52,6 +52,23 @@ namespace Welvidor.RevitCommonUtils
             }
         }
 
+        /// <summary>Reads the document from the stream's current position.</summary>
+        public bool openXmlForRead(Stream stream)
+        {
+            try
+            {
+                var document = new XmlDocument();
+                document.Load(stream);
+                m_document = document;
+                moveToRoot();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                return fail(ex);
+            }
+        }
+
         /// <summary>
         /// Sets the value of the element at the path below the root ("QPD/Filename"), creating the
         /// elements of the path that are not there yet.
