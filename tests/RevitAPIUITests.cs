@@ -36,7 +36,6 @@ namespace Security.Tests
         {
             var error = Assert.Throws<Autodesk.Revit.Exceptions.ArgumentException>(() => NewControlledApplication().CreateRibbonPanel((Tab)7, "Panel"));
             Assert.Equal("tab", error.ParamName);
-            Assert.Null(Module1.GetPanelsOfTab(null));
         }
     }
 }

@@ -69,9 +69,8 @@ namespace Welvidor.RevitCommonUtils
 
         private static Level activeLevel(Document doc)
         {
-            ViewPlan plan = doc.ActiveView as ViewPlan;
-            if (plan != null && plan.GenLevel != null)
-                return plan.GenLevel;
+            if (doc.ActiveView != null && doc.ActiveView.GenLevel != null)
+                return doc.ActiveView.GenLevel;
             return new FilteredElementCollector(doc).OfClass(typeof(Level)).ToElements()
                 .Cast<Level>().OrderBy(l => l.Elevation).FirstOrDefault();
         }

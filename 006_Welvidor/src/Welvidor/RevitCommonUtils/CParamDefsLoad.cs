@@ -52,7 +52,9 @@ namespace Welvidor.RevitCommonUtils
 
         private void load(Autodesk.Revit.ApplicationServices.Application app)
         {
-            string definitionFile = Path.Combine(Path.GetDirectoryName(typeof(CParamDefs).Assembly.Location), DefinitionFileName);
+            // The folder the library was installed in (a shadow copy would have no data files).
+            string folder = Path.GetDirectoryName(new Uri(typeof(CParamDefs).Assembly.CodeBase).LocalPath);
+            string definitionFile = Path.Combine(folder, DefinitionFileName);
             using (CXmlParser xml = new CXmlParser())
             {
                 if (!xml.openXmlForRead(definitionFile))
