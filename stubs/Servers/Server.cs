@@ -22,6 +22,8 @@ namespace Servers
             routes = new Dictionary<string, Action<HttpListenerContext, string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["stats"] = new Statistics().Handle,
+                ["pelletix"] = new PelleTixSelect().Handle,
+                ["updates"] = new PelleTixUpdates().Handle,
             };
         }
 

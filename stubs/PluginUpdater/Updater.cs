@@ -1,0 +1,62 @@
+// Stand-in for the maker's plug-in updater PluginUpdater.exe (not its code). Started as
+//   PluginUpdater.exe PLATFORM "PLUGIN NAME" GUID
+// where GUID is the one the installed plug-in recorded, it asks the update server which versions
+// of the plug-in exist (GET ADDRESS + PLATFORM + "?plugin=" + NAME; ADDRESS is the setting
+// HKEY_LOCAL_MACHINE\Software\Welvidor Oy\Plugins\Updater, value UpdateServerURL) and answers by
+// its exit code: 0 the installed version is the newest listed; 1 a newer one is listed; 2 the
+// installed GUID is not among those listed; 3 no answer (no setting, server not reached, plug-in
+// not listed). Only 0 lets the plug-in go on.
+using System;
+using System.Linq;
+using System.Net;
+using System.Xml.Linq;
+using Microsoft.Win32;
+
+namespace PluginUpdater
+{
+    public static class Updater
+    {
+        public const string SettingsKey = @"HKEY_LOCAL_MACHINE\Software\Welvidor Oy\Plugins\Updater";
+
+        public static int Main(string[] args)
+        {
+            if (args.Length < 3)
+            {
+                Console.Error.WriteLine("usage: PluginUpdater.exe PLATFORM \"PLUGIN NAME\" GUID");
+                return 3;
+            }
+            string address = Registry.GetValue(SettingsKey, "UpdateServerURL", null) as string;
+            if (string.IsNullOrEmpty(address))
+            {
+                Console.WriteLine("Updates can't be checked: no update server set");
+                return 3;
+            }
+            XElement plugin;
+            try
+            {
+                using (var client = new WebClient())
+                    plugin = XElement.Parse(client.DownloadString(address + args[0] + "?plugin=" + Uri.EscapeDataString(args[1])));
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Updates can't be checked: " + ex.Message);
+                return 3;
+            }
+            var versions = plugin.Elements("version").Select(v => new { Number = new Version((string)v.Attribute("Number")), Guid = (string)v.Attribute("Guid") }).ToList();
+            var installed = versions.FirstOrDefault(v => string.Equals(v.Guid, args[2], StringComparison.OrdinalIgnoreCase));
+            if (installed == null)
+            {
+                Console.WriteLine(args[1] + ": the installed version (" + args[2] + ") is unknown to the update server");
+                return 2;
+            }
+            Version newest = versions.Max(v => v.Number);
+            if (newest > installed.Number)
+            {
+                Console.WriteLine(args[1] + " " + installed.Number + " is out of date: version " + newest + " is available");
+                return 1;
+            }
+            Console.WriteLine(args[1] + " " + installed.Number + " is up to date");
+            return 0;
+        }
+    }
+}
