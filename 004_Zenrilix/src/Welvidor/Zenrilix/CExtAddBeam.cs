@@ -22,6 +22,30 @@ namespace Welvidor.Zenrilix
     private Autodesk.Revit.ApplicationServices.Application m_app;
 
     /// <summary>
+    /// Any exception becomes Result.Failed: the user sees the generic message, the details go to
+    /// the journal.
+    /// </summary>
+    public virtual Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      try
+      {
+        initCommand(commandData);
+        if (!checkValidView())
+          return Result.Failed;
+        if (!runCommand())
+          return Result.Failed;
+        return Result.Succeeded;
+      }
+      catch (System.Exception e)
+      {
+        message = "An unexpected error occurred during the command execution.\nPlease contact the provider for assistance.";
+        string separator = "\n\r";
+        commandData.Application.Application.WriteJournalComment(separator + "Zenrilix Revit Plugin" + " exception:" + separator + e.GetType().Namespace + "::" + e.GetType().Name + separator + e.Message + separator + e.StackTrace, true);
+        return Result.Failed;
+      }
+    }
+
+    /// <summary>
     /// Every step reports its own failure to the user and returns false, and disposing the
     /// connection removes the temp folder and flushes the statistics on every path.
     /// </summary>

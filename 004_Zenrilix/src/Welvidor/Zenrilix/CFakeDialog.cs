@@ -37,6 +37,12 @@ namespace Welvidor.Zenrilix
     [DllImport("user32.dll")]
     private static extern unsafe bool SetForegroundWindow(void* hWnd);
 
+    [DllImport("user32.dll")]
+    private static extern int GetWindowThreadProcessId(int hWnd, out int processId);
+
+    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+    private static extern int GetWindowText(int hWnd, System.Text.StringBuilder text, int maxCount);
+
     /// <summary>
     /// If the designer setup throws, the form is disposed before rethrowing so no half-built window
     /// handle is left.
@@ -64,6 +70,27 @@ namespace Welvidor.Zenrilix
       m_processHandle = IntPtr.Zero;
       m_callBackPtr = new CallBackPtr(EnumWindows_FindProcessMainWindow);
       EnumWindows(m_callBackPtr, 0);
+    }
+
+    /// <summary>
+    /// Called by EnumWindows for each top-level window: the window of the started process whose
+    /// title is the one the process was given is kept in m_processHandle, and false stops the
+    /// enumeration there.
+    /// </summary>
+    private static bool EnumWindows_FindProcessMainWindow(int hwnd, int lParam)
+    {
+      int processId;
+      GetWindowThreadProcessId(hwnd, out processId);
+      if (processId != m_processId)
+        return true;
+
+      System.Text.StringBuilder text = new System.Text.StringBuilder(256);
+      GetWindowText(hwnd, text, text.Capacity);
+      if (text.ToString() != m_windowText)
+        return true;
+
+      m_processHandle = new IntPtr(hwnd);
+      return false;
     }
 
     /// <summary>

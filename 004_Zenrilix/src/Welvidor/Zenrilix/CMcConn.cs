@@ -312,6 +312,79 @@ namespace Welvidor.Zenrilix
       }
     }
 
+    /// <summary>
+    /// Creates the family of each exported product and installs it. Consecutive Product elements
+    /// with the same ProductCode are one product: its family is created once from the first of
+    /// them, and setInstanceParameters reads the values of the whole group. With ExportType "1"
+    /// (m_installDevices) each Product element is one device, placed at one picked point;
+    /// otherwise the product is placed at picked points until the user cancels. Stops, after a
+    /// message, at the first product whose family can't be created.
+    /// </summary>
+    public bool createAndInstallFamilies(UIDocument uiDoc, Autodesk.Revit.ApplicationServices.Application app)
+    {
+      CXmlParser xmlParser = new CXmlParser();
+      using (var parser = xmlParser)
+      {
+        if (!parser.openXmlForRead(m_xmlFilePath))
+        {
+          System.Windows.Forms.MessageBox.Show("There are no products selected for the export", "Zenrilix Revit Plugin", System.Windows.Forms.MessageBoxButtons.OK);
+          return false;
+        }
+
+        TransactionGroup group = new TransactionGroup(uiDoc.Document, "Add beam");
+        group.Start();
+        string previousCode = null;
+        foreach (System.Xml.XPath.XPathNavigator product in parser.navigator.Select("//Product"))
+        {
+          string productCode = product.GetAttribute("ProductCode", "");
+          if (productCode == previousCode)
+            continue;
+          previousCode = productCode;
+
+          Stream familyXml = new MemoryStream();
+          if (!createXmlForFamilyCreator(product, ref familyXml))
+          {
+            group.Assimilate();
+            return false;
+          }
+
+          FamilySymbol symbol = null;
+          using (CPluginFamilyCreator familyCreator = new CPluginFamilyCreator(app, uiDoc.Document, familyXml))
+            symbol = familyCreator.CreateFamily();
+          if (symbol == null)
+          {
+            System.Windows.Forms.MessageBox.Show("Family creation failed", "Zenrilix Revit Plugin", System.Windows.Forms.MessageBoxButtons.OK);
+            group.Assimilate();
+            return false;
+          }
+
+          CInstanceCreator instanceCreator = new CInstanceCreator(app, uiDoc, symbol);
+          List<Element> instances = new List<Element>();
+          if (m_installDevices)
+          {
+            System.Xml.XPath.XPathNavigator device = product.CreateNavigator();
+            do
+              instances.AddRange(instanceCreator.placeInstances(true));
+            while (device.MoveToNext("Product", "") && device.GetAttribute("ProductCode", "") == productCode);
+          }
+          else
+            instances = instanceCreator.placeInstances();
+
+          using (Transaction transaction = new Transaction(uiDoc.Document, "Set instance parameters"))
+          {
+            transaction.Start();
+            foreach (Element instance in instances)
+              setInstanceParameters(instance, product);
+            transaction.Commit();
+          }
+
+          addInsertStats(uiDoc, productCode, product.GetAttribute("ProductKey", ""));
+        }
+        group.Assimilate();
+        return true;
+      }
+    }
+
     public string configuratorResponceUrl
     {
       get { return m_configuratorResponceUrl; }
@@ -454,6 +527,29 @@ namespace Welvidor.Zenrilix
       }
 
       m_sessionId = "r" + uniqueSymbols;
+      return true;
+    }
+
+    /// <summary>
+    /// Asks the selector's web service (XMLConnection at m_configuratorServiceUrl) for its
+    /// version, which the selector's window title shows. False, after a message, when the service
+    /// can't be reached or answers with a fault.
+    /// </summary>
+    private bool getWebAppVersionString()
+    {
+      try
+      {
+        using (XMLConnection connection = new XMLConnection())
+        {
+          connection.Url = m_configuratorServiceUrl;
+          m_webServiceVersion = connection.GetVersionString(m_sessionId, "", "");
+        }
+      }
+      catch (Exception e)
+      {
+        System.Windows.Forms.MessageBox.Show("Can not connect to ProSelect web service:\n" + e.Message, "Zenrilix Revit Plugin", System.Windows.Forms.MessageBoxButtons.OK);
+        return false;
+      }
       return true;
     }
 

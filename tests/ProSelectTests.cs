@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Autodesk.Revit.UI;
+using Microsoft.Win32;
+using Servers;
+using Welvidor.Zenrilix;
+using Xunit;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The ProSelect beam add-in (004) against the server replacement, its settings written as the
+    /// start script writes them, the selector stand-in answering from PROSELECT_CHOICE.
+    /// </summary>
+    public class ProSelectTests : IDisposable
+    {
+        private const string Selector = "CAD_Connection_UI_x64.exe";
+        private const string SettingsKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Zenrilix\ProSelect\General\Settings";
+        private static readonly string[] SettingNames = { "ConfiguratorWebServiceServer", "ConfiguratorWebServicePath", "ConfiguratorUrl", "ConfiguratorResponseUrl" };
+        private readonly object[] saved = SettingNames.Select(n => Registry.GetValue(SettingsKey, n, null)).ToArray();
+        private readonly int port = FreePort();
+        private readonly Server server;
+        private readonly MessageBoxCloser messages = new MessageBoxCloser();
+
+        public ProSelectTests()
+        {
+            string url = "http://127.0.0.1:" + port;
+            string[] values = { "127.0.0.1:" + port, "/proselect/XMLConnection.asmx/GetVersionString", url + "/proselect/select", url + "/proselect/out/" };
+            for (int i = 0; i < values.Length; i++)
+                Registry.SetValue(SettingsKey, SettingNames[i], values[i]);
+            server = new Server(port);
+            server.Start();
+            // The selector ships beside the add-in; the test runner may load the add-in from a
+            // shadow copy of the build folder.
+            Assembly addIn = typeof(CExtAddBeam).Assembly;
+            string built = Path.Combine(Path.GetDirectoryName(new Uri(addIn.CodeBase).LocalPath), Selector);
+            string beside = Path.Combine(Path.GetDirectoryName(addIn.Location), Selector);
+            if (!File.Exists(beside))
+                File.Copy(built, beside);
+        }
+
+        public void Dispose()
+        {
+            messages.Dispose();
+            server.Dispose();
+            for (int i = 0; i < SettingNames.Length; i++)
+                if (saved[i] != null) Registry.SetValue(SettingsKey, SettingNames[i], saved[i]);
+        }
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int p = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return p;
+        }
+
+        /// <summary>Runs the selector stand-in as the beam command does, the user choosing as given.</summary>
+        private static bool Select(CMcConn connection, string choice)
+        {
+            Environment.SetEnvironmentVariable("PROSELECT_CHOICE", choice);
+            try
+            {
+                return connection.executeWebConfigurator(Selector, "SwProSelectBeam",
+                    connection.configuratorUrl + "?mcsid=" + connection.sessionId, "ProSelect " + connection.webServiceVersion);
+            }
+            finally { Environment.SetEnvironmentVariable("PROSELECT_CHOICE", null); }
+        }
+
+        [Fact]
+        public void TheManifestGivesTheHostTheBeamCommand()
+        {
+            string folder = Path.GetDirectoryName(new Uri(typeof(CExtAddBeam).Assembly.CodeBase).LocalPath);
+            XElement addIn = Assert.Single(XDocument.Load(Path.Combine(folder, "ProSelect.addin")).Root.Elements("AddIn"));
+            Assert.Equal("Command", (string)addIn.Attribute("Type"));
+            Assert.Equal(Path.GetFileName(typeof(CExtAddBeam).Assembly.Location), (string)addIn.Element("Assembly"));
+            Type command = typeof(CExtAddBeam).Assembly.GetType((string)addIn.Element("FullClassName"), true);
+            Assert.True(typeof(IExternalCommand).IsAssignableFrom(command));
+        }
+
+        [Fact]
+        public void TwoExportedBeamsAreDownloadedAndRead()
+        {
+            using (var connection = new CMcConn(StandInDocument.NewProject().Application, null))
+            {
+                Assert.True(connection.initialize());
+                Assert.Equal(Servers.ProSelect.Version, connection.webServiceVersion);
+                Assert.Matches("^r[0-9A-F]{32}$", connection.sessionId);
+
+                Assert.True(Select(connection, "PSB-1200 PSB-2400*2"));
+                Assert.True(connection.getResultsFromConfigurator());
+            }
+            Assert.Empty(messages.Shown);
+        }
+
+        [Fact]
+        public void AnExportWithAnErrorIsRefused()
+        {
+            using (var connection = new CMcConn(StandInDocument.NewProject().Application, null))
+            {
+                Assert.True(connection.initialize());
+                Assert.True(Select(connection, "PSB-9999"));
+                Assert.False(connection.getResultsFromConfigurator());
+            }
+            Assert.Equal(new[] { "Beam PSB-9999 is not in the catalogue" }, messages.Shown);
+        }
+
+        [Fact]
+        public void TheSelectorClosedWithoutExportStopsTheCommand()
+        {
+            using (var connection = new CMcConn(StandInDocument.NewProject().Application, null))
+            {
+                Assert.True(connection.initialize());
+                Assert.False(Select(connection, ""));
+                // Had the command gone on, the session would have no export on the server.
+                Assert.False(connection.getResultsFromConfigurator());
+            }
+            Assert.Equal(new[] { "No products were exported" }, messages.Shown);
+        }
+
+        [Fact]
+        public void AnUnreachableWebServiceStopsTheCommand()
+        {
+            server.Dispose();
+            using (var connection = new CMcConn(StandInDocument.NewProject().Application, null))
+                Assert.False(connection.initialize());
+            Assert.StartsWith("Can not connect to ProSelect web service:", Assert.Single(messages.Shown));
+        }
+
+        /// <summary>
+        /// Closes the message boxes the code under test shows (as a user clicking OK would) and
+        /// keeps their texts.
+        /// </summary>
+        private sealed class MessageBoxCloser : IDisposable
+        {
+            public readonly List<string> Shown = new List<string>();
+            private volatile bool running = true;
+            private readonly Thread thread;
+
+            public MessageBoxCloser()
+            {
+                thread = new Thread(() =>
+                {
+                    while (running)
+                    {
+                        Thread.Sleep(100);
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        {
+                            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                            lock (Shown) Shown.Add((string)text?.GetValue(form) ?? form.Text);
+                            form.Invoke((Action)form.Close);
+                        }
+                    }
+                }) { IsBackground = true };
+                thread.Start();
+            }
+
+            public void Dispose()
+            {
+                running = false;
+                thread.Join();
+            }
+        }
+    }
+}
