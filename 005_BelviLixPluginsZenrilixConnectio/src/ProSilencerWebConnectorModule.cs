@@ -1,11 +1,4 @@
-using BelviLix.Plugins.ConnectionModule.ProSilencer;
-using BelviLix.Plugins.Localization;
-using BelviLix.Plugins.Models.ConnectionSettings;
 using BelviLix.Plugins.Models.Device;
-using BelviLix.Plugins.Models.ProSilencer;
-using BelviLix.Plugins.Models.ProSilencer.Responses;
-using BelviLix.Plugins.Services;
-using BelviLix.Plugins.Services.ProSilencer;
 using BelviLix.Plugins.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using QModel;
 namespace BelviLix.Plugins
 {
   /// <summary>

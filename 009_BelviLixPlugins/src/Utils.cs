@@ -9,10 +9,19 @@ namespace BelviLix.Plugins
     public class Utils
     {
         /// <summary>
-        /// Each value is a separate bit, so combinations can be tested with HasFlag.
+        /// Each value is a separate bit, so combinations can be tested with HasFlag. The other
+        /// names of each value are those of the Revit layer and the selection views; a system for
+        /// both heating and cooling water (kHVACPipe) has both bits.
         /// </summary>
         [Flags]
-        public enum PipeSystemType { NONE = 1, COOLING = 2, HEATING = 4, BOTH = 8 };
+        public enum PipeSystemType
+        {
+            NONE = 1, kOtherPipe = 1, Value = 1,
+            COOLING = 2, Cooling = 2, kSupplyChiledhWaterPipe = 2, Sanitary = 2,
+            HEATING = 4, Heating = 4, kSupplyHotWaterPipe = 4, HeatingSupply = 4,
+            kHVACPipe = HEATING | COOLING,
+            BOTH = 8
+        };
 
         #region Methods
 

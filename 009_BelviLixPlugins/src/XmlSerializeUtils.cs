@@ -8,9 +8,9 @@ namespace BelviLix.Plugins
 {
   /// <summary>
   /// XmlSerializer helpers. Pass extra_types when the object graph holds derived types the
-  /// serializer cannot find from T.
+  /// serializer cannot find from T. The string forms are also extension methods.
   /// </summary>
-  public class XmlSerializeUtils
+  public static class XmlSerializeUtils
   {
     public static void SerializeObject<T> (T obj, string file_name, Type[] extra_types)
     {
@@ -32,7 +32,7 @@ namespace BelviLix.Plugins
       fs.Close();
     }
 
-    public static string SerializeObject<T>(T obj, Type[] extra_types = null)
+    public static string SerializeObject<T>(this T obj, Type[] extra_types = null)
     {
       XmlSerializer ser;
 
@@ -80,7 +80,7 @@ namespace BelviLix.Plugins
       return obj;
     }
 
-    public static T DeserializeObject<T>(string xmlContent, Type[] extra_types = null)
+    public static T DeserializeObject<T>(this string xmlContent, Type[] extra_types = null)
     {
       // The text is encoded as UTF-8 bytes for the serializer.
       Byte[] xmlContentBytes = Encoding.UTF8.GetBytes(xmlContent);

@@ -7,7 +7,6 @@ using System.IO.Compression;
 using System.IO;
 using System.Linq;
 using GmModel;
-using GmModel.Structure;
 using Microsoft.Win32;
 
 using BelviLix.Plugins.Models.AHU;

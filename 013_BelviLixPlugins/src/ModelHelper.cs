@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using GmModel;
-using GmModel.Structure;
 using Welvidor;
 
 namespace BelviLix.Plugins

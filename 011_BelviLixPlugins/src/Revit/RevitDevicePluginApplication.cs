@@ -10,8 +10,6 @@ using System.Windows.Media;
 using Welvidor.RevitCommonUtils;
 
 using BelviLix.Plugins.Models;
-using BelviLix.Plugins.Models.CitMetaData;
-using BelviLix.Plugins.Models.Properties;
 using BelviLix.Plugins.Models.Device;
 
 namespace BelviLix.Plugins.Revit

@@ -11,13 +11,10 @@ using Autodesk.Revit.ApplicationServices;
 using BelviLix.Plugins.Models;
 using BelviLix.Plugins.Models.AHU;
 using BelviLix.Plugins.Revit.BL;
-using BelviLix.Plugins.Revit.BL.Zenrilix;
 using BelviLix.Plugins.UI;
 using BelviLix.Plugins.UI.Views;
-using BelviLix.Plugins.UI.Zenrilix;
 using BelviLix.Plugins.ViewModels;
 using Autodesk.Revit.DB;
-using BelviLix.Plugins.UI.Zenrilix.Converters;
 using BelviLix.Plugins.Revit.UI;
 
 namespace BelviLix.Plugins.Revit

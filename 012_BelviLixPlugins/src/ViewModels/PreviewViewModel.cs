@@ -113,7 +113,6 @@ namespace BelviLix.Plugins.ViewModels
             Qdraw.C3dGmodel Gm = new Qdraw.C3dGmodel();
 
             MemoryStream memStream = new MemoryStream();
-            this.ahu.GmModel.Model = ModelHelper.ToGmModelString(@"D:\AHUDPluginForRevit\sample.dxf");
 
             if (readStream(ref memStream, this.ahu.GmModel.Model))
             {

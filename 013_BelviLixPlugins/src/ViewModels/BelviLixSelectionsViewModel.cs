@@ -1,5 +1,5 @@
 using BelviLix.Plugins.Models.AHU;
-using BelviLix.Plugins.Models.CustomerData;
+using static BelviLix.Plugins.Models.CustomerData;
 using MagiDefines;
 using BrivoLin.Utils;
 using BrivoLin.ViewModels;
@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Utils;
 
 namespace BelviLix.Plugins.ViewModels
 {

@@ -1,4 +1,3 @@
-using BelviLix.Plugins.Plugins;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -165,6 +164,17 @@ namespace BelviLix.Plugins.Models.AHU
         public virtual bool Remove()
         {
             return false;
+        }
+
+        public virtual void SaveAhu()
+        {
+        }
+
+        /// <summary>
+        /// Links this unit to the other unit of a separate supply and extract pair.
+        /// </summary>
+        public virtual void SetRelatedAhuId(PluginAhu relatedAhu)
+        {
         }
 
         public virtual void UpdateStaticData(PluginAhu copyFrom)

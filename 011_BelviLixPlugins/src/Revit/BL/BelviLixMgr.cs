@@ -10,20 +10,15 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Electrical;
 
-using BelviLixExcelReader;
 using Welvidor.RevitCommonUtils;
 
-using BelviLix.Plugins.UI.ProSilencer;
 using BelviLix.Plugins.Models;
 using BelviLix.Plugins.Models.Device;
 using BelviLix.Plugins.Models.AHU;
-using BelviLix.Plugins.Revit.Models;
-using BelviLix.Plugins.Revit.Utils;
-using MagiQpdSrv;
 
 namespace BelviLix.Plugins.Revit.BL
 {
-    public class BelviLixMgr
+    public partial class BelviLixMgr
     {
         /// <summary>
         /// Reads size, airflow and sound data from a user-picked duct or bend into the device
@@ -41,7 +36,7 @@ namespace BelviLix.Plugins.Revit.BL
             string sounds_dB = string.Empty;
 
             DuctSelection selection = new DuctSelection(activeDocument);
-            List<Autodesk.Revit.DB.Element> elements = selection.SelectDucts(prompt);
+            List<Autodesk.Revit.DB.Element> elements = selection.SelectDuctsOrBends(prompt);
             FamilyInstance inst = null;
             // An empty pick (Esc, or an internal view) leaves every value at its default: round
             // shape, zero sizes, empty sound string.
@@ -240,31 +235,6 @@ namespace BelviLix.Plugins.Revit.BL
         private static void GetDataFromACADObjects(ref bool straightOrBendFound, ref DeviceShape shape, ref double width, ref double height,
                                                    ref double diameter, ref double airFlow_ls, ref string sounds_dB, object selected_handles)
         {
-        }
-
-        /// <summary>
-        /// When no connection with this ID exists, a new one is added. Otherwise every matching
-        /// connection has its SystemID set again. An empty ID does nothing.
-        /// </summary>
-        private static void SetSystemID(PluginAhu ahu, string systemID, string systemType)
-        {
-            if (!string.IsNullOrEmpty(systemID))
-            {
-                List<AhuConnection> list = null;
-                if (ahu != null && ahu.Connections != null)
-                {
-                    list = ahu.Connections.FindAll((AhuConnection conn) => (conn.ID == systemID));
-                }
-                if (list.Count == 0)
-                {
-                    AhuConnection newConn = new AhuConnection(systemID, systemType, systemID);
-                    ahu.Connections.Add(newConn);
-                }
-                else
-                {
-                    list.ForEach(conn => conn.SystemID = systemID);
-                }
-            }
         }
     }
 }

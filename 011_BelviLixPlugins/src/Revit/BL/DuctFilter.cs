@@ -3,15 +3,14 @@ using MagiDefines;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 
-using BelviLix.Plugins.Revit.Utils;
 
 namespace BelviLix.Plugins.Revit.BL
 {
     /// <summary>
     /// Allows straight ducts and bend fittings only. Any other fitting, including one without a
-    /// part-type parameter, is rejected.
+    /// part-type parameter, is rejected. (DuctFilter allows straight ducts alone.)
     /// </summary>
-    public class DuctFilter : ISelectionFilter
+    public class DuctOrBendFilter : ISelectionFilter
     {
         public bool AllowElement(Element e)
         {
@@ -48,7 +47,7 @@ namespace BelviLix.Plugins.Revit.BL
     /// ISelectionFilter, which this class re-implements, so this version is the one used. Only
     /// bends are allowed, not straight ducts.
     /// </summary>
-    public class BendDuctFilter : DuctFilter, ISelectionFilter
+    public class BendDuctFilter : DuctOrBendFilter, ISelectionFilter
     {
         public new bool AllowElement(Element e)
         {

@@ -10,19 +10,13 @@ using BelviLix.Plugins.Revit.BL;
 namespace BelviLix.Plugins.Revit.BL
 {
     /// <summary>
-    /// The class's own AllowElement filter is not used by the pick methods, which pass DuctFilter
-    /// or BendDuctFilter instead.
+    /// The picks of ducts together with bends, and of one bend: the class's own AllowElement
+    /// filter is not used by the pick methods, which pass DuctOrBendFilter or BendDuctFilter
+    /// instead.
     /// </summary>
-    public class DuctSelection : ISelectionFilter
+    public partial class DuctSelection
     {
-        private UIDocument activeDocument = null;
-
-        public DuctSelection(UIDocument activeDocument)
-        {
-            this.activeDocument = activeDocument;
-        }
-
-        public List<Element> SelectDucts(string statusBarTip)
+        public List<Element> SelectDuctsOrBends(string statusBarTip)
         {
             List<Element> elements = new List<Element>();
 
@@ -40,7 +34,7 @@ namespace BelviLix.Plugins.Revit.BL
                 {
                     // Esc cancels PickObjects with an exception. It is treated as an empty
                     // selection, not as an error.
-                    selectedElements = activeDocument.Selection.PickObjects(ObjectType.Element, new DuctFilter(), statusBarTip);
+                    selectedElements = activeDocument.Selection.PickObjects(ObjectType.Element, new DuctOrBendFilter(), statusBarTip);
                 }
                 catch (Autodesk.Revit.Exceptions.OperationCanceledException)
                 {
@@ -84,15 +78,5 @@ namespace BelviLix.Plugins.Revit.BL
 
             return elem;
         }
-
-	    public bool AllowElement(Element element)
-	    {
-		    return (element as MEPCurve) != null;
-	    }
-
-	    public bool AllowReference(Reference refer, XYZ point)
-	    {
-		    return true;
-	    }
     }
 }

@@ -7,7 +7,6 @@ using System.Windows.Controls.Primitives;
 
 using BelviLix.Plugins.ViewModels;
 using BelviLix.Plugins.Models.AHU;
-using Utils;
 
 namespace BelviLix.Plugins.UI.Views
 {

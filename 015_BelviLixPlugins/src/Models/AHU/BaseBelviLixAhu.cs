@@ -6,11 +6,9 @@ namespace BelviLix.Plugins.Models.AHU
     using Autodesk.Revit.DB.Structure;
     using Autodesk.Revit.Exceptions;
     using Autodesk.Revit.UI;
-    using BelviLix.Plugins.DataLayer;
-    using BelviLix.Plugins.MagiDefines;
+    using MagiDefines;
     using BelviLix.Plugins.Revit;
     using BelviLix.Plugins.Revit.BL;
-    using BelviLix.Plugins.Utils;
     using Welvidor.RevitCommonUtils;
     using System;
     using System.Collections.Generic;
@@ -319,6 +317,7 @@ namespace BelviLix.Plugins.Models.AHU
 
         public override void SetRelatedAhuId(PluginAhu relatedAhu)
         {
+            this.SetRelatedAhuId(this.Instance, ((BaseBelviLixAhu)relatedAhu).Instance);
         }
 
         public void GetOffset()

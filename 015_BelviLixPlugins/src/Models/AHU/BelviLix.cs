@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Media.Media3D;
 using System.Xml.Serialization;
 
-using ZENRILIX = BelviLix.Plugins.Revit.BL.Zenrilix;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;

@@ -21,7 +21,7 @@ namespace BelviLix.Plugins.Revit.BL
     /// Entry points for picking vendor units in the model, reading their stored XML and collecting
     /// duct and pipe system data around them.
     /// </summary>
-    public class BelviLixMgr
+    public partial class BelviLixMgr
     {
         const double CubicFeetToLiterPerSecond = 28.316846592000005;
         const double RevitInternalUnitToPa = 0.3048;

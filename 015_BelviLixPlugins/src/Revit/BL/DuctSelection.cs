@@ -11,7 +11,7 @@ namespace BelviLix.Plugins.Revit.BL
     /// Runs the multi-pick of ducts. Its own filter methods are not used, since picking goes
     /// through DuctFilter.
     /// </summary>
-    public class DuctSelection : ISelectionFilter
+    public partial class DuctSelection : ISelectionFilter
     {
         Autodesk.Revit.UI.UIDocument activeDocument;
 
