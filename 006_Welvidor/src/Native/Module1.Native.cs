@@ -9,8 +9,10 @@ internal unsafe partial class Module1
     // name and float array reads, which 019's build calls getSymbolName and getFloatArrayValue
     // and 006's hzy and iam: one declaration each, the other name hands on.
     [DllImport("user32.dll")] internal static extern HWND__* GetActiveWindow();
-    [DllImport("WelvidorNative")] internal static extern sbyte* hzy(CMcSymbolModel* symbol);
-    [DllImport("WelvidorNative")] internal static extern float iam(CFloatArray* array, int index);
+    /// <summary>The symbol's name.</summary>
+    internal static sbyte* hzy(CMcSymbolModel* symbol) => symbol->name;
+    /// <summary>Element index of the float array.</summary>
+    internal static float iam(CFloatArray* array, int index) => array->values[index];
     internal static sbyte* getSymbolName(CMcSymbolModel* symbol) => hzy(symbol);
     internal static float getFloatArrayValue(CFloatArray* array, int index) => iam(array, index);
 

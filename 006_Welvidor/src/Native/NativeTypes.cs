@@ -7,11 +7,12 @@ global using CMcSymbolModel = Welvidor.SymbolUtils.Symbol.CMcSymbolModel;
 using System;
 using System.Runtime.InteropServices;
 
-// Product database handle and the product data read from it; opaque here.
-public struct CQbase { }
-public struct CQpdSize { }
-public struct CQpdDuctSize { }
-public struct CFloatArray { }
+// Product database handle and the product data read from it. The database itself is read by
+// the library's managed reader (QpdDatabase); the handle names the open database.
+public struct CQbase { public int handle; }
+public struct CQpdSize { public short width; public short height; public short length; }
+public struct CQpdDuctSize { public short width; public short height; }
+public unsafe struct CFloatArray { public int count; public fixed float values[8]; }
 
 /// <summary>Product database classification. The database's own numbers are not known here:
 /// the members only carry the names the code uses.</summary>
@@ -40,7 +41,86 @@ public class CQpd
     }
 
     /// <summary>The category of a part class.</summary>
-    [DllImport("WelvidorNative")] public static extern categoryId icf(partClassId partClass);
+    public static categoryId icf(partClassId partClass)
+    {
+        switch (partClass)
+        {
+            case partClassId.pciRectangularSupplyDuct:
+            case partClassId.pciRectangularExtractDuct:
+            case partClassId.pciRectangularOutdoorDuct:
+            case partClassId.pciRectangularExhaustDuct:
+                return categoryId.cidDuct;
+            case partClassId.pciRectangularFireDamper:
+            case partClassId.pciAirFlowDamper:
+            case partClassId.pciSilencer:
+            case partClassId.pciOtherComponent:
+            case partClassId.pciOtherDuctPart:
+                return categoryId.cidDuctAccessory;
+            case partClassId.pciAirTerminal:
+                return categoryId.cidAirTerminal;
+            case partClassId.pciFan:
+            case partClassId.pciFanCoilUnit:
+            case partClassId.pciHeatingRadiator:
+            case partClassId.pciDomesticHeatingRadiator:
+            case partClassId.pciPump:
+            case partClassId.pciOtherDevice:
+            case partClassId.pciManifold:
+            case partClassId.pciGasDevice:
+            case partClassId.pciWaterDevice:
+            case partClassId.pciHeatingElement:
+            case partClassId.pciMainUnit:
+            case partClassId.pciSubUnit:
+                return categoryId.cidMechanicalEquipment;
+            case partClassId.pciHeatingPipe:
+                return categoryId.cidPipe;
+            case partClassId.pciOtherValve:
+            case partClassId.pciRadiatorValveType:
+            case partClassId.pciStopValve:
+            case partClassId.pciZoneValve:
+            case partClassId.pciGasComponent:
+                return categoryId.cidPipeAccessory;
+            case partClassId.pciSprinkler:
+                return categoryId.cidSprinkler;
+            case partClassId.pciSewerDevice:
+            case partClassId.pciOtherSewerDevice:
+                return categoryId.cidPlumbingFixture;
+            case partClassId.pciOtherSewerComponent:
+                return categoryId.cidPipeFitting;
+            case partClassId.pciLight:
+                return categoryId.cidLightingFixture;
+            case partClassId.pciSwitch:
+                return categoryId.cidLightingDevice;
+            case partClassId.pciJunctionBox:
+            case partClassId.pciSocket:
+                return categoryId.cidElectricalFixture;
+            case partClassId.pciElectricalEquipment:
+            case partClassId.pciSwitchboard:
+            case partClassId.pciController:
+                return categoryId.cidElectricalEquipment;
+            case partClassId.pciForYDataDevice:
+            case partClassId.pciTelephoneAndDataDevice:
+                return categoryId.cidTeleDevice;
+            case partClassId.pciAudioVideoDevice:
+                return categoryId.cidCommunicationDevice;
+            case partClassId.pciAlarmSignalDevice:
+            case partClassId.pciFireDevice:
+                return categoryId.cidFireAlarmDevice;
+            case partClassId.pciSecurityDevice:
+                return categoryId.cidSecurityDevice;
+            case partClassId.pciOtherElectricalDevice:
+            case partClassId.pciOtherTechnicalDevice:
+            case partClassId.pciProbe:
+            case partClassId.pciActuator:
+            case partClassId.pciAutomationDevice:
+                return categoryId.cidElectricalFixture;
+            case partClassId.pciSupportAndHanger:
+            case partClassId.pciOtherPart:
+            case partClassId.pciSublocation:
+                return categoryId.cidGenericModel;
+            default:
+                return categoryId.cidUndefined;
+        }
+    }
 }
 
 public enum QadGeometryType { QmdGeometryType_Unknown, QmdGeometryType_Static, QmdGeometryType_Parametric }
@@ -55,10 +135,19 @@ public enum QmodelGeometryBuildFalg
     DropAllNotExistingItems = 1, DropUserAdded = 2, DropInconsistentCatalog = 4, DropAllCatUserItems = 8
 }
 
+/// <summary>Duct sizes of a product (millimetres).</summary>
 public static unsafe class QpdNative
 {
-    [DllImport("WelvidorNative")] public static extern void setDuctSize(CQpdDuctSize* ductSize, short width, short height);
-    [DllImport("WelvidorNative")] public static extern void setDuctWidth(CQpdDuctSize* ductSize, short width);
+    public static void setDuctSize(CQpdDuctSize* ductSize, short width, short height)
+    {
+        ductSize->width = width;
+        ductSize->height = height;
+    }
+
+    public static void setDuctWidth(CQpdDuctSize* ductSize, short width)
+    {
+        ductSize->width = width;
+    }
 }
 
 // QMD-to-RFA model: the solids and connectors of a product's QMD geometry.
@@ -161,7 +250,8 @@ public static unsafe class GmModelNative
 // names it both qualified and not: the global alias above resolves both.
 namespace Welvidor.SymbolUtils.Symbol
 {
-    [StructLayout(LayoutKind.Sequential, Size = 72)] public struct CMcSymbolModel { }
+    /// <summary>The name of the symbol, null-terminated; the symbol's drawing is the native half's.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 72)] public unsafe struct CMcSymbolModel { public fixed sbyte name[72]; }
 }
 
 public static unsafe class SymbolNative
@@ -171,7 +261,21 @@ public static unsafe class SymbolNative
 
 public static unsafe class CSymbolUtils
 {
-    [DllImport("WelvidorNative")] public static extern void deleteSymbolModel(CMcSymbolModel* model);
+    /// <summary>A symbol model of that name, in unmanaged memory (freed by deleteSymbolModel).</summary>
+    public static CMcSymbolModel* newSymbolModel(string name)
+    {
+        var model = (CMcSymbolModel*)Marshal.AllocHGlobal(sizeof(CMcSymbolModel));
+        byte[] bytes = System.Text.Encoding.ASCII.GetBytes(name ?? string.Empty);
+        int n = Math.Min(bytes.Length, 71);
+        for (int i = 0; i < n; i++) model->name[i] = (sbyte)bytes[i];
+        model->name[n] = 0;
+        return model;
+    }
+
+    public static void deleteSymbolModel(CMcSymbolModel* model)
+    {
+        Marshal.FreeHGlobal((IntPtr)model);
+    }
 }
 
 /// <summary>A Win32 window handle; only held.</summary>

@@ -22,6 +22,18 @@ namespace Welvidor.RevitCommonUtils
             CQbase* qb = &qbase;
             if (!openQb(ref templateFolder, qb))
                 return null;
+            try
+            {
+                return createFamily(templateFolder, qb);
+            }
+            finally
+            {
+                QpdDatabase.close(qb);
+            }
+        }
+
+        private unsafe FamilySymbol createFamily(String templateFolder, CQbase* qb)
+        {
             using (CProductFamily productFamily = createProductFamily(qb))
             {
                 if (productFamily == null)

@@ -419,6 +419,7 @@ namespace Welvidor.RevitCommonUtils
             finally
             {
                 // Runs even when a release throws, leaving the object in a uniform disposed state.
+                releaseAllocations();
                 m_gmModel = null;
                 m_mcs2Dsymbol = null;
                 
@@ -454,6 +455,15 @@ namespace Welvidor.RevitCommonUtils
         public unsafe CQpdDuctSize* ductSize
         {
             get { return m_ductSize; }
+        }
+
+        /// <summary>Reads the product and its duct size.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_ductSize = newDuctSize();
+            return true;
         }
 
         #endregion
@@ -516,6 +526,15 @@ namespace Welvidor.RevitCommonUtils
             get { return m_ductSize; }
         }
 
+        /// <summary>Reads the product and its duct size.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_ductSize = newDuctSize();
+            return true;
+        }
+
         #endregion
         //-------------------------------------------------------------
         #region IDisposable Members
@@ -567,6 +586,15 @@ namespace Welvidor.RevitCommonUtils
         public unsafe CQpdDuctSize* ductSize
         {
             get { return m_ductSize; }
+        }
+
+        /// <summary>Reads the product and its duct size.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_ductSize = newDuctSize();
+            return true;
         }
 
         public unsafe CMcSymbolModel* airArrowSymbol
@@ -622,6 +650,16 @@ namespace Welvidor.RevitCommonUtils
         public unsafe CQpdDuctSize* ductSize
         {
             get { return m_ductSize; }
+        }
+
+        /// <summary>Reads the product and its duct size.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_ductSize = newDuctSize();
+            m_dimensions = newSize();
+            return true;
         }
 
         public unsafe CQpdSize* dimensions
@@ -694,6 +732,17 @@ namespace Welvidor.RevitCommonUtils
         public String productCode
         {
             get { return m_productCode; }
+        }
+
+        /// <summary>Reads the product and its length and height.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_length = product.length;
+            m_height = product.height;
+            m_productCode = product.id;
+            return true;
         }
 
         public override Boolean hasFaceBasedSupport
@@ -789,6 +838,15 @@ namespace Welvidor.RevitCommonUtils
             get { return m_ductSize; }
         }
 
+        /// <summary>Reads the product and its duct size.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_ductSize = newDuctSize();
+            return true;
+        }
+
         public unsafe CMcSymbolModel* airArrowSymbol
         {
             get { return m_airArrowSymbol; }
@@ -844,6 +902,15 @@ namespace Welvidor.RevitCommonUtils
         public unsafe CQpdSize* dimensions
         {
             get { return m_dimensions; }
+        }
+
+        /// <summary>Reads the product and its dimensions.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_dimensions = newSize();
+            return true;
         }
 
         #region IDisposable Members
@@ -978,6 +1045,33 @@ namespace Welvidor.RevitCommonUtils
         public unsafe CQpdSize* dimensions
         {
             get { return m_dimensions; }
+        }
+
+        /// <summary>Reads the product, its dimensions and its operating area.</summary>
+        public override unsafe Boolean init(CQbase* qb)
+        {
+            if (!base.init(qb))
+                return false;
+            m_dimensions = newSize();
+            m_oprRadius_mm = newFloatArray(product.operatingRadius_mm);
+            m_oprAngle_deg = newFloatArray(product.operatingAngle_deg);
+            m_oprType = product.operatingAreaType;
+            return true;
+        }
+
+        public override Int16 oprType
+        {
+            get { return m_oprType; }
+        }
+
+        public override unsafe CFloatArray* oprRadius_mm
+        {
+            get { return m_oprRadius_mm; }
+        }
+
+        public override unsafe CFloatArray* oprAngle_deg
+        {
+            get { return m_oprAngle_deg; }
         }
 
         public override Boolean hasFaceBasedSupport

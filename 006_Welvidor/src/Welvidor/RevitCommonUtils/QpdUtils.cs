@@ -106,10 +106,13 @@ namespace Welvidor.RevitCommonUtils
 		/// the throw.
 		/// </summary>
 		/// <summary>
-		/// Opens the product database (qpd) with its dictionary (ddq) into qb.
+		/// Opens the product database (qpd) with its dictionary (ddq) into qb, with the library's
+		/// own reader (QpdDatabase).
 		/// </summary>
-		[System.Runtime.InteropServices.DllImport("WelvidorNative")]
-		static public extern unsafe bool openQb (CQbase* qb, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPWStr)] string ddqFileName, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPWStr)] string qpdFileName, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool readOnly);
+		static public unsafe bool openQb (CQbase* qb, string ddqFileName, string qpdFileName, bool readOnly)
+		{
+			return QpdDatabase.open (qb, ddqFileName, qpdFileName);
+		}
 
 		static public int partClassNameToId (string partClassName)
 		{
