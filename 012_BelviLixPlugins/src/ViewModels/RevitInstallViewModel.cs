@@ -20,16 +20,19 @@ namespace BelviLix.Plugins.ViewModels
         }
 
         /// <summary>
-        /// Hides the base property so that each assignment made through this type also updates the
-        /// preview.
+        /// Each assignment, also one made through the base type, updates the preview too (once the
+        /// preview exists: the base constructor assigns before it is made).
         /// </summary>
-        public new PluginAhu CurrentAhuOrComponent
+        public override PluginAhu CurrentAhuOrComponent
         {
             get => base.CurrentAhuOrComponent;
             set
             {
                 base.CurrentAhuOrComponent = value;
-                this.PreviewViewModel.Ahu = value;
+                if (this.PreviewViewModel != null)
+                {
+                    this.PreviewViewModel.Ahu = value;
+                }
             }
         }
 

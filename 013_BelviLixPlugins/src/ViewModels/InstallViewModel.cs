@@ -107,7 +107,7 @@ namespace BelviLix.Plugins.ViewModels
 
 		public List<InstallPluginAhuViewModel> AhusAndComponentsVM { get; set; }
 
-		public Models.AHU.PluginAhu CurrentAhuOrComponent
+		public virtual Models.AHU.PluginAhu CurrentAhuOrComponent
 		{
 			get { return currentAhuOrComponent; }
 			set

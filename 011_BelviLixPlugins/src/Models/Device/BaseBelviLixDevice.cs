@@ -28,8 +28,6 @@ namespace BelviLix.Plugins.Models.Device
 		[XmlIgnoreAttribute()]
 		public FamilyInstance ParentInstance { get; set; }
 
-		public string UserCode { get; set; }
-
 		public string CustomPartGeometry_ACAD_BlockName { get; set; }
 
 		public string MagiPartType { get; set; }

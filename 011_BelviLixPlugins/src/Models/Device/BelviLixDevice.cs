@@ -66,7 +66,7 @@ namespace BelviLix.Plugins.Models.Device
         /// <summary>
         /// Serializes this device and installs it in Revit; the move flag is not used.
         /// </summary>
-        protected new bool InstallToDrw(bool move)
+        protected override bool InstallToDrw(bool move)
         {
             string xmlData = XmlSerializeUtils.SerializeObject<BelviLixDevice>(this, GetKnownTypes().ToArray());
             return InstallToPureRevit(xmlData);

@@ -145,7 +145,7 @@ namespace BelviLix.Plugins.Revit.BL
                                     s1_ahu.Childs.Clear();
                                     s1_ahu.Childs.AddRange(components);
                                 }
-                                ahu.GetOffset();
+                                s1_ahu.GetOffset();
                                 ahus.Add(s1_ahu);
                             }
                         }
