@@ -100,6 +100,38 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void APlugClosesAnOpenDuctConnectionOfTheUnit()
+        {
+            Document doc = StandInDocument.NewProject();
+            Level level;
+            using (var t = new Transaction(doc, "level")) { t.Start(); level = Level.Create(doc, 0); t.Commit(); }
+            FamilySymbol unitType = StandInDocument.AddType(doc, BuiltInCategory.OST_MechanicalEquipment, "Unit", "U");
+            unitType.ConnectorTemplates.Add(new Connector(unitType, 1) { LocalFrame = Transform.CreateTranslation(new XYZ(2, 0, 0)) });
+            unitType.ConnectorTemplates.Add(new Connector(unitType, 2) { LocalFrame = Transform.CreateTranslation(new XYZ(-2, 0, 0)) });
+            FamilyInstance unit = StandInDocument.Place(doc, unitType, 10, 0, 0);
+            Connector supply = unit.MEPModel.ConnectorManager.Lookup(1);
+            Connector extract = unit.MEPModel.ConnectorManager.Lookup(2);
+            var plug = new Plug(new UIDocument(doc));
+
+            // Without a plug family in the document or beside the installation nothing is placed.
+            Assert.False(plug.CreatePlug(supply, new XYZ(2 * 304.8, 0, 0), level));
+
+            FamilySymbol plugType = StandInDocument.AddType(doc, BuiltInCategory.OST_DuctFitting, "Plug", "P");
+            plugType.ConnectorTemplates.Add(new Connector(plugType, 1));
+            Assert.True(plug.CreatePlug(supply, new XYZ(2 * 304.8, 0, 0), level));
+
+            FamilyInstance placed = doc.OfType<FamilyInstance>().Single(i => i.Symbol == plugType);
+            Assert.True(((LocationPoint)placed.Location).Point.IsAlmostEqualTo(new XYZ(12, 0, 0)));
+            Assert.True(new Plug().IsPlugged(supply));
+            Assert.False(new Plug().IsPlugged(extract));
+
+            Assert.False(plug.DeletePlug(extract));
+            Assert.True(plug.DeletePlug(supply));
+            Assert.False(new Plug().IsPlugged(supply));
+            Assert.Null(doc.GetElement(placed.Id));
+        }
+
+        [Fact]
         public void QModelParametersReadKeyValueText()
         {
             var parameters = new QModelParameters("a=1;b;c=x=y;a=2;d=;");

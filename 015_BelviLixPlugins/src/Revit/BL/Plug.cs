@@ -47,6 +47,7 @@ namespace BelviLix.Plugins.Revit.BL
             using (Transaction transaction = new Transaction(uiDoc.Document, "Delete plug"))
             {
                 transaction.Start();
+                plug.MEPModel.ConnectorManager.Connectors.Cast<Connector>().First(c => c.IsConnectedTo(connector)).DisconnectFrom(connector);
                 uiDoc.Document.Delete(plug.Id);
                 transaction.Commit();
             }
