@@ -82,6 +82,25 @@ namespace Welvidor.RevitCommonUtils
             m_element.DeleteEntity(schema);
         }
 
+        /// <summary>A value of a string map field, or null.</summary>
+        public string getMapValue(string fieldName, string key)
+        {
+            IDictionary<string, string> map = getMap(fieldName);
+            string value;
+            return map != null && map.TryGetValue(key, out value) ? value : null;
+        }
+
+        /// <summary>Sets (or, with null, removes) a value of a string map field, in memory; save writes it.</summary>
+        public void setMapValue(string fieldName, string key, string value)
+        {
+            Dictionary<string, string> map = new Dictionary<string, string>(getMap(fieldName) ?? new Dictionary<string, string>());
+            if (value == null)
+                map.Remove(key);
+            else
+                map[key] = value;
+            setMap(fieldName, map);
+        }
+
         /// <summary>The string map stored in a map field, or null when there is none.</summary>
         protected IDictionary<string, string> getMap(string fieldName)
         {

@@ -59,10 +59,10 @@ namespace Welvidor.RevitCommonUtils
             return Path.GetTempFileName();
         }
 
-        /// <summary>The temporary folder, without a trailing separator.</summary>
+        /// <summary>The temporary folder, with its trailing separator.</summary>
         public static string getTempPath()
         {
-            return Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            return Path.GetTempPath();
         }
 
         /// <summary>Deletes the file if it is there; false when it can't be deleted.</summary>
