@@ -1,5 +1,6 @@
 // Stand-in for the host's Revit API (not the host's code): the application and its open
 // documents.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -21,6 +22,11 @@ namespace Autodesk.Revit.ApplicationServices
         public double ShortCurveTolerance => 1.0 / 256;
         public Creation.Application Create { get; }
         public string SharedParametersFilename { get; set; } = string.Empty;
+
+        /// <summary>Raised when a transaction with failures is committed, after the transaction's own preprocessor.</summary>
+        public event EventHandler<DB.Events.FailuresProcessingEventArgs> FailuresProcessing;
+
+        internal void OnFailuresProcessing(DB.Events.FailuresProcessingEventArgs e) => FailuresProcessing?.Invoke(this, e);
 
         /// <summary>The shared-parameter file named by SharedParametersFilename; null where none is named or it does not exist.</summary>
         public DefinitionFile OpenSharedParameterFile()
@@ -89,7 +95,10 @@ namespace Autodesk.Revit.ApplicationServices
             return doc;
         }
     }
+}
 
+namespace Autodesk.Revit.DB
+{
     public class DocumentSet : System.Collections.IEnumerable
     {
         private readonly List<Document> items = new List<Document>();

@@ -26,6 +26,15 @@ namespace Autodesk.Revit.Creation
             else if (host is Level hostLevel) instance.LevelId = hostLevel.Id;
             if (ownerView != null) instance.OwnerViewId = ownerView.Id;
             document.AddElement(instance);
+            // Two instances of one type at one point: the host warns.
+            if (location is LocationPoint lp && document.undoScopes.Count > 0)
+            {
+                FamilyInstance twin = document.OfType<FamilyInstance>().FirstOrDefault(i => i != instance && i.GetTypeId() == instance.GetTypeId() &&
+                    i.Location is LocationPoint other && other.Point.IsAlmostEqualTo(lp.Point, 1e-6) && Math.Abs(other.Rotation - lp.Rotation) < 1e-9);
+                if (twin != null)
+                    document.PostFailure(new FailureMessage(BuiltInFailures.OverlapFailures.DuplicateInstances)
+                    { Description = "There are identical instances in the same place." }.SetFailingElement(twin.Id).SetFailingElement(instance.Id));
+            }
             return instance;
         }
 

@@ -14,6 +14,14 @@ namespace Autodesk.Revit.DB
         private readonly Dictionary<BuiltInCategory, Category> categories = new Dictionary<BuiltInCategory, Category>();
         private int nextId = 1000;
         internal readonly Stack<List<Action>> undoScopes = new Stack<List<Action>>();
+        internal readonly List<FailureMessage> failures = new List<FailureMessage>();
+
+        /// <summary>Posts a failure to the open transaction, for its commit to handle.</summary>
+        public void PostFailure(FailureMessage message)
+        {
+            if (undoScopes.Count == 0) throw new Exceptions.InvalidOperationException("Failures are posted in transactions only.");
+            failures.Add(message);
+        }
 
         internal Document(ApplicationServices.Application application, bool isFamilyDocument, string title)
         {
@@ -307,6 +315,37 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Start() => Begin();
         public TransactionStatus Start(string name) { Name = name; return Begin(); }
 
+        /// <summary>
+        /// Commits after the failures posted in it are handled: the preprocessor, then the
+        /// application's handlers. A rollback they ask for, or an error left over, rolls the
+        /// transaction back. Warnings left over are dropped (no one is there to read them).
+        /// </summary>
+        public override TransactionStatus Commit()
+        {
+            CheckOpen();
+            if (document.failures.Count > 0)
+            {
+                var accessor = new FailuresAccessor(document);
+                FailureProcessingResult result = options.Preprocessor?.PreprocessFailures(accessor) ?? FailureProcessingResult.Continue;
+                if (result != FailureProcessingResult.ProceedWithRollBack && document.failures.Count > 0)
+                {
+                    var args = new Events.FailuresProcessingEventArgs(accessor);
+                    document.Application.OnFailuresProcessing(args);
+                    result = args.ProcessingResult;
+                }
+                bool error = document.failures.Any(f => f.Severity >= FailureSeverity.Error);
+                document.failures.Clear();
+                if (result == FailureProcessingResult.ProceedWithRollBack || error) return RollBack();
+            }
+            return base.Commit();
+        }
+
+        public override TransactionStatus RollBack()
+        {
+            document.failures.Clear();
+            return base.RollBack();
+        }
+
         public FailureHandlingOptions GetFailureHandlingOptions() => options;
         public void SetFailureHandlingOptions(FailureHandlingOptions failureHandlingOptions) => options = failureHandlingOptions;
     }
@@ -342,11 +381,74 @@ namespace Autodesk.Revit.DB
 
     public enum FailureProcessingResult { Continue = 0, ProceedWithRollBack = 1, ProceedWithCommit = 2, WaitForUserInput = 3 }
 
+    /// <summary>The failures posted in the transaction being committed.</summary>
     public class FailuresAccessor
     {
         internal FailuresAccessor(Document document) { Document = document; }
         public Document GetDocument() => Document;
         internal Document Document { get; }
+
+        public IList<FailureMessageAccessor> GetFailureMessages() => Document.failures.Select(f => new FailureMessageAccessor(f)).ToList();
+        public IList<FailureMessageAccessor> GetFailureMessages(FailureSeverity severity) =>
+            Document.failures.Where(f => f.Severity == severity).Select(f => new FailureMessageAccessor(f)).ToList();
+
+        /// <summary>The highest severity among the failures.</summary>
+        public FailureSeverity GetSeverity() => Document.failures.Count == 0 ? FailureSeverity.None : Document.failures.Max(f => f.Severity);
+
+        public void DeleteWarning(FailureMessageAccessor failure)
+        {
+            if (failure.Message.Severity != FailureSeverity.Warning) throw new Exceptions.ArgumentException("The failure is not a warning.", "failure");
+            Document.failures.Remove(failure.Message);
+        }
+
+        public void DeleteAllWarnings() => Document.failures.RemoveAll(f => f.Severity == FailureSeverity.Warning);
+    }
+
+    public enum FailureSeverity { None = 0, Warning = 1, Error = 2, DocumentCorruption = 3 }
+
+    public class FailureDefinitionId : IEquatable<FailureDefinitionId>
+    {
+        public FailureDefinitionId(Guid guid) { Guid = guid; }
+        public Guid Guid { get; }
+        public bool Equals(FailureDefinitionId other) => !(other is null) && other.Guid == Guid;
+        public override bool Equals(object obj) => Equals(obj as FailureDefinitionId);
+        public override int GetHashCode() => Guid.GetHashCode();
+        public static bool operator ==(FailureDefinitionId a, FailureDefinitionId b) => a is null ? b is null : a.Equals(b);
+        public static bool operator !=(FailureDefinitionId a, FailureDefinitionId b) => !(a == b);
+    }
+
+    public class FailureMessage
+    {
+        public FailureMessage(FailureDefinitionId id) { Id = id; }
+        internal FailureDefinitionId Id { get; }
+        internal FailureSeverity Severity { get; set; } = FailureSeverity.Warning;
+        internal string Description { get; set; } = string.Empty;
+        internal List<ElementId> FailingElements { get; } = new List<ElementId>();
+        public FailureMessage SetFailingElement(ElementId id) { FailingElements.Add(id); return this; }
+    }
+
+    public class FailureMessageAccessor
+    {
+        internal FailureMessageAccessor(FailureMessage message) { Message = message; }
+        internal FailureMessage Message { get; }
+        public FailureDefinitionId GetFailureDefinitionId() => Message.Id;
+        public FailureSeverity GetSeverity() => Message.Severity;
+        public string GetDescriptionText() => Message.Description;
+        public ICollection<ElementId> GetFailingElementIds() => Message.FailingElements.ToList();
+    }
+
+    /// <summary>Failures the host reports.</summary>
+    public static class BuiltInFailures
+    {
+        public static class RenderFailures
+        {
+            public static FailureDefinitionId LightSourceInsideGeometry { get; } = new FailureDefinitionId(new Guid("6b1c8f1e-5d1a-4c5e-9a51-2b8d0f3c7e01"));
+        }
+
+        public static class OverlapFailures
+        {
+            public static FailureDefinitionId DuplicateInstances { get; } = new FailureDefinitionId(new Guid("6b1c8f1e-5d1a-4c5e-9a51-2b8d0f3c7e02"));
+        }
     }
 }
 

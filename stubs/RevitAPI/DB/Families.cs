@@ -267,6 +267,13 @@ namespace Autodesk.Revit.DB
     public class View3D : View
     {
         internal View3D(Document document) : base(document, ViewType.ThreeD) { }
+
+        /// <summary>The assembly the view shows, if it is an assembly view.</summary>
+        public ElementId AssemblyInstanceId { get; internal set; } = ElementId.InvalidElementId;
+
+        internal override bool DependsOn(Element other) => other.Id == AssemblyInstanceId;
+        internal override void WriteData(XElement x) { base.WriteData(x); x.SetAttributeValue("assembly", Xml.Id(AssemblyInstanceId)); }
+        internal override void ReadData(XElement x, Dictionary<string, Definition> shared) { base.ReadData(x, shared); AssemblyInstanceId = Xml.Id((string)x.Attribute("assembly")); }
     }
 
     public class ViewSection : View
