@@ -4,9 +4,10 @@
 // answered from the command line, raised external events run when idle), prints the document's
 // families, types, instances and parameters, and shuts the applications down.
 //
-//   mono RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]... [COMMAND]...
+//   mono RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]...
+//        [--journal KEY=VALUE]... [COMMAND]...
 //
-// --point gives a picked point, in feet.
+// --point gives a picked point, in feet; --journal an entry of the commands' journal data.
 // COMMAND is a command's class name, a Command entry's name in the manifest, or a ribbon button's
 // name. The exit code is 1 when an application or a command failed.
 using System;
@@ -28,6 +29,9 @@ namespace RevitHost
         private readonly Dictionary<string, Assembly> assemblies = new Dictionary<string, Assembly>(StringComparer.OrdinalIgnoreCase);
         private List<AddInEntry> entries = new List<AddInEntry>();
 
+        /// <summary>The journal data every command is given.</summary>
+        public Dictionary<string, string> JournalData { get; set; } = new Dictionary<string, string>();
+
         public Host(TextWriter output)
         {
             this.output = output;
@@ -39,17 +43,24 @@ namespace RevitHost
         {
             if (args.Length == 0 || args[0].StartsWith("--"))
             {
-                Console.Error.WriteLine("usage: RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]... [COMMAND]...");
+                Console.Error.WriteLine("usage: RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]... [--journal KEY=VALUE]... [COMMAND]...");
                 return 2;
             }
             string open = null;
             var picks = new List<int>();
             var points = new List<XYZ>();
+            var journal = new Dictionary<string, string>();
             var commands = new List<string>();
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "--open" && i + 1 < args.Length) open = args[++i];
                 else if (args[i] == "--pick" && i + 1 < args.Length) picks.Add(int.Parse(args[++i]));
+                else if (args[i] == "--journal" && i + 1 < args.Length)
+                {
+                    string entry = args[++i];
+                    int eq = entry.IndexOf('=');
+                    journal[entry.Substring(0, eq)] = entry.Substring(eq + 1);
+                }
                 else if (args[i] == "--point" && i + 1 < args.Length)
                 {
                     double[] c = args[++i].Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
@@ -58,7 +69,7 @@ namespace RevitHost
                 else commands.Add(args[i]);
             }
 
-            var host = new Host(Console.Out);
+            var host = new Host(Console.Out) { JournalData = journal };
             bool ok = host.StartUp(args[0]);
             host.PrintRibbon();
             Document document = host.OpenDocument(open);
@@ -167,7 +178,7 @@ namespace RevitHost
                     : assemblies.Values.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
                       ?? throw new ArgumentException("No command " + name + " in the manifest, the ribbon or the add-in's assemblies");
                 var command = (IExternalCommand)Activator.CreateInstance(type);
-                result = command.Execute(new ExternalCommandData(uiApplication), ref message, new ElementSet());
+                result = command.Execute(new ExternalCommandData(uiApplication) { JournalData = new Dictionary<string, string>(JournalData) }, ref message, new ElementSet());
             }
             catch (Exception ex)
             {

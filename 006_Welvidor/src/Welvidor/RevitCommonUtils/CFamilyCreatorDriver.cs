@@ -40,7 +40,10 @@ namespace Welvidor.RevitCommonUtils
                 {
                     transaction.Start();
                     familyDoc.OwnerFamily.FamilyCategory = Category.GetCategory(familyDoc, (BuiltInCategory)productFamily.rfaCategory);
-                    familyDoc.FamilyManager.NewType(productFamily.product.name);
+                    if (familyDoc.FamilyManager.CurrentType != null)
+                        familyDoc.FamilyManager.RenameCurrentType(productFamily.product.name);
+                    else
+                        familyDoc.FamilyManager.NewType(productFamily.product.name);
                     if (!buildGeometry(familyDoc, productFamily) || !addConnectors(familyDoc, productFamily))
                     {
                         transaction.RollBack();
