@@ -118,21 +118,9 @@ namespace Autodesk.Revit.Creation
         internal Application() { }
 
         public Plane NewPlane(XYZ normal, XYZ origin) => new Plane(normal, origin);
-        public Plane NewPlane(XYZ xVec, XYZ yVec, XYZ origin) => new Plane(xVec, yVec, origin);
-        public Plane NewPlane(CurveArray curves)
-        {
-            Plane plane = CurveLoop.Create(curves.ToList()).GetPlane();
-            return plane ?? throw new Exceptions.ArgumentException("The curves are not planar.", "curves");
-        }
-
-        public XYZ NewXYZ(double x, double y, double z) => new XYZ(x, y, z);
-        public CurveArray NewCurveArray() => new CurveArray();
-        public CurveArrArray NewCurveArrArray() => new CurveArrArray();
         public CategorySet NewCategorySet() => new CategorySet();
         public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
-        public InstanceBinding NewInstanceBinding() => new InstanceBinding();
         public TypeBinding NewTypeBinding(CategorySet categorySet) => new TypeBinding(categorySet);
-        public TypeBinding NewTypeBinding() => new TypeBinding();
 
         public CurveLoopsProfile NewCurveLoopsProfile(CurveArrArray curves)
         {

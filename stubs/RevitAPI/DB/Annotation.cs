@@ -434,14 +434,5 @@ namespace Autodesk.Revit.DB
             order.RemoveAll(detailIds.Contains);
             order.InsertRange(0, detailIds);
         }
-
-        public static void BringToFront(Document document, View view, ICollection<ElementId> detailIds)
-        {
-            List<ElementId> order = view.DrawOrder;
-            var old = order.ToList();
-            document.Record(() => { order.Clear(); order.AddRange(old); });
-            order.RemoveAll(detailIds.Contains);
-            order.AddRange(detailIds);
-        }
     }
 }

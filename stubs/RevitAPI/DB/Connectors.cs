@@ -190,19 +190,8 @@ namespace Autodesk.Revit.DB
         public bool Erase(Connector connector) => items.Remove(connector);
         public bool Contains(Connector connector) => items.Contains(connector);
         public void Clear() => items.Clear();
-        public ConnectorSetIterator ForwardIterator() => new ConnectorSetIterator(items);
         public IEnumerator<Connector> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
-
-    public class ConnectorSetIterator : IEnumerator
-    {
-        private readonly List<Connector> items;
-        private int index = -1;
-        internal ConnectorSetIterator(List<Connector> items) { this.items = items; }
-        public object Current => items[index];
-        public bool MoveNext() => ++index < items.Count;
-        public void Reset() => index = -1;
     }
 
     public class ConnectorManager
@@ -214,11 +203,6 @@ namespace Autodesk.Revit.DB
         public ConnectorSet Connectors
         {
             get { var set = new ConnectorSet(); foreach (Connector c in list) set.Insert(c); return set; }
-        }
-
-        public ConnectorSet UnusedConnectors
-        {
-            get { var set = new ConnectorSet(); foreach (Connector c in list.Where(c => !c.IsConnected)) set.Insert(c); return set; }
         }
 
         public Connector Lookup(int index) => list.FirstOrDefault(c => c.Id == index);
@@ -373,6 +357,16 @@ namespace Autodesk.Revit.DB.Mechanical
     public class Duct : MEPCurve
     {
         internal Duct(Document document) : base(document, Domain.DomainHvac) { Category = document.GetCategory(BuiltInCategory.OST_DuctCurves); }
+
+        /// <summary>A straight duct of the type between the points, in a system of the system type.</summary>
+        public static Duct Create(Document document, ElementId systemTypeId, ElementId ductTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
+        {
+            if (!(document.GetElement(ductTypeId) is DuctType)) throw new Exceptions.ArgumentException("The type is not a duct type.", "ductTypeId");
+            if (systemTypeId != ElementId.InvalidElementId && !(document.GetElement(systemTypeId) is MechanicalSystemType))
+                throw new Exceptions.ArgumentException("The type is not a duct system type.", "systemTypeId");
+            if (startPoint.DistanceTo(endPoint) < 1.0 / 256) throw new Exceptions.ArgumentsInconsistentException("The duct is too short.");
+            return Create<Duct>(document, systemTypeId, ductTypeId, levelId, startPoint, endPoint);
+        }
     }
 
     public class DuctType : MEPCurveType

@@ -17,7 +17,7 @@ namespace Autodesk.Revit.DB
         internal readonly List<FailureMessage> failures = new List<FailureMessage>();
 
         /// <summary>Posts a failure to the open transaction, for its commit to handle.</summary>
-        public void PostFailure(FailureMessage message)
+        internal void PostFailure(FailureMessage message)
         {
             if (undoScopes.Count == 0) throw new Exceptions.InvalidOperationException("Failures are posted in transactions only.");
             failures.Add(message);
@@ -71,7 +71,6 @@ namespace Autodesk.Revit.DB
             return elements.FirstOrDefault(e => type.IsInstanceOfType(e))?.Id ?? ElementId.InvalidElementId;
         }
 
-        public void SetDefaultElementTypeId(ElementTypeGroup defaultTypeId, ElementId typeId) => defaultTypes[defaultTypeId] = typeId;
 
         /// <summary>Joins forms of a family into one combination.</summary>
         public GeomCombination CombineElements(CombinableElementArray members)
@@ -389,8 +388,6 @@ namespace Autodesk.Revit.DB
         internal Document Document { get; }
 
         public IList<FailureMessageAccessor> GetFailureMessages() => Document.failures.Select(f => new FailureMessageAccessor(f)).ToList();
-        public IList<FailureMessageAccessor> GetFailureMessages(FailureSeverity severity) =>
-            Document.failures.Where(f => f.Severity == severity).Select(f => new FailureMessageAccessor(f)).ToList();
 
         /// <summary>The highest severity among the failures.</summary>
         public FailureSeverity GetSeverity() => Document.failures.Count == 0 ? FailureSeverity.None : Document.failures.Max(f => f.Severity);
@@ -400,8 +397,6 @@ namespace Autodesk.Revit.DB
             if (failure.Message.Severity != FailureSeverity.Warning) throw new Exceptions.ArgumentException("The failure is not a warning.", "failure");
             Document.failures.Remove(failure.Message);
         }
-
-        public void DeleteAllWarnings() => Document.failures.RemoveAll(f => f.Severity == FailureSeverity.Warning);
     }
 
     public enum FailureSeverity { None = 0, Warning = 1, Error = 2, DocumentCorruption = 3 }
@@ -419,12 +414,12 @@ namespace Autodesk.Revit.DB
 
     public class FailureMessage
     {
-        public FailureMessage(FailureDefinitionId id) { Id = id; }
+        internal FailureMessage(FailureDefinitionId id) { Id = id; }
         internal FailureDefinitionId Id { get; }
         internal FailureSeverity Severity { get; set; } = FailureSeverity.Warning;
         internal string Description { get; set; } = string.Empty;
         internal List<ElementId> FailingElements { get; } = new List<ElementId>();
-        public FailureMessage SetFailingElement(ElementId id) { FailingElements.Add(id); return this; }
+        internal FailureMessage SetFailingElement(ElementId id) { FailingElements.Add(id); return this; }
     }
 
     public class FailureMessageAccessor
@@ -433,8 +428,6 @@ namespace Autodesk.Revit.DB
         internal FailureMessage Message { get; }
         public FailureDefinitionId GetFailureDefinitionId() => Message.Id;
         public FailureSeverity GetSeverity() => Message.Severity;
-        public string GetDescriptionText() => Message.Description;
-        public ICollection<ElementId> GetFailingElementIds() => Message.FailingElements.ToList();
     }
 
     /// <summary>Failures the host reports.</summary>

@@ -359,10 +359,6 @@ namespace Autodesk.Revit.DB
     {
         internal GeomCombination(Document document) : base(document) { }
         internal List<ElementId> Members = new List<ElementId>();
-        public CombinableElementArray AllMembers
-        {
-            get { var a = new CombinableElementArray(); foreach (ElementId id in Members) a.Append((CombinableElement)Document.GetElement(id)); return a; }
-        }
         internal override bool DependsOn(Element other) => Members.Contains(other.Id);
         internal override void CopyState(Element source) => Members = Members.ToList();
         internal override void AfterCopy(Dictionary<ElementId, ElementId> copies, Transform t) =>

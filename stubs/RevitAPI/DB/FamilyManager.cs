@@ -27,17 +27,7 @@ namespace Autodesk.Revit.DB
         public bool IsShared => Definition is ExternalDefinition;
         public Guid GUID => Definition is ExternalDefinition e ? e.GUID : throw new Exceptions.InvalidOperationException("The parameter is not a shared parameter.");
         public string Formula { get; internal set; }
-        public bool IsDeterminedByFormula => !string.IsNullOrEmpty(Formula);
-        public bool CanAssignFormula => StorageType == StorageType.Double || StorageType == StorageType.Integer || StorageType == StorageType.String;
-        public bool UserModifiable => true;
-        public bool IsReadOnly => false;
-
-        /// <summary>The element parameters that follow this one.</summary>
-        public ParameterSet AssociatedParameters
-        {
-            get { var set = new ParameterSet(); foreach (Parameter p in Associated) set.Insert(p); return set; }
-        }
-
+        internal bool IsDeterminedByFormula => !string.IsNullOrEmpty(Formula);
         internal readonly List<Parameter> Associated = new List<Parameter>();
 
         public override string ToString() => Definition.Name;
@@ -60,9 +50,6 @@ namespace Autodesk.Revit.DB
         public int? AsInteger(FamilyParameter familyParameter) => Value(familyParameter) is int i ? i : (int?)null;
         public string AsString(FamilyParameter familyParameter) => familyParameter.StorageType == StorageType.String ? Value(familyParameter) as string : null;
         public ElementId AsElementId(FamilyParameter familyParameter) => Value(familyParameter) as ElementId;
-
-        public string AsValueString(FamilyParameter familyParameter) =>
-            Value(familyParameter) is double d ? d.ToString(System.Globalization.CultureInfo.InvariantCulture) : Value(familyParameter)?.ToString();
 
         public override string ToString() => Name;
     }
@@ -110,7 +97,6 @@ namespace Autodesk.Revit.DB
         private IEnumerable<string> Names => parameters.Select(p => p.Definition.Name);
 
         public FamilyParameterSet Parameters => new FamilyParameterSet(parameters);
-        public IList<FamilyParameter> GetParameters() => parameters.ToList();
         public FamilyTypeSet Types => new FamilyTypeSet(types);
 
         /// <summary>The type whose values the family shows; setting it makes the associated element parameters follow.</summary>
@@ -204,14 +190,11 @@ namespace Autodesk.Revit.DB
             familyParameter.Definition.Name = name;
         }
 
-        public void MakeInstance(FamilyParameter familyParameter) => SetInstance(familyParameter, true);
-        public void MakeType(FamilyParameter familyParameter) => SetInstance(familyParameter, false);
-
-        private void SetInstance(FamilyParameter p, bool instance)
+        public void MakeInstance(FamilyParameter p)
         {
             bool old = p.IsInstance;
             Document.Record(() => p.IsInstance = old);
-            p.IsInstance = instance;
+            p.IsInstance = true;
         }
 
         /// <summary>Sets the formula (null or empty clears it); the names it uses must be parameters of the family.</summary>
@@ -236,16 +219,6 @@ namespace Autodesk.Revit.DB
         public void Set(FamilyParameter familyParameter, int value) => SetValue(familyParameter, StorageType.Integer, value);
         public void Set(FamilyParameter familyParameter, string value) => SetValue(familyParameter, StorageType.String, value);
         public void Set(FamilyParameter familyParameter, ElementId value) => SetValue(familyParameter, StorageType.ElementId, value);
-
-        public void SetValueString(FamilyParameter familyParameter, string value)
-        {
-            switch (familyParameter.StorageType)
-            {
-                case StorageType.Double: Set(familyParameter, double.Parse(value, System.Globalization.CultureInfo.InvariantCulture)); break;
-                case StorageType.Integer: Set(familyParameter, int.Parse(value)); break;
-                default: Set(familyParameter, value); break;
-            }
-        }
 
         private void SetValue(FamilyParameter p, StorageType storage, object value)
         {
@@ -280,20 +253,11 @@ namespace Autodesk.Revit.DB
         public void RenameCurrentType(string typeName)
         {
             if (current == null) throw new Exceptions.InvalidOperationException("The family has no current type.");
+            if (types.Any(t => t != current && t.Name == typeName)) throw new Exceptions.ArgumentException("A type of this name exists already.", "typeName");
             FamilyType type = current;
             string old = type.Name;
             Document.Record(() => type.Name = old);
             type.Name = typeName;
-        }
-
-        public void DeleteCurrentType()
-        {
-            if (current == null) throw new Exceptions.InvalidOperationException("The family has no current type.");
-            FamilyType type = current;
-            int index = types.IndexOf(type);
-            Document.Record(() => { types.Insert(index, type); current = type; });
-            types.Remove(type);
-            current = types.FirstOrDefault();
         }
 
         /// <summary>Makes the element parameter follow the family parameter (null ends the association).</summary>
@@ -324,9 +288,6 @@ namespace Autodesk.Revit.DB
             }
             Propagate();
         }
-
-        public FamilyParameter GetAssociatedFamilyParameter(Parameter elementParameter) =>
-            parameters.FirstOrDefault(p => p.Associated.Contains(elementParameter));
 
         /// <summary>Element parameters take the values of the family parameters they follow, in the current type.</summary>
         internal void Propagate()

@@ -118,7 +118,6 @@ namespace Autodesk.Revit.DB
         /// <summary>U: the parameter on the curve asked; V: on the other curve (or face).</summary>
         public UV UVPoint { get; }
         public double Parameter { get; }
-        public double Distance => 0;
     }
 
     public class IntersectionResultArray : IEnumerable<IntersectionResult>
@@ -127,7 +126,7 @@ namespace Autodesk.Revit.DB
         public IntersectionResultArray() { }
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
-        public void Append(IntersectionResult result) => items.Add(result);
+        internal void Append(IntersectionResult result) => items.Add(result);
         public void Clear() => items.Clear();
         // The indexer is renamed so that get_Item, which the add-ins call as a method too, stays free.
         [IndexerName("Items")]
@@ -268,15 +267,10 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public enum ViewDetailLevel { Undefined = 0, Coarse = 1, Medium = 2, Fine = 3 }
-
+    /// <summary>How geometry is asked for (the stand-in gives the same geometry whatever is asked).</summary>
     public class Options
     {
         public Options() { }
-        public bool ComputeReferences { get; set; }
-        public bool IncludeNonVisibleObjects { get; set; }
-        public ViewDetailLevel DetailLevel { get; set; } = ViewDetailLevel.Medium;
-        public View View { get; set; }
     }
 
     public class GeometryElement : GeometryObject, IEnumerable<GeometryObject>

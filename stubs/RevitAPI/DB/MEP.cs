@@ -43,13 +43,6 @@ namespace Autodesk.Revit.DB
             foreach (Connector c in connectors) if (!Added.Contains(Key(c))) Added.Add(Key(c));
         }
 
-        public void Remove(ConnectorSet connectors)
-        {
-            var old = Added.ToList();
-            Document.Record(() => Added = old);
-            foreach (Connector c in connectors) Added.Remove(Key(c));
-        }
-
         /// <summary>The equipment connector the system starts from.</summary>
         public Connector BaseEquipmentConnector
         {

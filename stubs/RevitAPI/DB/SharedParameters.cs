@@ -114,9 +114,7 @@ namespace Autodesk.Revit.DB
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
         public bool Insert(Category category) { if (category == null || Contains(category)) return false; items.Add(category); return true; }
-        public bool Erase(Category category) => items.RemoveAll(c => c.Id == category.Id) > 0;
         public bool Contains(Category category) => category != null && items.Any(c => c.Id == category.Id);
-        public void Clear() => items.Clear();
         public IEnumerator<Category> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
