@@ -101,6 +101,12 @@ namespace Welvidor.RevitCommonUtils
             setMap(fieldName, map);
         }
 
+        /// <summary>Empties a string map field, in memory; save writes it.</summary>
+        public void clearMap(string fieldName)
+        {
+            setMap(fieldName, new Dictionary<string, string>());
+        }
+
         /// <summary>The string map stored in a map field, or null when there is none.</summary>
         protected IDictionary<string, string> getMap(string fieldName)
         {

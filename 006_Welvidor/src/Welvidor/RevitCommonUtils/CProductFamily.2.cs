@@ -43,9 +43,26 @@ namespace Welvidor.RevitCommonUtils
         #endregion
         //-------------------------------------------------------------
 
+        /// <summary>A unit or component family made from its part of a plugin's description.</summary>
+        public CPluginAhuFamily(System.Xml.Linq.XElement part)
+        {
+            m_xmlBlock = part.CreateNavigator();
+        }
+
         public override unsafe Boolean init(CQbase* qb)
         {
             return true;
+        }
+
+        /// <summary>The part's documents that are links become parameters of the family.</summary>
+        internal void addDocuments()
+        {
+            XPathNodeIterator documents = m_xmlBlock.Select("Document");
+            while (documents.MoveNext())
+            {
+                XPathNavigator d = documents.Current;
+                addDocumentToFamilyParams(new CAhuDocument(d.GetAttribute("d", ""), d.GetAttribute("documenttype", ""), d.Value));
+            }
         }
 
         /// <summary>The Revit category of the unit's family.</summary>

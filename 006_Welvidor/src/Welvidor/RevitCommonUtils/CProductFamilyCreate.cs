@@ -99,9 +99,17 @@ namespace Welvidor.RevitCommonUtils
         public virtual unsafe Boolean init(CQbase* qb)
         {
             QpdDatabase db = QpdDatabase.of(qb);
-            product = db == null ? null : db.product(m_partClassId, m_productId);
+            return initFrom(db == null ? null : db.product(m_partClassId, m_productId));
+        }
+
+        /// <summary>Takes the product's data from a product description (the database's or one made from a plugin's XML).</summary>
+        internal unsafe Boolean initFrom(QpdProduct description)
+        {
+            product = description;
             if (product == null)
                 return false;
+            m_partClassId = product.partClassId;
+            m_productId = product.id;
             m_rfaCategory = (Int32)QpdUtils.getDefaultBuiltInCategory(m_partClassId);
             m_familyGeometryType = (Int32)product.geometryType;
             m_deviceType = product.name;

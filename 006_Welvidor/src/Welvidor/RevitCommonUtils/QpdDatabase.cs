@@ -97,7 +97,8 @@ namespace Welvidor.RevitCommonUtils
     /// <summary>One product of the database.</summary>
     public class QpdProduct
     {
-        internal QpdProduct(XElement e)
+        /// <summary>A product described in the database's form (one element of a .qpd file).</summary>
+        public QpdProduct(XElement e)
         {
             xml = e;
             id = (string)e.Attribute("id");

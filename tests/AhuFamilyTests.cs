@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExtensibleStorage;
+using Welvidor.RevitCommonUtils;
+using Xunit;
+
+namespace Security.Tests
+{
+    public class AhuFamilyTests : IClassFixture<SharedParameterSetting>
+    {
+        private static string Folder => Path.GetDirectoryName(new Uri(typeof(AhuFamilyTests).Assembly.CodeBase).LocalPath);
+        private static string Xml => File.ReadAllText(Path.Combine(Folder, "data", "Ahu.xml"));
+
+        private static List<FamilySymbol> Create(Document doc, string xml) =>
+            new CPluginAhuCreator(doc.Application, doc, Path.Combine(Folder, "FamilyTemplates"), xml).CreateFamilies();
+
+        [Fact]
+        public void UnitFamiliesArePlacedAndTheirDataSurvivesSaving()
+        {
+            Document doc = StandInDocument.NewProject();
+            List<FamilySymbol> symbols = Create(doc, Xml);
+            Assert.Equal(new[] { "AHU-1", "HC-1" }, symbols.Select(s => s.Family.Name));
+            Assert.Equal((int)BuiltInCategory.OST_MechanicalEquipment, symbols[0].Category.Id.IntegerValue);
+            Assert.Equal((int)BuiltInCategory.OST_DuctAccessory, symbols[1].Category.Id.IntegerValue);
+            // The data sheet link is a parameter of the unit's type.
+            Assert.Equal("http://127.0.0.1/ahu-1.pdf", symbols[0].LookupParameter("Data sheet").AsString());
+
+            FamilyInstance unit, coil, second;
+            using (var t = new Transaction(doc, "place"))
+            {
+                t.Start();
+                unit = StandInDocument.Place(doc, symbols[0], 0, 0, 0);
+                coil = StandInDocument.Place(doc, symbols[1], 2, 0, 0);
+                second = StandInDocument.Place(doc, symbols[0], 20, 0, 0);
+                CPluginAhuCreator.setComponentIds(unit, new List<ElementId> { coil.Id });
+                CPluginAhuCreator.setRelatedAhuId(unit, second.Id);
+                CPluginAhuCreator.addDocument(unit, "Manual", "pdf", "JVBERi0=");
+                t.Commit();
+            }
+            Assert.Equal(2, unit.MEPModel.ConnectorManager.Connectors.Size);
+            Assert.Equal(2, coil.MEPModel.ConnectorManager.Connectors.Size);
+
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".rvt");
+            doc.SaveAs(path);
+            Document reopened = doc.Application.OpenDocumentFile(path);
+            var unit2 = (FamilyInstance)reopened.GetElement(unit.Id);
+            Assert.Contains("<ProductCode>AHU-1</ProductCode>", CPluginAhuCreator.getXmlData(unit2));
+            Assert.Contains("<ProductCode>HC-1</ProductCode>", CPluginAhuCreator.getXmlData(((FamilyInstance)reopened.GetElement(coil.Id)).Symbol.Family));
+            CPluginAhuCreator.getRelatedInstanceIds(unit2, out ElementId related, out List<ElementId> components);
+            Assert.Equal(second.Id, related);
+            Assert.Equal(new[] { coil.Id }, components);
+            Schema schema = Schema.Lookup(new Guid("4878e97d-7bdb-4012-a366-73f7cb238807"));
+            Assert.Equal("pdf\nJVBERi0=", unit2.GetEntity(schema).Get<IDictionary<string, string>>("documents")["Manual"]);
+
+            using (var t = new Transaction(reopened, "clear"))
+            {
+                t.Start();
+                CPluginAhuCreator.clearDocuments(unit2);
+                t.Commit();
+            }
+            Assert.Empty(unit2.GetEntity(schema).Get<IDictionary<string, string>>("documents"));
+            CPluginAhuCreator.getRelatedInstanceIds((FamilyInstance)reopened.GetElement(coil.Id), out related, out components);
+            Assert.Equal(ElementId.InvalidElementId, related);
+            Assert.Empty(components);
+        }
+
+        [Fact]
+        public void DescriptionWithAnUnknownComponentBuildsNothing()
+        {
+            Document doc = StandInDocument.NewProject();
+            Assert.Null(Create(doc, Xml.Replace("heating_inlet", "mystery_medium")));
+            Assert.Null(Create(doc, Xml.Replace("<Length>300</Length>", string.Empty)));
+            Assert.Null(Create(doc, "<Part>"));
+            Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(Family)).ToElements());
+        }
+    }
+}
