@@ -150,6 +150,9 @@ namespace Autodesk.Revit.DB
         {
             int index = elements.IndexOf(e);
             if (index < 0) return;
+            // A deleted element's connectors let go of those they were joined to.
+            foreach (Connector c in ConnectorManager.Of(e) ?? new List<Connector>())
+                foreach (Connector other in c.Refs.ToList()) c.DisconnectFrom(other);
             elements.RemoveAt(index);
             byId.Remove(e.Id.IntegerValue);
             IsModified = true;
