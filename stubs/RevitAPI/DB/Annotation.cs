@@ -333,7 +333,13 @@ namespace Autodesk.Revit.DB
         public double Depth { get; set; }
         public HorizontalAlign HorizontalAlignment { get; set; }
         internal SketchPlane SketchPlane { get; set; }
-        internal XYZ Position { get; set; }
+
+        /// <summary>Where the text stands: its location point, which moving the text moves.</summary>
+        internal XYZ Position
+        {
+            get => (Location as LocationPoint)?.Point;
+            set => Location = value == null ? null : new LocationPoint(value);
+        }
 
         internal override void WriteData(XElement x)
         {
