@@ -17,12 +17,16 @@ namespace BelviLix.Plugins
     /// </summary>
     public abstract class BasePluginApplication
     {
+        // One statistics client for the process: the host's application object initializes it at
+        // start-up and flushes it at shut-down; the objects each command makes queue into it.
+        private static readonly BelviLixPluginStatistics.BelviLixPluginStatistics statistics = new BelviLixPluginStatistics.BelviLixPluginStatistics();
+
         public BasePluginApplication(string pluginName, string loggingConfigurationFile)
         {
             PluginName = pluginName;
             LoggingConfigurationFileName = loggingConfigurationFile;
 
-            DBPluginStats = new BelviLixPluginStatistics.BelviLixPluginStatistics();
+            DBPluginStats = statistics;
         }
         public string LoggingConfigurationFileName { get; set; }
         public string PluginName { get; set; }
