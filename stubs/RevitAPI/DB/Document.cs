@@ -14,12 +14,16 @@ namespace Autodesk.Revit.DB
         private readonly Dictionary<BuiltInCategory, Category> categories = new Dictionary<BuiltInCategory, Category>();
         private int nextId = 1000;
         internal readonly Stack<List<Action>> undoScopes = new Stack<List<Action>>();
+        internal readonly HashSet<List<Action>> groupScopes = new HashSet<List<Action>>();
+
+        /// <summary>Whether a transaction (not only a transaction group) is open.</summary>
+        internal bool InTransaction => undoScopes.Any(scope => !groupScopes.Contains(scope));
         internal readonly List<FailureMessage> failures = new List<FailureMessage>();
 
         /// <summary>Posts a failure to the open transaction, for its commit to handle.</summary>
         internal void PostFailure(FailureMessage message)
         {
-            if (undoScopes.Count == 0) throw new Exceptions.InvalidOperationException("Failures are posted in transactions only.");
+            if (!InTransaction) throw new Exceptions.InvalidOperationException("Failures are posted in transactions only.");
             failures.Add(message);
         }
 
@@ -363,9 +367,16 @@ namespace Autodesk.Revit.DB
         public TransactionGroup(Document document) : base(document) { }
         public TransactionGroup(Document document, string name) : base(document) { Name = name; }
         public string Name { get; private set; }
-        public TransactionStatus Start() => Begin();
-        public TransactionStatus Start(string name) { Name = name; return Begin(); }
+        public TransactionStatus Start() => BeginGroup();
+        public TransactionStatus Start(string name) { Name = name; return BeginGroup(); }
         public TransactionStatus Assimilate() => Commit();
+
+        private TransactionStatus BeginGroup()
+        {
+            TransactionStatus status = Begin();
+            document.groupScopes.Add(document.undoScopes.Peek());
+            return status;
+        }
     }
 
     public class FailureHandlingOptions

@@ -49,7 +49,7 @@ namespace Autodesk.Revit.DB
             if (!IsFamilyDocument) throw new Exceptions.InvalidOperationException("Only a family document can be loaded into another document.");
             if (targetDocument == null) throw new Exceptions.ArgumentNullException("targetDocument");
             if (targetDocument == this) throw new Exceptions.ArgumentException("A family can't be loaded into itself.", "targetDocument");
-            if (targetDocument.undoScopes.Count > 0) throw new Exceptions.InvalidOperationException("The target document is in a transaction.");
+            if (targetDocument.InTransaction) throw new Exceptions.InvalidOperationException("The target document is in a transaction.");
             return targetDocument.Carry(this, familyLoadOptions);
         }
 
@@ -58,7 +58,7 @@ namespace Autodesk.Revit.DB
 
         public bool LoadFamily(string filename, IFamilyLoadOptions familyLoadOptions, out Family family)
         {
-            if (undoScopes.Count == 0) throw new Exceptions.ModificationOutsideTransactionException("Loading a family from a file needs an open transaction.");
+            if (!InTransaction) throw new Exceptions.ModificationOutsideTransactionException("Loading a family from a file needs an open transaction.");
             Document source = Application.Open(filename, false);
             if (!source.IsFamilyDocument) throw new Exceptions.ArgumentException("The file is not a family.", "filename");
             bool existed = OfType<Family>().Any(f => f.Name == source.Title && f != OwnerFamily);
@@ -97,7 +97,7 @@ namespace Autodesk.Revit.DB
             XElement content = Xml.Save(source);
             using (var t = new Transaction(this, "Load Family"))
             {
-                bool own = undoScopes.Count == 0;
+                bool own = !InTransaction;
                 if (own) t.Start();
                 if (family == null)
                 {

@@ -13,7 +13,7 @@ namespace Autodesk.Revit.DB
 
         private static void Apply(Document document, IEnumerable<ElementId> ids, Transform t)
         {
-            if (document.undoScopes.Count == 0) throw new Exceptions.ModificationOutsideTransactionException("The document is not being modified: no transaction is open.");
+            if (!document.InTransaction) throw new Exceptions.ModificationOutsideTransactionException("The document is not being modified: no transaction is open.");
             foreach (Element e in ids.Select(id => Get(document, id)).ToList())
             {
                 if (e.Pinned) throw new Exceptions.ArgumentException("The element is pinned.", "elementIds");
@@ -42,7 +42,7 @@ namespace Autodesk.Revit.DB
         /// <summary>Copies the elements moved by the translation; the copies refer to each other where the originals did.</summary>
         public static ICollection<ElementId> CopyElements(Document document, ICollection<ElementId> elementsToCopy, XYZ translation)
         {
-            if (document.undoScopes.Count == 0) throw new Exceptions.ModificationOutsideTransactionException("The document is not being modified: no transaction is open.");
+            if (!document.InTransaction) throw new Exceptions.ModificationOutsideTransactionException("The document is not being modified: no transaction is open.");
             if (elementsToCopy == null || elementsToCopy.Count == 0) throw new Exceptions.ArgumentException("There is nothing to copy.", "elementsToCopy");
             var map = new Dictionary<ElementId, ElementId>();
             var copies = new List<Element>();
