@@ -904,6 +904,7 @@ namespace Welvidor.Braritec
          XmlSerializer xs = new XmlSerializer(typeof(XmlCreateFamily));
          stream = new MemoryStream();
          xs.Serialize(stream, createFamily, ns);
+         stream.Position = 0; // the family creator reads from the stream's position
 
          return stream;
       }
