@@ -25,6 +25,7 @@ namespace Servers
                 ["proselect"] = new ProSelect().Handle,
                 ["pelletix"] = new PelleTixSelect().Handle,
                 ["updates"] = new PelleTixUpdates().Handle,
+                ["casa"] = new Casa().Handle,
             };
         }
 

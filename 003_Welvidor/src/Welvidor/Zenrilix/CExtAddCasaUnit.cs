@@ -53,6 +53,8 @@ namespace Welvidor.Zenrilix
 
             // Skipped on any earlier failure, so temp files from a failed run are left behind.
             mcConn.deleteTempFiles();
+            // Flushes the queued statistics.
+            mcConn.Dispose();
 
             return true;
         }

@@ -1,0 +1,30 @@
+#!/usr/bin/env bash
+# Starts the Casa add-in (003) as the host would: the server replacement on a port, the add-in's
+# registry settings pointed at it, then RevitHost with the Casa manifest; at the end, the requests
+# the server answered. Arguments go to RevitHost, e.g.  stubs/start/casa.sh "Add Casa unit"
+# Environment: BuildRoot (build folder, default: the repository), CASA_PORT (default 8093).
+set -euo pipefail
+cd "$(dirname "$0")/../.."
+out="${BuildRoot:-$PWD/}"
+port="${CASA_PORT:-8093}"
+url="http://127.0.0.1:$port"
+log="${TMPDIR:-/tmp}/casa-server.log"
+
+build() { [ -f "${out}bin/$2" ] || dotnet build -v q "$1" >&2; }
+build 003_Welvidor/Casa.csproj Casa/Casa.dll
+build stubs/RevitHost/RevitHost.csproj RevitHost/RevitHost.exe
+build stubs/Servers/Servers.csproj Servers/Servers.exe
+
+mono "${out}bin/Servers/Servers.exe" "$port" > "$log" 2>&1 &
+server=$!
+trap 'kill $server 2>/dev/null; echo "--- server:"; cat "$log"' EXIT
+for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null && break; sleep 0.1; done
+
+csharp -e "
+var key = @\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Zenrilix\\Casa Revit Plugin\\General\\Settings\";
+Microsoft.Win32.Registry.SetValue(key, \"ConfiguratorUrl\", \"$url/casa/\");
+Microsoft.Win32.Registry.SetValue(key, \"ConfiguratorResponseUrl\", \"$url/casa/resp/\");
+Microsoft.Win32.Registry.SetValue(key, \"ConfiguratorDatabaseUrl\", \"$url/casa/db/\");
+Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\BelviLix\\PluginStatistics\", \"Prod\", \"$url/stats/\");"
+
+MONO_IOMAP=all xvfb-run -a mono "${out}bin/RevitHost/RevitHost.exe" "${out}bin/Casa/Casa.addin" "$@"
