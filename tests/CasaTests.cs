@@ -50,7 +50,7 @@ namespace Security.Tests
             Assembly addIn = typeof(CMcConn).Assembly;
             string built = Path.GetDirectoryName(new Uri(addIn.CodeBase).LocalPath), beside = Path.GetDirectoryName(addIn.Location);
             Directory.CreateDirectory(Path.Combine(beside, "FamilyTemplates"));
-            foreach (string file in Directory.GetFiles(Path.Combine(built, "FamilyTemplates")).Append(Path.Combine(built, "MagiQpd.ddq")))
+            foreach (string file in Directory.GetFiles(Path.Combine(built, "FamilyTemplates")).Append(Path.Combine(built, "Magiqpd.ddq")))
                 if (!File.Exists(Path.Combine(beside, file.Substring(built.Length + 1))))
                     File.Copy(file, Path.Combine(beside, file.Substring(built.Length + 1)));
         }
