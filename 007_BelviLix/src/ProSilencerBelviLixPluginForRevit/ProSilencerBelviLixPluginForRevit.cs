@@ -57,7 +57,7 @@ namespace ProSilencerBelviLixPluginForRevit
         /// The updater path is resolved next to this assembly, so PluginUpdater.exe has to be
         /// deployed in the same folder.
         /// </summary>
-        private Updater updater = new Updater(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\PluginUpdater.exe", "mcrev", ThisPluginName, "ProSilencer");
+        private Updater updater = new Updater(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\PluginUpdater.exe", "mcrev", ThisPluginName, "ProSilencer", true);
 
         public ProSilencerBelviLixPluginForRevit() : base(ThisPluginName, PluginLoggingConfigurationFileName)
         {
@@ -152,9 +152,8 @@ namespace ProSilencerBelviLixPluginForRevit
 
                 //Insert BelviLix device connection
                 bool? result = true;
-                // The web dialog sets result to false or null when the user cancels or fails; it
-                // starts as true only so the ref has a value.
-                DeviceProject project = connectorModule.OpenDimensioningSoftware(Project, CustomerData, ConnectionMode.Insert, ref result);
+                // The web dialog sets result to false or null when the user cancels or fails.
+                DeviceProject project = connectorModule.OpenDimensioningSoftware(Project, CustomerData, ConnectionMode.Insert, out result);
 
                 // Nothing is placed unless the dialog succeeded and returned at least one device.
                 if (result == null || !result.Value || project == null || project.Devices == null || project.Devices.Count == 0)
@@ -166,7 +165,7 @@ namespace ProSilencerBelviLixPluginForRevit
                 {
                     // Each device needs the active document and application before it can be
                     // installed.
-                    device.AddRevitCommandData(this.uiDoc, this.app);
+                    ((BaseBelviLixDevice)device).AddRevitCommandData(this.uiDoc, this.app);
                     //Install BelviLix product
                     this.InstallProduct(device);
                 }

@@ -45,6 +45,7 @@ namespace BelviLix.Plugins.Revit
         public virtual Result OnShutdown(UIControlledApplication application)
         {
               this.CustomerData.ApplicationTempFilesClear();
+            this.Close();
             return Result.Succeeded;
         }
 

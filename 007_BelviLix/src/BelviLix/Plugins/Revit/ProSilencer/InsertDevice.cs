@@ -2,7 +2,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BelviLix.Plugins.Models;
-using BelviLix.Plugins.ProSilencer;
 using BelviLix.Plugins.Revit;
 using System;
 using ProSilencerBelviLixPluginForRevit;
