@@ -5,6 +5,7 @@ using System.Xml.XPath;
 using Welvidor;
 using Welvidor.RevitCommonUtils;
 using System.Runtime.InteropServices;
+using System.Xml.Linq;
 
 namespace Welvidor.Solribex
 {
@@ -211,6 +212,65 @@ namespace Welvidor.Solribex
 				}
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Reads the part's name (as its description, where the unit data has none) and its
+		/// connection points from the product database: each connector of the product with its
+		/// connection type ("type", a ConnectionTypeId) and its size as model parameters
+		/// ("modelParams", "W=…;H=…"). A connection of the unit (when this is unitData) takes the
+		/// position, direction, normal and size of the point of its type; every other point becomes
+		/// a connection of its own, with the airflow and pressure of the unit's connection on that
+		/// side when the part is the unit or lies on it. False when the part isn't in the database
+		/// or a connection of the unit has no point.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool loadGraphicalPartData(CQbase* qb, ref CExUnitData unitData)
+		{
+			QpdDatabase database = QpdDatabase.of(qb);
+			QpdProduct product = database == null ? null
+				: database.product(QpdUtils.partClassNameToId(QpdUtils.partClassCIDToName(m_qpdClass)), m_productId);
+			if (product == null)
+				return false;
+			if (m_description == "")
+				m_description = product.name;
+			bool isUnit = ReferenceEquals(this, unitData);
+			foreach (XElement point in product.connectors)
+			{
+				int type = (int?)point.Attribute("type") ?? 0;
+				ConnectionTypeId typeId = (ConnectionTypeId)type;
+				// 1-5 are sides themselves; 11-44 are side times ten plus the kind of point.
+				ConnectionTypeId side = type < 10 ? typeId : (ConnectionTypeId)(type / 10);
+				CExConnectionData connectionData = isUnit ? connectionDataByType(typeId) : null;
+				if (connectionData == null)
+				{
+					connectionData = new CExConnectionData();
+					connectionData.connectionTypeId = typeId;
+					connectionData.systemType = side == ConnectionTypeId.CONN_EXTRACT_SPIGOT ? "extract" : side.ToString().Replace("CONN_", "").ToLower();
+					CExConnectionData unitConnection = unitData.connectionDataByType(side);
+					if (unitConnection != null && (isUnit || unitData.connectionHasComponent(side, m_productId)))
+					{
+						connectionData.flow_ls = unitConnection.flow_ls;
+						connectionData.pressureDrop_pa = unitConnection.pressureDrop_pa;
+					}
+					m_ductConnections.Add(connectionData);
+				}
+				connectionData.connectionId = fixConnectionPointId((int?)point.Attribute("id") ?? 0, typeId).ToString();
+				connectionData.position_mm = (string)point.Attribute("origin") ?? "";
+				connectionData.direction = (string)point.Attribute("direction") ?? "";
+				connectionData.normal = (string)point.Attribute("normal") ?? "";
+				string modelParams = (string)point.Attribute("modelParams") ?? "";
+				int width = 0;
+				int height = 0;
+				if (getModelParamsValue(modelParams, "W", ref width) && getModelParamsValue(modelParams, "H", ref height))
+					connectionData.dimension_mm = CAhuFamilyCreator.convertDimensionsToString(width, height);
+			}
+			foreach (CAHUConnectionData connectionData in m_ductConnections)
+			{
+				if (connectionData.positionXYZ_mm == null)
+					return false;
+			}
+			return true;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

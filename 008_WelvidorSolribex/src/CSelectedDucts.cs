@@ -15,6 +15,14 @@ namespace Welvidor.Solribex
 		public readonly CExConnectionData outdoor;
 		public readonly CExConnectionData extract;
 
+		public CSelectedDucts()
+		{
+			this.supply = new CExConnectionData();
+			this.exhaust = new CExConnectionData();
+			this.outdoor = new CExConnectionData();
+			this.extract = new CExConnectionData();
+		}
+
 		protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
 			if (disposing)

@@ -22,6 +22,7 @@ namespace Servers
             routes = new Dictionary<string, Action<HttpListenerContext, string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["stats"] = new Statistics().Handle,
+                ["exselect"] = new Solribex().Handle,
                 ["proselect"] = new ProSelect().Handle,
                 ["pelletix"] = new PelleTixSelect().Handle,
                 ["updates"] = new PelleTixUpdates().Handle,
