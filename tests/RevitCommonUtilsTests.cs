@@ -79,7 +79,9 @@ namespace Security.Tests
             {
                 t.Start();
                 FamilyInstance unit = StandInDocument.Place(doc, symbol, 0, 0, 0);
-                Assert.True(new CParameterManager(doc).addAllSharedParameters());
+                CParamDefs defs = CParamDefs.instance(doc.Application);
+                foreach (CSharedParamId id in new[] { CSharedParamId.SupplyAirFlow, CSharedParamId.ProductCode, CSharedParamId.AHU_Height })
+                    Assert.True(defs.definition(id).bindToCategory(doc, BuiltInCategory.OST_MechanicalEquipment));
                 t.Commit();
                 return unit;
             }

@@ -133,10 +133,28 @@ namespace Servers
                 new XAttribute("heating_DpSetPa", text(beam.HeatingPressure)));
         }
 
-        /// <summary>The product database of an export: each beam exported, once.</summary>
+        /// <summary>
+        /// The product database of an export, in the library's own text form (README): each beam
+        /// exported, once, as an air terminal of its length with its supply air and water connectors.
+        /// </summary>
         private static XElement Database(XElement export) =>
-            new XElement("QPD", export.Elements("Product").Select(p => (string)p.Attribute("ProductCode")).Distinct()
+            new XElement("ProductDatabase", export.Elements("Product").Select(p => (string)p.Attribute("ProductCode")).Distinct()
                 .Select(code => catalogue.First(b => b.Code == code))
-                .Select(b => new XElement("Product", new XAttribute("Class", "CoolingBeamType"), new XAttribute("ProductID", b.Key), new XAttribute("Name", b.Name))));
+                .Select(b =>
+                {
+                    string length = b.Code.Substring(b.Code.IndexOf('-') + 1);
+                    return new XElement("Product", new XAttribute("class", "pciAirTerminal"), new XAttribute("id", b.Key), new XAttribute("name", b.Name),
+                        new XElement("DuctSize", new XAttribute("width", 125), new XAttribute("height", 0)),
+                        new XElement("Geometry", new XElement("QMDBox", new XAttribute("id", 1), new XAttribute("Normal", "0,0,1"),
+                            new XAttribute("ExclutionThikness", 200), new XAttribute("ProfilePointArray", "0,-300,0;" + length + ",-300,0;" + length + ",300,0;0,300,0"))),
+                        new XElement("Connectors",
+                            new XElement("Connector", new XAttribute("id", 1), new XAttribute("domain", "Hvac"), new XAttribute("system", "SupplyAir"),
+                                new XAttribute("shape", "Round"), new XAttribute("diameter", 125), new XAttribute("origin", "100,0,200"), new XAttribute("direction", "0,0,1")),
+                            new XElement("Connector", new XAttribute("id", 2), new XAttribute("domain", "Piping"), new XAttribute("system", "SupplyHydronic"),
+                                new XAttribute("diameter", 15), new XAttribute("origin", "0,-100,100"), new XAttribute("direction", "-1,0,0")),
+                            new XElement("Connector", new XAttribute("id", 3), new XAttribute("domain", "Piping"), new XAttribute("system", "ReturnHydronic"),
+                                new XAttribute("diameter", 15), new XAttribute("origin", "0,100,100"), new XAttribute("direction", "-1,0,0"))),
+                        new XElement("Parameters", new XElement("Parameter", new XAttribute("name", "ProductCode"), b.Code)));
+                }));
     }
 }

@@ -38,6 +38,7 @@ trap 'echo "--- statistics kept:"; curl -s "$url/stats/insert" || true; echo; ki
 for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null && break; sleep 0.1; done
 
 csharp -e "
+Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Welvidor\\RevitCommonUtils\", \"SharedParameterFile\", \"${out}bin/Welvidor.Braritec/SharedParameters.txt\");
 Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\BelviLix\\PluginStatistics\", \"Test\", \"$url/stats/\");
 Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Braritec\\Braritec Revit plugin\\General\\Settings\", \"ProjectFilePath\", \"$(dirname "$zip")/\");"
 

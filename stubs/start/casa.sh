@@ -21,6 +21,7 @@ trap 'kill $server 2>/dev/null; echo "--- server:"; cat "$log"' EXIT
 for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null && break; sleep 0.1; done
 
 csharp -e "
+Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Welvidor\\RevitCommonUtils\", \"SharedParameterFile\", \"${out}bin/Casa/SharedParameters.txt\");
 var key = @\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Zenrilix\\Casa Revit Plugin\\General\\Settings\";
 Microsoft.Win32.Registry.SetValue(key, \"ConfiguratorUrl\", \"$url/casa/\");
 Microsoft.Win32.Registry.SetValue(key, \"ConfiguratorResponseUrl\", \"$url/casa/resp/\");

@@ -24,6 +24,7 @@ trap 'echo "--- statistics kept:"; curl -s "$url/stats/insert"; echo; kill $serv
 for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null && break; sleep 0.1; done
 
 csharp -e "
+Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Welvidor\\RevitCommonUtils\", \"SharedParameterFile\", \"${out}bin/ProSelect/SharedParameters.txt\");
 var key = @\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Zenrilix\\ProSelect\\General\\Settings\";
 Microsoft.Win32.Registry.SetValue(key, \"ConfiguratorWebServiceServer\", \"127.0.0.1:$port\");
 Microsoft.Win32.Registry.SetValue(key, \"ConfiguratorWebServicePath\", \"/proselect/XMLConnection.asmx/GetVersionString\");

@@ -213,6 +213,9 @@ namespace Welvidor.RevitCommonUtils
                 }
                 foreach (CFamilyParamDef def in productFamily.familyParams)
                     parameters.addFamilyParameter(def, null);
+                // The shared parameters the definitions give the families of this category.
+                foreach (CSharedParamDef def in CParamDefs.instance(m_app).getSharedParameters(cat, false))
+                    parameters.addSharedFamilyParameter((CSharedParamId)def.paramId, cat, productFamily.partClassId);
                 foreach (var p in productFamily.product.parameters)
                 {
                     CSharedParamId id;
