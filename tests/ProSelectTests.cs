@@ -8,7 +8,9 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using Welvidor.RevitCommonUtils;
 using Microsoft.Win32;
 using Servers;
 using Welvidor.Zenrilix;
@@ -20,7 +22,7 @@ namespace Security.Tests
     /// The ProSelect beam add-in (004) against the server replacement, its settings written as the
     /// start script writes them, the selector stand-in answering from PROSELECT_CHOICE.
     /// </summary>
-    public class ProSelectTests : IDisposable
+    public class ProSelectTests : IDisposable, IClassFixture<SharedParameterSetting>
     {
         private const string Selector = "CAD_Connection_UI_x64.exe";
         private const string SettingsKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Zenrilix\ProSelect\General\Settings";
@@ -88,9 +90,10 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void TwoExportedBeamsAreDownloadedAndRead()
+        public void TwoExportedBeamsArePlacedWithTheirFlowPowerAndPressure()
         {
-            using (var connection = new CMcConn(StandInDocument.NewProject().Application, null))
+            Document doc = StandInDocument.NewProject();
+            using (var connection = new CMcConn(doc.Application, null))
             {
                 Assert.True(connection.initialize());
                 Assert.Equal(Servers.ProSelect.Version, connection.webServiceVersion);
@@ -98,8 +101,32 @@ namespace Security.Tests
 
                 Assert.True(Select(connection, "PSB-1200 PSB-2400*2"));
                 Assert.True(connection.getResultsFromConfigurator());
+
+                // Two points for the first beam, Esc, one for the second.
+                var points = Autodesk.Revit.UI.Selection.Selection.PendingPoints;
+                points.Clear();
+                foreach (XYZ p in new[] { new XYZ(0, 0, 0), new XYZ(10, 0, 0), null, new XYZ(0, 5, 0) })
+                    points.Enqueue(p);
+                Assert.True(connection.createAndInstallFamilies(new UIDocument(doc), doc.Application));
             }
             Assert.Empty(messages.Shown);
+
+            var placed = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+                .ToLookup(i => i.Symbol.Family.Name);
+            Assert.Equal(new[] { 2, 1 }, new[] { "PSB-1200-A", "PSB-2400-A" }.Select(f => placed[f].Count()));
+            var units = new Dictionary<CSharedParamId, DisplayUnitType>
+            {
+                { CSharedParamId.COOLING_LOAD, DisplayUnitType.DUT_WATTS },
+                { CSharedParamId.COOLING_FLOW, DisplayUnitType.DUT_LITERS_PER_SECOND },
+                { CSharedParamId.COOLING_DIFFERENTIAL_PRESSURE, DisplayUnitType.DUT_PASCALS },
+            };
+            foreach (FamilyInstance beam in placed.SelectMany(g => g))
+                foreach (var unit in units)
+                {
+                    double value = 0;
+                    Assert.True(CElementParameters.tryGetValue(beam, unit.Key, ref value, unit.Value), unit.Key.ToString());
+                    Assert.True(value > 0, unit.Key.ToString());
+                }
         }
 
         [Fact]

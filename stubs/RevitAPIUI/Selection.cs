@@ -21,7 +21,7 @@ namespace Autodesk.Revit.UI.Selection
         /// <summary>The element ids the user will pick next, in order (the host's part).</summary>
         internal static readonly Queue<ElementId> PendingPicks = new Queue<ElementId>();
 
-        /// <summary>The points the user will pick next, in order (the host's part).</summary>
+        /// <summary>The points the user will pick next, in order (the host's part); null for an Esc.</summary>
         internal static readonly Queue<XYZ> PendingPoints = new Queue<XYZ>();
 
         public ICollection<ElementId> GetElementIds() => selected.ToList();
@@ -29,9 +29,10 @@ namespace Autodesk.Revit.UI.Selection
         /// <summary>The next point picked; Esc (no more points) cancels.</summary>
         public XYZ PickPoint(string statusPrompt)
         {
-            if (PendingPoints.Count == 0)
+            XYZ point = PendingPoints.Count == 0 ? null : PendingPoints.Dequeue();
+            if (point == null)
                 throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
-            return PendingPoints.Dequeue();
+            return point;
         }
 
         public XYZ PickPoint() => PickPoint(string.Empty);

@@ -7,7 +7,7 @@
 //   mono RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]...
 //        [--journal KEY=VALUE]... [COMMAND]...
 //
-// --point gives a picked point, in feet; --journal an entry of the commands' journal data.
+// --point gives a picked point, in feet ("esc": the user presses Esc instead); --journal an entry of the commands' journal data.
 // COMMAND is a command's class name, a Command entry's name in the manifest, or a ribbon button's
 // name. The exit code is 1 when an application or a command failed.
 using System;
@@ -63,8 +63,8 @@ namespace RevitHost
                 }
                 else if (args[i] == "--point" && i + 1 < args.Length)
                 {
-                    double[] c = args[++i].Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-                    points.Add(new XYZ(c[0], c[1], c[2]));
+                    double[] c = args[++i] == "esc" ? null : args[i].Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                    points.Add(c == null ? null : new XYZ(c[0], c[1], c[2]));
                 }
                 else commands.Add(args[i]);
             }
