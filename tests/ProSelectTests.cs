@@ -22,6 +22,7 @@ namespace Security.Tests
     /// The ProSelect beam add-in (004) against the server replacement, its settings written as the
     /// start script writes them, the selector stand-in answering from PROSELECT_CHOICE.
     /// </summary>
+    [Collection("Host picks")]
     public class ProSelectTests : IDisposable, IClassFixture<SharedParameterSetting>
     {
         private const string Selector = "CAD_Connection_UI_x64.exe";

@@ -22,6 +22,7 @@ namespace Security.Tests
         public void Dispose() { }
     }
 
+    [Collection("Host picks")]
     public class RevitCommonUtilsTests : IClassFixture<SharedParameterSetting>
     {
         [Fact]

@@ -3,6 +3,13 @@ using Autodesk.Revit.DB;
 
 namespace Security.Tests
 {
+    /// <summary>
+    /// Tests that queue the user's picks (the host's shared pick queues) or answer the process's
+    /// message boxes run alone.
+    /// </summary>
+    [Xunit.CollectionDefinition("Host picks", DisableParallelization = true)]
+    public class HostPicksCollection { }
+
     /// <summary>Builds stand-in documents for the tests, as the host's loaded families would be.</summary>
     internal static class StandInDocument
     {

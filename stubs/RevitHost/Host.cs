@@ -152,6 +152,13 @@ namespace RevitHost
             RevitApplication application = uiApplication.Application;
             Document document = path == null ? application.NewProjectDocument(string.Empty) : application.OpenDocumentFile(path);
             uiApplication.Activate(document);
+            // An opened project is shown in a view: its first floor plan, or its first view.
+            if (document.ActiveView == null)
+            {
+                var views = new FilteredElementCollector(document).OfClass(typeof(View)).Cast<View>().ToList();
+                View shown = views.FirstOrDefault(v => v.ViewType == ViewType.FloorPlan) ?? views.FirstOrDefault();
+                if (shown != null) uiApplication.ActiveUIDocument.ActiveView = shown;
+            }
             output.WriteLine("Document \"" + document.Title + "\"");
             return document;
         }

@@ -122,6 +122,9 @@ namespace Autodesk.Revit.DB
             if (Category?.Id.IntegerValue == (int)BuiltInCategory.OST_GenericAnnotation)
                 Seed(BuiltInParameter.TEXT_ROTATION_ANGLE, StorageType.Double, 0.0);
             foreach (Connector c in symbol.ConnectorTemplates) MEPModel.ConnectorManager.list.Add(c.Template(this));
+            // Air terminals and duct components carry their air flow.
+            if (MEPModel.ConnectorManager.list.Any(c => c.Domain == Domain.DomainHvac))
+                Seed(BuiltInParameter.RBS_DUCT_FLOW_PARAM, StorageType.Double, 0.0);
             // The instance parameters of the family, with the values of the type.
             foreach (Parameter p in symbol.InstanceParameters)
                 if (!parameterList.Any(q => DefinitionBindingMap.Same(q.Definition, p.Definition)))

@@ -41,9 +41,9 @@ namespace Welvidor.RevitCommonUtils
                     transaction.Start();
                     familyDoc.OwnerFamily.FamilyCategory = Category.GetCategory(familyDoc, (BuiltInCategory)productFamily.rfaCategory);
                     if (familyDoc.FamilyManager.CurrentType != null)
-                        familyDoc.FamilyManager.RenameCurrentType(productFamily.product.name);
+                        familyDoc.FamilyManager.RenameCurrentType(productFamily.product.id);
                     else
-                        familyDoc.FamilyManager.NewType(productFamily.product.name);
+                        familyDoc.FamilyManager.NewType(productFamily.product.id);
                     if (!buildGeometry(familyDoc, productFamily) || !addConnectors(familyDoc, productFamily))
                     {
                         transaction.RollBack();
@@ -66,7 +66,7 @@ namespace Welvidor.RevitCommonUtils
                 string name = String.IsNullOrEmpty(productFamily.familyName) ? productFamily.productId : productFamily.familyName;
                 familyDoc.SaveAs(Path.Combine(folder, name + ".rfa"));
                 Family family = familyDoc.LoadFamily(m_project, new Welvidor.SymbolUtils.AutomaticFamilyLoadOptions());
-                FamilySymbol symbol = family.Symbols().FirstOrDefault(s => s.Name == productFamily.product.name) ?? family.LookupSymbol();
+                FamilySymbol symbol = family.Symbols().FirstOrDefault(s => s.Name == productFamily.product.id) ?? family.LookupSymbol();
                 using (Transaction transaction = new Transaction(m_project, "Product symbol"))
                 {
                     transaction.Start();

@@ -138,14 +138,14 @@ namespace Welvidor.RevitCommonUtils
             return rotate(instance, rotation);
         }
 
-        /// <summary>Turns the connector's owner about the vertical so that the connector faces the target connector.</summary>
+        /// <summary>Turns the target connector's owner about the vertical so that the target faces the connector (a component put on a unit's connection).</summary>
         public static bool rotateInstance(Document document, Connector connector, Connector target)
         {
-            FamilyInstance owner = connector.Owner as FamilyInstance;
-            if (owner == null || target == null)
+            FamilyInstance owner = target?.Owner as FamilyInstance;
+            if (owner == null || connector == null)
                 return false;
-            XYZ current = horizontal(connector.CoordinateSystem.BasisZ);
-            XYZ wanted = horizontal(target.CoordinateSystem.BasisZ.Negate());
+            XYZ current = horizontal(target.CoordinateSystem.BasisZ);
+            XYZ wanted = horizontal(connector.CoordinateSystem.BasisZ.Negate());
             if (current == null || wanted == null)
                 return true;
             double angle = current.AngleOnPlaneTo(wanted, XYZ.BasisZ);
