@@ -2,7 +2,7 @@
 // part and no more. It reads an add-in manifest, loads the assembly, starts the add-in's
 // applications and prints the ribbon they built, runs the named commands on a document (picks
 // answered from the command line, raised external events run when idle), prints the document's
-// families, types, instances and parameters, and shuts the applications down.
+// families, types, instances and parameters, ducts, pipes and systems, and shuts the applications down.
 //
 //   mono RevitHost.exe MANIFEST.addin [--open FILE] [--pick ELEMENTID]... [--point X,Y,Z]...
 //        [--journal KEY=VALUE]... [COMMAND]...
@@ -197,7 +197,7 @@ namespace RevitHost
             return result;
         }
 
-        /// <summary>Each family with its types, each type with its instances, all with their parameters.</summary>
+        /// <summary>Each family with its types, each type with its instances, all with their parameters; the ducts and pipes with their ends and what these connect to; the systems with their elements.</summary>
         public void PrintDocument(Document document)
         {
             var symbols = new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
@@ -218,6 +218,11 @@ namespace RevitHost
                     }
                 }
             }
+            foreach (MEPCurve curve in new FilteredElementCollector(document).OfClass(typeof(MEPCurve)).Cast<MEPCurve>())
+                output.WriteLine(curve.GetType().Name + " " + curve.Id + " " + string.Join(" - ", curve.ConnectorManager.Connectors.Cast<Connector>()
+                    .Select(c => c.Origin + string.Concat(c.AllRefs.Cast<Connector>().Where(r => r.Owner.Id != curve.Id).Select(r => " to " + r.Owner.Id)))));
+            foreach (MEPSystem system in new FilteredElementCollector(document).OfClass(typeof(MEPSystem)).Cast<MEPSystem>())
+                output.WriteLine("System " + system.Id + " \"" + system.Name + "\": " + string.Join(", ", system.Elements.Cast<Element>().Select(e => e.Id)));
         }
 
         private void PrintParameters(Element element, string indent)
