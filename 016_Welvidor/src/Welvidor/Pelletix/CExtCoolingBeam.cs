@@ -14,6 +14,26 @@ namespace Welvidor.Pelletix
         UIDocument m_uiDoc;
         Autodesk.Revit.ApplicationServices.Application m_app;
 
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            try
+            {
+                initCommand(commandData);
+
+                if (!runCommand())
+                    return Result.Failed;
+                return Result.Succeeded;
+            }
+            catch (System.Exception E)
+            {
+                // The user sees the generic message; the details go to the Revit journal.
+                message = "An unexpected error occurred during the command execution.\nPlease contact the provider for assistance.";
+                string Separator = "\n\r";
+                commandData.Application.Application.WriteJournalComment(Separator + "PelleTix Revit Plugin" + " exception:" + Separator + E.GetType().Namespace + "::" + E.GetType().Name + Separator + E.Message + Separator + E.StackTrace, true);
+                return Result.Failed;
+            }
+        }
+
         void initCommand(ExternalCommandData commandData)
         {
             m_uiDoc = commandData.Application.ActiveUIDocument;

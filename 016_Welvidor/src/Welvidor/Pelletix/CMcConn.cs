@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Net;
 using System.Security.Cryptography;
+using System.Xml.Linq;
 
 using Microsoft.Win32;
 
@@ -382,6 +383,176 @@ namespace Welvidor.Pelletix
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// Builds the family of the selected beam from the product database, lets the user place
+        /// its instances and writes the selected flow, power and pressure values on each of them.
+        /// Cancelling the placement is not a failure.
+        /// </summary>
+        public bool createAndInstallFamily(UIDocument uiDoc, Autodesk.Revit.ApplicationServices.Application app)
+        {
+            Stream xmlStream = new MemoryStream();
+            FamilySymbol symbol = null;
+            List<Element> instances = null;
+            CXmlParser xmlParser = null;
+            string productCode, productId;
+            double flow, coolingPower, heatingPower, coolingPressureDrop, heatingPressureDrop, coolingFlow, heatingFlow;
+
+            flow = coolingPower = heatingPower = coolingPressureDrop = heatingPressureDrop = coolingFlow = heatingFlow = 0.0;
+            if (!createXmlForFamilyCreator(ref xmlStream, ref flow, ref coolingPower, ref heatingPower,
+                                           ref coolingPressureDrop, ref heatingPressureDrop, ref coolingFlow, ref heatingFlow))
+                return false;
+
+            using (CPluginFamilyCreator familyCreator = new CPluginFamilyCreator(app, uiDoc.Document, xmlStream))
+            {
+                symbol = familyCreator.CreateFamily();
+            }
+            if (symbol == null)
+            {
+                MessageBox.Show("Family creation failed.", "PelleTix Revit Plugin", MessageBoxButtons.OK);
+                return false;
+            }
+
+            instances = new CInstanceCreator(app, uiDoc, symbol).placeInstances();
+            if (instances.Count == 0)
+                return true;
+
+            using (Transaction transaction = new Transaction(uiDoc.Document, "Set instance parameters"))
+            {
+                transaction.Start();
+                foreach (Element instance in instances)
+                {
+                    // A value the selector left out (0) is not written; a parameter the family
+                    // lacks is skipped.
+                    using (CElementParameters elParams = new CElementParameters(instance))
+                    {
+                        if (flow > 0.0)
+                            elParams.setValue(BuiltInParameter.RBS_DUCT_FLOW_PARAM, flow, DisplayUnitType.DUT_LITERS_PER_SECOND);
+                        if (coolingPower > 0.0)
+                            elParams.setValue(CSharedParamId.COOLING_LOAD, coolingPower, DisplayUnitType.DUT_WATTS);
+                        if (heatingPower > 0.0)
+                            elParams.setValue(CSharedParamId.HEATING_LOAD, heatingPower, DisplayUnitType.DUT_WATTS);
+                        if (coolingFlow > 0.0)
+                            elParams.setValue(CSharedParamId.COOLING_FLOW, coolingFlow, DisplayUnitType.DUT_LITERS_PER_SECOND);
+                        if (heatingFlow > 0.0)
+                            elParams.setValue(CSharedParamId.HEATING_FLOW, heatingFlow, DisplayUnitType.DUT_LITERS_PER_SECOND);
+                        // One water pressure drop feeds both the total and the differential
+                        // pressure parameters.
+                        if (coolingPressureDrop > 0.0)
+                        {
+                            elParams.setValue(CSharedParamId.COOLING_TOTAL_PRESSURE, coolingPressureDrop, DisplayUnitType.DUT_PASCALS);
+                            elParams.setValue(CSharedParamId.COOLING_DIFFERENTIAL_PRESSURE, coolingPressureDrop, DisplayUnitType.DUT_PASCALS);
+                        }
+                        if (heatingPressureDrop > 0.0)
+                        {
+                            elParams.setValue(CSharedParamId.HEATING_TOTAL_PRESSURE, heatingPressureDrop, DisplayUnitType.DUT_PASCALS);
+                            elParams.setValue(CSharedParamId.HEATING_DIFFERENTIAL_PRESSURE, heatingPressureDrop, DisplayUnitType.DUT_PASCALS);
+                        }
+                    }
+                }
+                transaction.Commit();
+            }
+
+            // One insert record per placed beam: the product and its selected variant.
+            productCode = productId = string.Empty;
+            using (xmlParser = new CXmlParser())
+            {
+                if (xmlParser.openXmlForRead(m_resultXmlFilePath))
+                {
+                    xmlParser.queryStringValue("//family/ProductCode", ref productCode);
+                    xmlParser.queryStringValue("//family/variant[@selected='1']/ProductID", ref productId);
+                }
+            }
+            foreach (Element instance in instances)
+                m_pluginStats.addInsertStats(uiDoc, productCode, productId);
+
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the product database (the library's text form, read by QpdUtils.openQb) of the
+        /// selected variant to m_qpdFilePath: the beam a box of its length, width and height, the
+        /// supply air spigot on top, the cooling water connections at one end (and the heating
+        /// ones when it heats), its product code as its parameter. Class, ProductID and the
+        /// dimensions are required.
+        /// </summary>
+        public bool createQpdFromResultXml()
+        {
+            CXmlParser xmlParser = null;
+            string partClass, productId, productCode;
+            double length, width, height, ductSize, pipeSize;
+            XElement connectors;
+
+            partClass = productId = productCode = null;
+            length = width = height = ductSize = pipeSize = 0.0;
+            using (xmlParser = new CXmlParser())
+            {
+                if (!xmlParser.openXmlForRead(m_resultXmlFilePath))
+                {
+                    MessageBox.Show("Can't open XML document:\n" + xmlParser.errorDesc(), "PelleTix Revit Plugin", MessageBoxButtons.OK);
+                    return false;
+                }
+
+                if (!xmlParser.queryStringValue("//family/Class", ref partClass) ||
+                    !xmlParser.queryStringValue("//family/variant[@selected='1']/ProductID", ref productId) ||
+                    !xmlParser.queryDoubleValue("//family/variant[@selected='1']/Length", ref length) ||
+                    !xmlParser.queryDoubleValue("//family/variant[@selected='1']/Width", ref width) ||
+                    !xmlParser.queryDoubleValue("//family/variant[@selected='1']/Height", ref height) ||
+                    !xmlParser.queryDoubleValue("//family/variant[@selected='1']/DuctD", ref ductSize) ||
+                    !xmlParser.queryDoubleValue("//family/variant[@selected='1']/PipeD", ref pipeSize))
+                {
+                    MessageBox.Show("Product dimensions missing from XML file", "PelleTix Revit Plugin", MessageBoxButtons.OK);
+                    return false;
+                }
+
+                productCode = productId;
+                xmlParser.queryStringValue("//family/ProductCode", ref productCode);
+
+                connectors = new XElement("Connectors",
+                    qpdConnector(1, "Hvac", "SupplyAir", ductSize, length / 2, 0, height, "0,0,1"),
+                    qpdConnector(2, "Piping", "SupplyHydronic", pipeSize, 0, -width / 4, height / 2, "-1,0,0"),
+                    qpdConnector(3, "Piping", "ReturnHydronic", pipeSize, 0, -width / 8, height / 2, "-1,0,0"));
+                if (xmlParser.navigatorToElement("//family/variant[@selected='1']/HnPh") != null)
+                {
+                    connectors.Add(qpdConnector(4, "Piping", "SupplyHydronic", pipeSize, 0, width / 8, height / 2, "-1,0,0"));
+                    connectors.Add(qpdConnector(5, "Piping", "ReturnHydronic", pipeSize, 0, width / 4, height / 2, "-1,0,0"));
+                }
+            }
+
+            try
+            {
+                new XElement("ProductDatabase",
+                    new XElement("Product",
+                        new XAttribute("class", ((CQpd.partClassId)QpdUtils.partClassNameToId(partClass)).ToString()),
+                        new XAttribute("id", productId),
+                        new XElement("DuctSize", new XAttribute("width", StaticUtils.DoubleToString(ductSize)), new XAttribute("height", "0")),
+                        new XElement("Dimensions", new XAttribute("width", StaticUtils.DoubleToString(width)), new XAttribute("height", StaticUtils.DoubleToString(height)),
+                            new XAttribute("length", StaticUtils.DoubleToString(length))),
+                        new XElement("Geometry",
+                            new XElement("QMDBox", new XAttribute("id", "10"), new XAttribute("Normal", "0,0,1"), new XAttribute("ExclutionThikness", StaticUtils.DoubleToString(height)),
+                                new XAttribute("ProfilePointArray", qpdPoints(0, -width / 2, 0) + ";" + qpdPoints(length, -width / 2, 0) + ";" + qpdPoints(length, width / 2, 0) + ";" + qpdPoints(0, width / 2, 0)))),
+                        connectors,
+                        new XElement("Parameters", new XElement("Parameter", new XAttribute("name", "ProductCode"), productCode)))).Save(m_qpdFilePath);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Can't create product database:\n" + ex.Message, "PelleTix Revit Plugin", MessageBoxButtons.OK);
+                return false;
+            }
+            return true;
+        }
+
+        static string qpdPoints(double x, double y, double z)
+        {
+            return StaticUtils.DoubleToString(x) + "," + StaticUtils.DoubleToString(y) + "," + StaticUtils.DoubleToString(z);
+        }
+
+        static XElement qpdConnector(int id, string domain, string system, double diameter, double x, double y, double z, string direction)
+        {
+            return new XElement("Connector", new XAttribute("id", id), new XAttribute("domain", domain), new XAttribute("system", system),
+                new XAttribute("shape", "Round"), new XAttribute("diameter", StaticUtils.DoubleToString(diameter)),
+                new XAttribute("origin", qpdPoints(x, y, z)), new XAttribute("direction", direction));
         }
 
         public string sessionID()
