@@ -1,15 +1,16 @@
 #!/bin/bash
 # Starts the PelleTix add-in (016) in the host stand-in and runs its command "Cooling beam":
-# starts the server replacement (stubs/Servers) on PORT (default 8416), writes the settings the
-# add-in, its library, its updater and the statistics client read (registry, pointed at that server; the
-# installed plug-in recorded as version 1.0.0.0), builds what is missing, and runs RevitHost.
+# starts the server replacement (stubs/Servers) on PELLETIX_PORT (default 8416), writes the
+# settings the add-in, its library, its updater and the statistics client read (registry, pointed
+# at that server; the installed plug-in recorded as version 1.0.0.0), builds what is missing, and
+# runs RevitHost.
 #   stubs/start/pelletix.sh [RevitHost options, e.g. --point 10,5,0]
 # The selector stand-in asks for the beam on standard input; PELLETIX_PICK=PRODUCTID answers for it.
 set -e
 cd "$(dirname "$0")/../.."
 BuildRoot=${BuildRoot:-$PWD/}
 export BuildRoot
-PORT=${PORT:-8416}
+PORT=${PELLETIX_PORT:-8416}
 BIN=${BuildRoot}bin
 SERVER=http://127.0.0.1:$PORT
 
