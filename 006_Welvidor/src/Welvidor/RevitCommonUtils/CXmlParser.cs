@@ -38,27 +38,21 @@ namespace Welvidor.RevitCommonUtils
 
         public bool openXmlForRead(string filePath)
         {
-            try
-            {
-                var document = new XmlDocument();
-                document.Load(filePath);
-                m_document = document;
-                moveToRoot();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                return fail(ex);
-            }
+            return openXml(document => document.Load(filePath));
         }
 
         /// <summary>Reads the document from the stream's current position.</summary>
         public bool openXmlForRead(Stream stream)
         {
+            return openXml(document => document.Load(stream));
+        }
+
+        private bool openXml(Action<XmlDocument> load)
+        {
             try
             {
                 var document = new XmlDocument();
-                document.Load(stream);
+                load(document);
                 m_document = document;
                 moveToRoot();
                 return true;
