@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -32,15 +31,14 @@ namespace Security.Tests
         private const string Caption = "Braritec Revit Plugin 2017.5.1";
         private static readonly string tempRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Braritec", "Braritec Revit Plugin", "temp");
         private readonly string folder = Path.Combine(Path.GetTempPath(), "braritec-" + Guid.NewGuid().ToString("N"));
-        private readonly object savedStats = Registry.GetValue(Stats.SettingsKey, "Test", null);
+        private readonly RegistrySettings settings = new RegistrySettings();
 
         public BraritecTests() => Directory.CreateDirectory(folder);
 
         public void Dispose()
         {
             Directory.Delete(folder, true);
-            if (savedStats != null) Registry.SetValue(Stats.SettingsKey, "Test", savedStats);
-            else using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BelviLix\PluginStatistics", true)) key?.DeleteValue("Test", false);
+            settings.Dispose();
         }
 
         private static string Sample([CallerFilePath] string here = "") =>
@@ -112,15 +110,6 @@ namespace Security.Tests
             finally { Application.Idle -= idle; }
         }
 
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int p = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return p;
-        }
-
         [Fact]
         public void TheApplicationAddsTheImportButton()
         {
@@ -145,8 +134,8 @@ namespace Security.Tests
         {
             UIApplication ui = Host(out Document doc);
             var messages = new List<string>();
-            int port = FreePort();
-            Registry.SetValue(Stats.SettingsKey, "Test", "http://127.0.0.1:" + port + "/stats/");
+            int port = Ports.Free();
+            settings.Set(Stats.SettingsKey, "Test", "http://127.0.0.1:" + port + "/stats/");
             XElement[] kept;
             using (var server = new Servers.Server(port))
             {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -31,20 +30,17 @@ namespace Security.Tests
     public class CasaTests : IDisposable
     {
         private const string SettingsKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Zenrilix\Casa Revit Plugin\General\Settings";
-        private static readonly string[] settings = { "ConfiguratorUrl", "ConfiguratorResponseUrl", "ConfiguratorDatabaseUrl" };
-        private readonly int port = FreePort();
-        private readonly Dictionary<string, object> saved = new Dictionary<string, object>();
+        private readonly int port = Ports.Free();
+        private readonly RegistrySettings settings = new RegistrySettings();
         private readonly string url;
 
         public CasaTests()
         {
             url = "http://127.0.0.1:" + port;
-            foreach (string name in settings) saved[name] = Registry.GetValue(SettingsKey, name, null);
-            saved["Prod"] = Registry.GetValue(Stats.SettingsKey, "Prod", null);
-            Registry.SetValue(SettingsKey, "ConfiguratorUrl", url + "/casa/");
-            Registry.SetValue(SettingsKey, "ConfiguratorResponseUrl", url + "/casa/resp/");
-            Registry.SetValue(SettingsKey, "ConfiguratorDatabaseUrl", url + "/casa/db/");
-            Registry.SetValue(Stats.SettingsKey, "Prod", url + "/stats/");
+            settings.Set(SettingsKey, "ConfiguratorUrl", url + "/casa/");
+            settings.Set(SettingsKey, "ConfiguratorResponseUrl", url + "/casa/resp/");
+            settings.Set(SettingsKey, "ConfiguratorDatabaseUrl", url + "/casa/db/");
+            settings.Set(Stats.SettingsKey, "Prod", url + "/stats/");
             // The add-in reads the dictionary and the templates beside itself; the test runner may
             // load it from a shadow copy of the build folder.
             Assembly addIn = typeof(CMcConn).Assembly;
@@ -55,30 +51,7 @@ namespace Security.Tests
                     File.Copy(file, Path.Combine(beside, file.Substring(built.Length + 1)));
         }
 
-        public void Dispose()
-        {
-            foreach (var value in saved)
-            {
-                string key = value.Key == "Prod" ? Stats.SettingsKey : SettingsKey;
-                if (value.Value != null) Registry.SetValue(key, value.Key, value.Value);
-                else DeleteValue(key, value.Key);
-            }
-        }
-
-        private static void DeleteValue(string key, string name)
-        {
-            using (RegistryKey k = Registry.LocalMachine.OpenSubKey(key.Substring("HKEY_LOCAL_MACHINE\\".Length), true))
-                k?.DeleteValue(name, false);
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int p = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return p;
-        }
+        public void Dispose() => settings.Dispose();
 
         private static T Field<T>(CMcConn conn, string name) =>
             (T)typeof(CMcConn).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(conn);
@@ -204,7 +177,7 @@ namespace Security.Tests
         [Fact]
         public void WithoutItsRegistrySettingsTheCommandFails()
         {
-            DeleteValue(SettingsKey, "ConfiguratorDatabaseUrl");
+            settings.Set(SettingsKey, "ConfiguratorDatabaseUrl", null);
             var uiApplication = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
             uiApplication.Activate(uiApplication.Application.NewProjectDocument(string.Empty));
             string message = string.Empty;

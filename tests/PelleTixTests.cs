@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -30,52 +29,29 @@ namespace Security.Tests
         private const string GuidKey = @"HKEY_LOCAL_MACHINE\Software\Welvidor Oy\Plugins\ForRevit\Quavevel Woods";
         private const string UpdaterKey = @"HKEY_LOCAL_MACHINE\Software\Welvidor Oy\Plugins\Updater";
         private const string CurrentGuid = "{2F6C1B7E-4A8D-4C39-9E15-7B0D3A6F2C81}";
-        private readonly Dictionary<Tuple<string, string>, object> saved = new Dictionary<Tuple<string, string>, object>();
+        private readonly RegistrySettings settings = new RegistrySettings();
         private readonly Server server;
         private readonly string url;
 
         public PelleTixTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = Ports.Free();
             url = "http://127.0.0.1:" + port;
             server = new Server(port);
             server.Start();
-            Set(SettingsKey, "SelectConfiguratorURL", url + "/pelletix/");
-            Set(SettingsKey, "SelectConfiguratorResponseURL", url + "/pelletix/api/GetSessionProductXml/");
-            Set(SettingsKey, "DXF_FileURL", null);
-            Set(GuidKey, "CurrentGuid", CurrentGuid);
-            Set(UpdaterKey, "UpdateServerURL", url + "/updates/");
-            Set(Stats.SettingsKey, "Live", url + "/stats/");
-        }
-
-        private void Set(string key, string name, string value)
-        {
-            var id = Tuple.Create(key, name);
-            if (!saved.ContainsKey(id)) saved[id] = Registry.GetValue(key, name, null);
-            Write(key, name, value);
-        }
-
-        /// <summary>Writes (null: deletes) the value and saves it at once, for the programs the add-in starts.</summary>
-        private static void Write(string key, string name, object value)
-        {
-            RegistryKey hive = key.StartsWith("HKEY_CURRENT_USER") ? Registry.CurrentUser : Registry.LocalMachine;
-            using (RegistryKey k = hive.CreateSubKey(key.Substring(key.IndexOf('\\') + 1)))
-            {
-                if (value != null) k.SetValue(name, value);
-                else k.DeleteValue(name, false);
-                k.Flush();
-            }
+            settings.Set(SettingsKey, "SelectConfiguratorURL", url + "/pelletix/");
+            settings.Set(SettingsKey, "SelectConfiguratorResponseURL", url + "/pelletix/api/GetSessionProductXml/");
+            settings.Set(SettingsKey, "DXF_FileURL", null);
+            settings.Set(GuidKey, "CurrentGuid", CurrentGuid);
+            settings.Set(UpdaterKey, "UpdateServerURL", url + "/updates/");
+            settings.Set(Stats.SettingsKey, "Live", url + "/stats/");
         }
 
         public void Dispose()
         {
             server.Dispose();
             Environment.SetEnvironmentVariable("PELLETIX_PICK", null);
-            foreach (var value in saved)
-                Write(value.Key.Item1, value.Key.Item2, value.Value);
+            settings.Dispose();
         }
 
         /// <summary>
@@ -183,7 +159,7 @@ namespace Security.Tests
         [Fact]
         public void TheZippedAnswerIsUnpackedAndABeamWithoutHeatingGetsNoHeatingSide()
         {
-            Set(SettingsKey, "SelectConfiguratorResponseURL", url + "/pelletix/api/GetSessionProductXMLZIP/");
+            settings.Set(SettingsKey, "SelectConfiguratorResponseURL", url + "/pelletix/api/GetSessionProductXMLZIP/");
             UIApplication uiApplication = NewProject();
             Autodesk.Revit.UI.Selection.Selection.PendingPoints.Clear();
             Autodesk.Revit.UI.Selection.Selection.PendingPoints.Enqueue(new XYZ(3, 4, 0));
@@ -225,7 +201,7 @@ namespace Security.Tests
         [Fact]
         public void AnOutOfDatePluginIsStoppedByTheUpdateGate()
         {
-            Set(GuidKey, "CurrentGuid", "{9A3E5D20-1C7B-4F64-8B2A-5E9C0D4F7A13}");
+            settings.Set(GuidKey, "CurrentGuid", "{9A3E5D20-1C7B-4F64-8B2A-5E9C0D4F7A13}");
             Environment.SetEnvironmentVariable("PELLETIX_PICK", "PTX-HALO-600-1200");
             UIApplication uiApplication = NewProject();
             string message = null;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -28,8 +27,8 @@ namespace Security.Tests
         private const string Selector = "CAD_Connection_UI_x64.exe";
         private const string SettingsKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Zenrilix\ProSelect\General\Settings";
         private static readonly string[] SettingNames = { "ConfiguratorWebServiceServer", "ConfiguratorWebServicePath", "ConfiguratorUrl", "ConfiguratorResponseUrl" };
-        private readonly object[] saved = SettingNames.Select(n => Registry.GetValue(SettingsKey, n, null)).ToArray();
-        private readonly int port = FreePort();
+        private readonly RegistrySettings settings = new RegistrySettings();
+        private readonly int port = Ports.Free();
         private readonly Server server;
         private readonly MessageBoxCloser messages = new MessageBoxCloser();
 
@@ -38,7 +37,7 @@ namespace Security.Tests
             string url = "http://127.0.0.1:" + port;
             string[] values = { "127.0.0.1:" + port, "/proselect/XMLConnection.asmx/GetVersionString", url + "/proselect/select", url + "/proselect/out/" };
             for (int i = 0; i < values.Length; i++)
-                Registry.SetValue(SettingsKey, SettingNames[i], values[i]);
+                settings.Set(SettingsKey, SettingNames[i], values[i]);
             server = new Server(port);
             server.Start();
             // The selector ships beside the add-in; the test runner may load the add-in from a
@@ -54,17 +53,7 @@ namespace Security.Tests
         {
             messages.Dispose();
             server.Dispose();
-            for (int i = 0; i < SettingNames.Length; i++)
-                if (saved[i] != null) Registry.SetValue(SettingsKey, SettingNames[i], saved[i]);
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int p = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return p;
+            settings.Dispose();
         }
 
         /// <summary>Runs the selector stand-in as the beam command does, the user choosing as given.</summary>

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Xml.Linq;
 using Autodesk.Revit.UI;
@@ -53,14 +52,10 @@ namespace Security.Tests
         [Fact]
         public void RecordsOfACommandReachTheServerWhenRevitShutsTheAddInDown()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            object saved = Registry.GetValue(Stats.SettingsKey, "PluginStats", null);
-            Registry.SetValue(Stats.SettingsKey, "PluginStats", "http://127.0.0.1:" + port + "/stats/");
-            try
+            int port = Ports.Free();
+            using (var settings = new RegistrySettings())
             {
+                settings.Set(Stats.SettingsKey, "PluginStats", "http://127.0.0.1:" + port + "/stats/");
                 using (var server = new Server(port))
                 {
                     server.Start();
@@ -79,11 +74,6 @@ namespace Security.Tests
                         Assert.Equal("AHU-1", (string)record.Element("ProductCode"));
                     }
                 }
-            }
-            finally
-            {
-                if (saved != null) Registry.SetValue(Stats.SettingsKey, "PluginStats", saved);
-                else using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BelviLix\PluginStatistics", true)) key.DeleteValue("PluginStats");
             }
         }
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -30,42 +29,24 @@ namespace Security.Tests
     public class SolribexTests : IDisposable
     {
         private const string SettingsKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Solribex\ExSelect\Any Version\General";
-        private static readonly string[] settings = { "ServerRootURL", "StartPage", "TempFolder" };
-        private readonly object savedStats = Registry.GetValue(Stats.SettingsKey, "Furesoe", null);
-        private readonly int port = FreePort();
-        private readonly Dictionary<string, object> saved = new Dictionary<string, object>();
+        private readonly int port = Ports.Free();
+        private readonly RegistrySettings settings = new RegistrySettings();
         private readonly string url;
         private readonly List<string> files = new List<string>();
 
         public SolribexTests()
         {
             url = "http://127.0.0.1:" + port + "/";
-            foreach (string name in settings) saved[name] = Registry.GetValue(SettingsKey, name, null);
-            Registry.SetValue(SettingsKey, "ServerRootURL", url);
-            Registry.SetValue(SettingsKey, "StartPage", "exselect/start");
-            Registry.SetValue(SettingsKey, "TempFolder", "exselect/tmp/");
-            Registry.SetValue(Stats.SettingsKey, "Furesoe", url + "stats/");
+            settings.Set(SettingsKey, "ServerRootURL", url);
+            settings.Set(SettingsKey, "StartPage", "exselect/start");
+            settings.Set(SettingsKey, "TempFolder", "exselect/tmp/");
+            settings.Set(Stats.SettingsKey, "Furesoe", url + "stats/");
         }
 
         public void Dispose()
         {
-            foreach (var value in saved)
-            {
-                if (value.Value != null) Registry.SetValue(SettingsKey, value.Key, value.Value);
-                else using (RegistryKey k = Registry.LocalMachine.OpenSubKey(SettingsKey.Substring("HKEY_LOCAL_MACHINE\\".Length), true)) k?.DeleteValue(value.Key, false);
-            }
-            if (savedStats != null) Registry.SetValue(Stats.SettingsKey, "Furesoe", savedStats);
-            else using (RegistryKey k = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BelviLix\PluginStatistics", true)) k?.DeleteValue("Furesoe", false);
+            settings.Dispose();
             foreach (string file in files) File.Delete(file);
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int p = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return p;
         }
 
         private static T Field<T>(object owner, string name) =>

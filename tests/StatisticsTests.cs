@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Xml.Linq;
 using BelviLixPluginStatistics;
 using Microsoft.Win32;
@@ -15,25 +14,12 @@ namespace Security.Tests
     /// <summary>The statistics client against the server replacement, its address set as an add-in's start would set it.</summary>
     public class StatisticsTests : IDisposable
     {
-        private readonly int port = FreePort();
-        private readonly object saved = Registry.GetValue(Stats.SettingsKey, "Test", null);
+        private readonly int port = Ports.Free();
+        private readonly RegistrySettings settings = new RegistrySettings();
 
-        public StatisticsTests() => Registry.SetValue(Stats.SettingsKey, "Test", "http://127.0.0.1:" + port + "/stats/");
+        public StatisticsTests() => settings.Set(Stats.SettingsKey, "Test", "http://127.0.0.1:" + port + "/stats/");
 
-        public void Dispose()
-        {
-            if (saved != null) Registry.SetValue(Stats.SettingsKey, "Test", saved);
-            else using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BelviLix\PluginStatistics", true)) key.DeleteValue("Test");
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int p = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return p;
-        }
+        public void Dispose() => settings.Dispose();
 
         private XElement[] Listed(string table)
         {

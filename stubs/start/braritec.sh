@@ -11,16 +11,14 @@
 # Environment: BuildRoot (build folder, default: the repository), BRARITEC_PORT (default 8097).
 set -euo pipefail
 cd "$(dirname "$0")/../.."
-out="${BuildRoot:-$PWD/}"
+source stubs/start/common.sh
 port="${BRARITEC_PORT:-8097}"
 url="http://127.0.0.1:$port"
 log="${TMPDIR:-/tmp}/braritec-server.log"
 
 command -v xdotool >/dev/null || { apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q --no-install-recommends xdotool; } >&2
-build() { [ -f "${out}bin/$2" ] || dotnet build -v q "$1" >&2; }
 build 017_WelvidorBraritec/Welvidor.Braritec.csproj Welvidor.Braritec/Welvidor.Braritec.dll
 build stubs/RevitHost/RevitHost.csproj RevitHost/RevitHost.exe
-build stubs/Servers/Servers.csproj Servers/Servers.exe
 
 zip="${1:-}"
 if [ -z "$zip" ]; then
@@ -32,10 +30,8 @@ zip="$(cd "$(dirname "$zip")" && pwd)/$(basename "$zip")"
 open=()
 [ -n "${2:-}" ] && open=(--open "$2")
 
-mono "${out}bin/Servers/Servers.exe" "$port" > "$log" 2>&1 &
-server=$!
+start_server "$port" "$log"
 trap 'echo "--- statistics kept:"; curl -s "$url/stats/insert" || true; echo; kill $server 2>/dev/null' EXIT
-for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null && break; sleep 0.1; done
 
 csharp -e "
 Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Welvidor\\RevitCommonUtils\", \"SharedParameterFile\", \"${out}bin/Welvidor.Braritec/SharedParameters.txt\");

@@ -5,20 +5,16 @@
 # Environment: BuildRoot (build folder, default: the repository), CASA_PORT (default 8093).
 set -euo pipefail
 cd "$(dirname "$0")/../.."
-out="${BuildRoot:-$PWD/}"
+source stubs/start/common.sh
 port="${CASA_PORT:-8093}"
 url="http://127.0.0.1:$port"
 log="${TMPDIR:-/tmp}/casa-server.log"
 
-build() { [ -f "${out}bin/$2" ] || dotnet build -v q "$1" >&2; }
 build 003_Welvidor/Casa.csproj Casa/Casa.dll
 build stubs/RevitHost/RevitHost.csproj RevitHost/RevitHost.exe
-build stubs/Servers/Servers.csproj Servers/Servers.exe
 
-mono "${out}bin/Servers/Servers.exe" "$port" > "$log" 2>&1 &
-server=$!
+start_server "$port" "$log"
 trap 'kill $server 2>/dev/null; echo "--- server:"; cat "$log"' EXIT
-for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null && break; sleep 0.1; done
 
 csharp -e "
 Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Welvidor\\RevitCommonUtils\", \"SharedParameterFile\", \"${out}bin/Casa/SharedParameters.txt\");

@@ -8,21 +8,17 @@
 # The selector stand-in asks for the beam on standard input; PELLETIX_PICK=PRODUCTID answers for it.
 set -e
 cd "$(dirname "$0")/../.."
-BuildRoot=${BuildRoot:-$PWD/}
-export BuildRoot
+source stubs/start/common.sh
+export BuildRoot="$out"
 PORT=${PELLETIX_PORT:-8416}
-BIN=${BuildRoot}bin
+BIN=${out}bin
 SERVER=http://127.0.0.1:$PORT
 
-for p in 016_Welvidor/PelleTix.csproj stubs/Servers/Servers.csproj stubs/RevitHost/RevitHost.csproj; do
-  name=$(basename $p .csproj)
-  [ -f $BIN/$name/$([ $name = PelleTix ] && echo PelleTix.dll || echo $name.exe) ] || dotnet build -nologo -v q $p >&2
-done
+build 016_Welvidor/PelleTix.csproj PelleTix/PelleTix.dll
+build stubs/RevitHost/RevitHost.csproj RevitHost/RevitHost.exe
 
-mono $BIN/Servers/Servers.exe $PORT > ${BuildRoot}pelletix-server.log 2>&1 &
-server=$!
-trap 'kill $server 2>/dev/null; echo "--- server:"; cat ${BuildRoot}pelletix-server.log' EXIT
-for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/$PORT) 2>/dev/null && break; sleep 0.1; done
+start_server $PORT ${out}pelletix-server.log
+trap 'kill $server 2>/dev/null; echo "--- server:"; cat ${out}pelletix-server.log' EXIT
 
 csharp -e "
 Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Quavevel Woods Group\\Quavevel Woods Revit plugin\\General\\Settings\", \"SelectConfiguratorURL\", \"$SERVER/pelletix/\");

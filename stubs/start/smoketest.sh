@@ -7,10 +7,10 @@
 # Environment: BuildRoot (build folder, default: the repository).
 set -euo pipefail
 cd "$(dirname "$0")/../.."
-out="${BuildRoot:-$PWD/}"
+source stubs/start/common.sh
 lib="${out}bin/Welvidor.RevitCommonUtils"
-[ -f "$lib/Welvidor.RevitCommonUtils.dll" ] || dotnet build -v q 006_Welvidor/Welvidor.RevitCommonUtils.csproj >&2
-[ -f "${out}bin/RevitHost/RevitHost.exe" ] || dotnet build -v q stubs/RevitHost/RevitHost.csproj >&2
+build 006_Welvidor/Welvidor.RevitCommonUtils.csproj Welvidor.RevitCommonUtils/Welvidor.RevitCommonUtils.dll
+build stubs/RevitHost/RevitHost.csproj RevitHost/RevitHost.exe
 
 csharp -e "Microsoft.Win32.Registry.SetValue(@\"HKEY_CURRENT_USER\\Software\\Welvidor\\RevitCommonUtils\", \"SharedParameterFile\", \"$lib/SharedParameters.txt\");"
 

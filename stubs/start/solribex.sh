@@ -13,22 +13,18 @@
 # Environment: BuildRoot (build folder, default: the repository), SOLRIBEX_PORT (default 8008).
 set -euo pipefail
 cd "$(dirname "$0")/../.."
-out="${BuildRoot:-$PWD/}"
+source stubs/start/common.sh
 export BuildRoot="$out"
 port="${SOLRIBEX_PORT:-8008}"
 url="http://127.0.0.1:$port/"
 tmp="${TMPDIR:-/tmp}"
 log="$tmp/solribex-server.log"
 
-build() { [ -f "${out}bin/$2" ] || dotnet build -nologo -v q "$1" >&2; }
 build 008_WelvidorSolribex/Welvidor.Solribex.csproj Welvidor.Solribex/Welvidor.Solribex.dll
 build stubs/RevitHost/RevitHost.csproj RevitHost/RevitHost.exe
-build stubs/Servers/Servers.csproj Servers/Servers.exe
 
-mono "${out}bin/Servers/Servers.exe" "$port" > "$log" 2>&1 &
-server=$!
+start_server "$port" "$log"
 trap 'kill $server 2>/dev/null; echo "--- server:"; cat "$log"' EXIT
-for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null && break; sleep 0.1; done
 
 csharp -e "
 var key = @\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Solribex\\ExSelect\\Any Version\\General\";
