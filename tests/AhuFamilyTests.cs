@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Welvidor.RevitCommonUtils;
@@ -65,6 +66,45 @@ namespace Security.Tests
             CPluginAhuCreator.getRelatedInstanceIds((FamilyInstance)reopened.GetElement(coil.Id), out related, out components);
             Assert.Equal(ElementId.InvalidElementId, related);
             Assert.Empty(components);
+        }
+
+        [Fact]
+        public void ComponentIsStoredAsItsOwnDocumentAndPartsCarryTheValuesThePlugInWrites()
+        {
+            Document doc = StandInDocument.NewProject();
+            List<FamilySymbol> symbols = Create(doc, Xml);
+            // The readers deserialize a component on its own: root named by its type, xsi declared.
+            XElement component = XElement.Parse(CPluginAhuCreator.getXmlData(symbols[1].Family));
+            XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance";
+            Assert.Equal("BelviLixAhuComponent", component.Name.LocalName);
+            Assert.Null(component.Attribute(xsi + "type"));
+            Assert.Equal(xsi, component.GetNamespaceOfPrefix("xsi"));
+            Assert.Equal("HC-1", (string)component.Element("ProductCode"));
+            Assert.Equal("BelviLixAhuConnection", (string)component.Element("Connection").Attribute(xsi + "type"));
+            Assert.Equal("BelviLixAhu", XElement.Parse(CPluginAhuCreator.getXmlData(symbols[0].Family)).Name.LocalName);
+
+            FamilyInstance unit, coil;
+            using (var t = new Transaction(doc, "place"))
+            {
+                t.Start();
+                unit = StandInDocument.Place(doc, symbols[0], 0, 0, 0);
+                coil = StandInDocument.Place(doc, symbols[1], 2, 0, 0);
+                var unitValues = new CElementParameters(unit);
+                Assert.True(unitValues.setValue("Pressure rise, supply", 300.0, DisplayUnitType.DUT_PASCALS));
+                Assert.True(unitValues.setValue("External pressure, supply", 250, DisplayUnitType.DUT_PASCALS));
+                Assert.True(unitValues.setValue("Weight", "850 kg"));
+                Assert.True(unitValues.setValue("Supply 1 Flow", 1200.0, DisplayUnitType.DUT_LITERS_PER_SECOND));
+                Assert.True(unitValues.setValue("Extract 1 Flow", 1100.0, DisplayUnitType.DUT_LITERS_PER_SECOND));
+                Assert.True(unitValues.setValue("Supply 1 Pressure drop", 120.0, DisplayUnitType.DUT_PASCALS));
+                var coilValues = new CElementParameters(coil);
+                Assert.True(coilValues.setValue("Heating power", "4500 W"));
+                Assert.True(coilValues.setValue("Heating supply 1 Pressure drop", 8.0, DisplayUnitType.DUT_PASCALS));
+                t.Commit();
+            }
+            Assert.Equal(1200.0, UnitUtils.ConvertFromInternalUnits(unit.LookupParameter("Supply 1 Flow").AsDouble(), DisplayUnitType.DUT_LITERS_PER_SECOND), 6);
+            // Hidden properties and a component's hidden connection values get no parameter.
+            Assert.Null(unit.LookupParameter("Internal id"));
+            Assert.Null(coil.LookupParameter("Heating supply 1 Flow"));
         }
 
         [Fact]

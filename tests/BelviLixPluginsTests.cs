@@ -113,14 +113,11 @@ namespace Security.Tests
             Connector extract = unit.MEPModel.ConnectorManager.Lookup(2);
             var plug = new Plug(new UIDocument(doc));
 
-            // Without a plug family in the document or beside the installation nothing is placed.
-            Assert.False(plug.CreatePlug(supply, new XYZ(2 * 304.8, 0, 0), level));
-
-            FamilySymbol plugType = StandInDocument.AddType(doc, BuiltInCategory.OST_DuctFitting, "Plug", "P");
-            plugType.ConnectorTemplates.Add(new Connector(plugType, 1));
+            // The document has no plug family: the one shipped in FamilyTemplates beside the installation is loaded.
             Assert.True(plug.CreatePlug(supply, new XYZ(2 * 304.8, 0, 0), level));
 
-            FamilyInstance placed = doc.OfType<FamilyInstance>().Single(i => i.Symbol == plugType);
+            FamilyInstance placed = doc.OfType<FamilyInstance>().Single(i => i.Symbol.Family.Name == "Plug");
+            Assert.Equal((int)BuiltInCategory.OST_DuctAccessory, placed.Category.Id.IntegerValue);
             Assert.True(((LocationPoint)placed.Location).Point.IsAlmostEqualTo(new XYZ(12, 0, 0)));
             Assert.True(new Plug().IsPlugged(supply));
             Assert.False(new Plug().IsPlugged(extract));

@@ -72,6 +72,7 @@ namespace Welvidor.RevitCommonUtils
                 if (!family.initFrom(products[i]))
                     return null;
                 family.addDocuments();
+                family.addValueParams(i == 0);
                 FamilySymbol symbol;
                 using (CFamilyCreator creator = new CFamilyCreator(m_app, m_document, m_templateFolder))
                     symbol = creator.createFamily(family, null);
@@ -81,13 +82,25 @@ namespace Welvidor.RevitCommonUtils
                 {
                     transaction.Start();
                     CAhuExtStorage storage = new CAhuExtStorage(symbol.Family);
-                    storage.setMapValue(PropertiesField, XmlKey, parts[i].ToString(SaveOptions.DisableFormatting));
+                    storage.setMapValue(PropertiesField, XmlKey, (i == 0 ? unit : standalone(parts[i], unit)).ToString(SaveOptions.DisableFormatting));
                     storage.save();
                     transaction.Commit();
                 }
                 symbols.Add(symbol);
             }
             return symbols;
+        }
+
+        /// <summary>
+        /// A component as the document its type serializes to on its own: the element named by its
+        /// xsi:type, with the unit's namespace declarations.
+        /// </summary>
+        private static XElement standalone(XElement component, XElement unit)
+        {
+            XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance";
+            string type = ((string)component.Attribute(xsi + "type") ?? component.Name.LocalName).Split(':').Last();
+            return new XElement(type, unit.Attributes().Where(a => a.IsNamespaceDeclaration),
+                component.Attributes().Where(a => !a.IsNamespaceDeclaration && a.Name != xsi + "type"), component.Nodes());
         }
 
         /// <summary>

@@ -65,6 +65,72 @@ namespace Welvidor.RevitCommonUtils
             }
         }
 
+        /// <summary>Unit connection values by property id, as the plug-in writes them.</summary>
+        private static readonly Dictionary<string, ParameterType> s_connectionValues = new Dictionary<string, ParameterType>
+        {
+            { "Qv_ls", ParameterType.HVACAirflow }, { "AirFlowMin_ls", ParameterType.HVACAirflow }, { "AirFlowMax_ls", ParameterType.HVACAirflow },
+            { "AirFlowOperationPointMin_ls", ParameterType.HVACAirflow }, { "AirFlowOperationPointMax_ls", ParameterType.HVACAirflow },
+            { "Dp_Pa", ParameterType.HVACPressure }, { "DpMin_pa", ParameterType.HVACPressure }, { "DpMax_pa", ParameterType.HVACPressure },
+            { "SoundGeneration_dB", ParameterType.Text }
+        };
+
+        /// <summary>Component connection values: the property id and the name's suffix.</summary>
+        private static readonly Dictionary<string, string> s_componentConnectionValues = new Dictionary<string, string>
+        {
+            { "Qv_ls", "Flow" }, { "Dp_Pa", "Pressure drop" }, { "SoundGeneration_dB", "Sound generation" }
+        };
+
+        /// <summary>
+        /// The instance parameters the plug-in writes the part's values to, named as it names them:
+        /// a unit's pressure rises, visible properties (pressures in "Pa", the rest text) and each
+        /// connection's values ("description property"); a component's visible properties (text)
+        /// and its connections' visible flow, pressure drop and sound generation.
+        /// </summary>
+        internal void addValueParams(bool isUnit)
+        {
+            if (isUnit)
+            {
+                addValueParam("Pressure rise, supply", ParameterType.HVACPressure);
+                addValueParam("Pressure rise, extract", ParameterType.HVACPressure);
+            }
+            XPathNodeIterator properties = m_xmlBlock.Select("Property");
+            while (properties.MoveNext())
+            {
+                if (!visible(properties.Current))
+                    continue;
+                string name = properties.Current.GetAttribute("d", "");
+                if (isUnit)
+                    StaticUtils.RemoveIllegalRevitCharacters(ref name);
+                addValueParam(name, isUnit && properties.Current.GetAttribute("u", "").ToLower() == "pa" ? ParameterType.HVACPressure : ParameterType.Text);
+            }
+            XPathNodeIterator connections = m_xmlBlock.Select("Connection");
+            while (connections.MoveNext())
+            {
+                string description = BelviLix.Plugins.Revit.BL.ConnectionDescription.GetDescription(connections.Current.SelectSingleNode("SystemTypeID").Value);
+                XPathNodeIterator values = connections.Current.Select("Property");
+                while (values.MoveNext())
+                {
+                    string id = values.Current.GetAttribute("id", "");
+                    if (isUnit && s_connectionValues.ContainsKey(id))
+                        addValueParam(description + " " + values.Current.GetAttribute("d", ""), s_connectionValues[id]);
+                    else if (!isUnit && s_componentConnectionValues.ContainsKey(id) && visible(values.Current))
+                        addValueParam(description + " " + s_componentConnectionValues[id], s_connectionValues[id]);
+                }
+            }
+        }
+
+        private static bool visible(XPathNavigator property)
+        {
+            return property.GetAttribute("visibility", "").ToLower() == "true";
+        }
+
+        private void addValueParam(string name, ParameterType type)
+        {
+            CFamilyParamDef f = new CFamilyParamDef(name, type, BuiltInParameterGroup.PG_DATA);
+            f.categoryBindings.Add(new CCategoryBinding(this.builtInCategory, true, false, "", ""));
+            this.m_familyParams.Add(f);
+        }
+
         /// <summary>The Revit category of the unit's family.</summary>
         public BuiltInCategory builtInCategory
         {

@@ -275,6 +275,19 @@ namespace BelviLix.Plugins.Models.AHU
                         }
                     }
                 }
+                else
+                {
+                    // The unit made for Insert holds the systems of the ducts picked for it, one
+                    // connection per system type.
+                    foreach (AhuConnection connection in this.Connections)
+                    {
+                        AhuConnection picked = copyFromAhu.Connections.Find(con => con.ConnectionType == connection.ConnectionType && con.GetSystemTypeEWA() == connection.GetSystemTypeEWA());
+                        if (picked != null)
+                        {
+                            connection.SystemID = picked.SystemID;
+                        }
+                    }
+                }
             }
 
             base.SetComponentSystemSelections();
