@@ -21,6 +21,7 @@ using Xunit;
 namespace Security.Tests
 {
     /// <summary>The BelviLix plug-in library's jobs whose classes load without WPF.</summary>
+    [Collection("Host picks")]
     public class BelviLixPluginsTests
     {
         private static FamilySymbol Fitting(Document doc, string name, int partType)
@@ -49,6 +50,10 @@ namespace Security.Tests
             // 015's filter (the AHU insert casts every pick to a duct) takes straight ducts alone.
             Assert.Equal(new[] { duct }, all.Where(new DuctFilter().AllowElement));
             Assert.Equal(new[] { duct, bend }, all.Where(new DuctOrBendFilter().AllowElement));
+            // Picking whole elements, the host asks the filter's AllowElement alone.
+            Autodesk.Revit.UI.Selection.Selection.PendingPicks.Clear();
+            foreach (Element e in all) Autodesk.Revit.UI.Selection.Selection.PendingPicks.Enqueue(e.Id);
+            Assert.Equal(new[] { duct.Id, bend.Id }, new UIDocument(doc).Selection.PickObjects(ObjectType.Element, new DuctOrBendFilter(), "Select").Select(r => r.ElementId));
             // The host calls the bend filter through ISelectionFilter, which reaches its own test.
             ISelectionFilter bendFilter = new BendDuctFilter();
             Assert.Equal(new[] { bend }, all.Where(bendFilter.AllowElement));

@@ -23,7 +23,7 @@ namespace Security.Tests
     /// The Braritec add-in (017): its ribbon, and "Import Braritec project" run on stand-in
     /// documents with the user's answers given to its dialogs, on the sample project
     /// 017_WelvidorBraritec/sample. The tests run when no other test does: other classes close
-    /// the message boxes they find, and StatisticsTests uses the statistics setting "Test" too.
+    /// the message boxes they find.
     /// </summary>
     [Collection("Braritec")]
     public class BraritecTests : IDisposable

@@ -45,8 +45,12 @@ namespace Security.Tests
         [Fact]
         public void VMStateNestedPropertyMustBeAViewModel()
         {
-            var vm = new SampleVM { Child = null };
-            Assert.ThrowsAny<System.Exception>(() => new VMState(vm));
+            Assert.Throws<System.InvalidOperationException>(() => new VMState(new PlainNestedVM()));
+        }
+
+        private class PlainNestedVM : VMBase
+        {
+            [RestorableProperty(true)] public List<int> Child { get; set; } = new List<int>();
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace Security.Tests
             return stream;
         }
 
-        private static FamilySymbol Create(Document doc, string partClass, string productId, string templateFolder = null)
+        internal static FamilySymbol Create(Document doc, string partClass, string productId, string templateFolder = null)
         {
             using (var creator = new CPluginFamilyCreator(doc.Application, doc, Request(partClass, productId, templateFolder ?? Path.Combine(Folder, "FamilyTemplates"))))
                 return creator.CreateFamily();

@@ -3,7 +3,9 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
+using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using Welvidor.RevitCommonUtils;
 using Xunit;
 
 namespace Security.Tests
@@ -13,8 +15,29 @@ namespace Security.Tests
     /// "Insert ProSilencer" reach WPF types, so only what Revit reads of it before it makes the
     /// application object runs here.
     /// </summary>
-    public class ProSilencerTests
+    public class ProSilencerTests : IClassFixture<SharedParameterSetting>
     {
+        [Fact]
+        public void TheSilencersFamilyTakesTheValuesTheInsertWrites()
+        {
+            // InstallToPureRevit makes the family through CPluginFamilyCreator, then writes these
+            // shared parameters on each placed silencer (a duct accessory).
+            Document doc = StandInDocument.NewProject();
+            FamilySymbol symbol = FamilyCreationTests.Create(doc, "dSilencerType", "SIL-400x200");
+            using (var t = new Transaction(doc, "Set instance parameters"))
+            {
+                t.Start();
+                var values = new CElementParameters(StandInDocument.Place(doc, symbol, 0, 0, 0));
+                foreach (CSharedParamId id in new[] { CSharedParamId.VolumeFlow, CSharedParamId.SupplyAirFlow, CSharedParamId.ExtractAirFlow })
+                    Assert.True(values.setValue(id, 120.0, DisplayUnitType.DUT_LITERS_PER_SECOND));
+                foreach (CSharedParamId id in new[] { CSharedParamId.CoolingPower, CSharedParamId.HeatingPower })
+                    Assert.True(values.setValue(id, 500.0, DisplayUnitType.DUT_WATTS));
+                foreach (CSharedParamId id in new[] { CSharedParamId.SupplyPressureLoss, CSharedParamId.ExtractPressureLoss, CSharedParamId.SupplyPressureDrop, CSharedParamId.ExtractPressureDrop })
+                    Assert.True(values.setValue(id, 40.0, DisplayUnitType.DUT_PASCALS));
+                t.Commit();
+            }
+        }
+
         [Fact]
         public void TheManifestReachesTheApplicationAndTheRibbonImages()
         {

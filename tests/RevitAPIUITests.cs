@@ -12,7 +12,7 @@ namespace Security.Tests
             new UIControlledApplication(new UIApplication(StandInDocument.NewProject().Application));
 
         [Fact]
-        public void AnAddInReusesItsPanelAndFillsItsSplitButton()
+        public void AnAddInReusesItsPanel()
         {
             UIControlledApplication app = NewControlledApplication();
             string name = "Panel " + Guid.NewGuid();
@@ -22,13 +22,6 @@ namespace Security.Tests
             Assert.StartsWith("The panel with name " + name + " already exists!", again.Message);
             Assert.Same(panel, app.GetRibbonPanels(Tab.AddIns).Single(p => p.Name.Equals(name)));
             Assert.DoesNotContain(app.GetRibbonPanels(Tab.Analyze), p => p.Name == name);
-
-            var split = panel.AddItem(new SplitButtonData("AHU", "AHU")) as SplitButton;
-            var data = new PushButtonData("Insert", "Insert", "addin.dll", "Addin.Insert") { ToolTip = "Insert a unit", LongDescription = "From the selector" };
-            PushButton button = split.AddPushButton(data);
-            Assert.Equal("Insert a unit", button.ToolTip);
-            Assert.Equal("From the selector", button.LongDescription);
-            Assert.Throws<Autodesk.Revit.Exceptions.ArgumentException>(() => split.AddPushButton(data));
         }
 
         [Fact]

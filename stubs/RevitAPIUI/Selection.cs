@@ -46,7 +46,10 @@ namespace Autodesk.Revit.UI.Selection
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
 
-        /// <summary>The next pick the filter allows; elements it refuses can't be picked. Esc (no more picks) cancels.</summary>
+        /// <summary>
+        /// The next pick the filter allows (its AllowElement; AllowReference too for a point, edge
+        /// or face on an element); elements it refuses can't be picked. Esc (no more picks) cancels.
+        /// </summary>
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
             while (PendingPicks.Count > 0)
@@ -54,7 +57,7 @@ namespace Autodesk.Revit.UI.Selection
                 Element e = owner.Document.GetElement(PendingPicks.Dequeue());
                 if (e == null) continue;
                 var reference = new Reference(e);
-                if (selectionFilter == null || (selectionFilter.AllowElement(e) && selectionFilter.AllowReference(reference, null)))
+                if (selectionFilter == null || (selectionFilter.AllowElement(e) && (objectType == ObjectType.Element || selectionFilter.AllowReference(reference, null))))
                     return reference;
             }
             throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
