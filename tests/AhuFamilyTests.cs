@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("Product families")]
     public class AhuFamilyTests : IClassFixture<SharedParameterSetting>
     {
         private static string Folder => Path.GetDirectoryName(new Uri(typeof(AhuFamilyTests).Assembly.CodeBase).LocalPath);

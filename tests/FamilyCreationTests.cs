@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("Product families")]
     public class FamilyCreationTests : IClassFixture<SharedParameterSetting>
     {
         private static string Folder => Path.GetDirectoryName(new Uri(typeof(FamilyCreationTests).Assembly.CodeBase).LocalPath);

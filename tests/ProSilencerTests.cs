@@ -15,6 +15,7 @@ namespace Security.Tests
     /// "Insert ProSilencer" reach WPF types, so only what Revit reads of it before it makes the
     /// application object runs here.
     /// </summary>
+    [Collection("Product families")]
     public class ProSilencerTests : IClassFixture<SharedParameterSetting>
     {
         [Fact]

@@ -10,6 +10,13 @@ namespace Security.Tests
     [Xunit.CollectionDefinition("Host picks", DisableParallelization = true)]
     public class HostPicksCollection { }
 
+    /// <summary>
+    /// Tests that create product families through the library run alone: the family creator saves
+    /// each family under its name in one temporary folder and loads it from there.
+    /// </summary>
+    [Xunit.CollectionDefinition("Product families", DisableParallelization = true)]
+    public class ProductFamiliesCollection { }
+
     /// <summary>Builds stand-in documents for the tests, as the host's loaded families would be.</summary>
     internal static class StandInDocument
     {
