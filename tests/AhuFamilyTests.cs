@@ -5,6 +5,8 @@ using System.Linq;
 using System.Xml.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
+using BelviLix.Plugins.Revit.BL;
+using MagiDefines;
 using Welvidor.RevitCommonUtils;
 using Xunit;
 
@@ -106,6 +108,45 @@ namespace Security.Tests
             // Hidden properties and a component's hidden connection values get no parameter.
             Assert.Null(unit.LookupParameter("Internal id"));
             Assert.Null(coil.LookupParameter("Heating supply 1 Flow"));
+        }
+
+        [Fact]
+        public void EachDuctConnectorIsReadBackAsTheSystemTypeOfItsConnection()
+        {
+            // Outdoor and exhaust connections beside the file's supply and extract.
+            XElement ahu = XElement.Parse(Xml);
+            XElement extract = ahu.Elements("Connection").Last();
+            foreach (var added in new[] { Tuple.Create("outdoor", "300"), Tuple.Create("exhaust", "-300") })
+            {
+                var connection = new XElement(extract);
+                connection.Element("SystemType").Value = added.Item1;
+                connection.Element("PositionInMainPartCS").Element("Y").Value = added.Item2;
+                extract.AddAfterSelf(connection);
+            }
+            var types = new Dictionary<string, EWA_SystemType>
+            {
+                { "supply", EWA_SystemType.EST_HVAC_Supply }, { "extract", EWA_SystemType.EST_HVAC_Extract },
+                { "outdoor", EWA_SystemType.EST_HVAC_Outdoor }, { "exhaust", EWA_SystemType.EST_HVAC_Exhaust },
+            };
+            Document doc = StandInDocument.NewProject();
+            FamilySymbol symbol = Create(doc, ahu.ToString())[0];
+            FamilyInstance unit;
+            using (var t = new Transaction(doc, "place"))
+            {
+                t.Start();
+                unit = StandInDocument.Place(doc, symbol, 0, 0, 0);
+                t.Commit();
+            }
+            var connectors = unit.MEPModel.ConnectorManager.Connectors.Where(c => c.Domain == Domain.DomainHvac).ToList();
+            Assert.Equal(4, connectors.Count);
+            foreach (Connector connector in connectors)
+            {
+                XElement connection = ahu.Elements("Connection").Single(c => connector.Origin.IsAlmostEqualTo(new XYZ(
+                    (double)c.Element("PositionInMainPartCS").Element("X"), (double)c.Element("PositionInMainPartCS").Element("Y"),
+                    (double)c.Element("PositionInMainPartCS").Element("Z")).Divide(304.8), 1e-6));
+                Assert.Equal(types[(string)connection.Element("SystemType")],
+                    SystemTypeConverter.ConvertDuctSystemTypeToEWASystemType(connector.DuctSystemType, connector.AssignedFlowDirection));
+            }
         }
 
         [Fact]

@@ -3,9 +3,9 @@
 // where GUID is the one the installed plug-in recorded, it asks the update server which versions
 // of the plug-in exist (GET ADDRESS + PLATFORM + "?plugin=" + NAME; ADDRESS is the setting
 // HKEY_LOCAL_MACHINE\Software\Welvidor Oy\Plugins\Updater, value UpdateServerURL) and answers by
-// its exit code: 0 the installed version is the newest listed; 1 a newer one is listed; 2 the
-// installed GUID is not among those listed; 3 no answer (no setting, server not reached, plug-in
-// not listed). Only 0 lets the plug-in go on.
+// its exit code: 1 a newer version than the installed one is listed, which stops the plug-in; 0
+// otherwise, after printing why where it can't tell (no setting, server not reached, plug-in not
+// listed, installed GUID not among those listed).
 using System;
 using System.Linq;
 using System.Net;
@@ -23,13 +23,13 @@ namespace PluginUpdater
             if (args.Length < 3)
             {
                 Console.Error.WriteLine("usage: PluginUpdater.exe PLATFORM \"PLUGIN NAME\" GUID");
-                return 3;
+                return 0;
             }
             string address = Registry.GetValue(SettingsKey, "UpdateServerURL", null) as string;
             if (string.IsNullOrEmpty(address))
             {
                 Console.WriteLine("Updates can't be checked: no update server set");
-                return 3;
+                return 0;
             }
             XElement plugin;
             try
@@ -40,14 +40,14 @@ namespace PluginUpdater
             catch (Exception ex)
             {
                 Console.WriteLine("Updates can't be checked: " + ex.Message);
-                return 3;
+                return 0;
             }
             var versions = plugin.Elements("version").Select(v => new { Number = new Version((string)v.Attribute("Number")), Guid = (string)v.Attribute("Guid") }).ToList();
             var installed = versions.FirstOrDefault(v => string.Equals(v.Guid, args[2], StringComparison.OrdinalIgnoreCase));
             if (installed == null)
             {
                 Console.WriteLine(args[1] + ": the installed version (" + args[2] + ") is unknown to the update server");
-                return 2;
+                return 0;
             }
             Version newest = versions.Max(v => v.Number);
             if (newest > installed.Number)

@@ -177,6 +177,8 @@ namespace Welvidor.RevitCommonUtils
                     ConnectorProfileType shape = (ConnectorProfileType)Enum.Parse(typeof(ConnectorProfileType), (string)c.Attribute("shape"));
                     connector = ConnectorElement.CreateDuctConnector(familyDoc,
                         (DuctSystemType)Enum.Parse(typeof(DuctSystemType), (string)c.Attribute("system")), shape, new Reference(plane));
+                    if (c.Attribute("flow") != null)
+                        connector.FlowDirection = (FlowDirectionType)Enum.Parse(typeof(FlowDirectionType), (string)c.Attribute("flow"));
                     if (shape == ConnectorProfileType.Round)
                     {
                         connector.Radius = QpdDatabase.number((string)c.Attribute("diameter")) / 304.8 / 2;

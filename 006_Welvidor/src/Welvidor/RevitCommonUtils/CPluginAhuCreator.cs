@@ -143,7 +143,12 @@ namespace Welvidor.RevitCommonUtils
                 connectors));
         }
 
-        /// <summary>A connection as a connector of the database's form, or null for an unknown system.</summary>
+        /// <summary>
+        /// A connection as a connector of the database's form, or null for an unknown system. A duct
+        /// connector's system and flow direction are those that SystemTypeConverter reads back as
+        /// the connection's type: supply air flowing in (supply) or out (extract), return air
+        /// (outdoor), exhaust air (exhaust).
+        /// </summary>
         private static XElement describeConnection(XElement connection, int id)
         {
             string system = ((string)connection.Element("SystemType") ?? string.Empty).ToLowerInvariant();
@@ -151,13 +156,15 @@ namespace Welvidor.RevitCommonUtils
             XElement c = new XElement("Connector", new XAttribute("id", id),
                 new XAttribute("origin", vector(connection.Element("PositionInMainPartCS"))),
                 new XAttribute("direction", vector(connection.Element("DirectionInMainPartCS"))));
-            string ductSystem = system.Contains("supply") || system.Contains("outdoor") ? "SupplyAir"
-                : system.Contains("extract") ? "ReturnAir" : system.Contains("exhaust") ? "ExhaustAir" : null;
+            string ductSystem = system.Contains("supply") || system.Contains("extract") ? "SupplyAir"
+                : system.Contains("outdoor") ? "ReturnAir" : system.Contains("exhaust") ? "ExhaustAir" : null;
             string pipeSystem = system.Contains("_inlet") ? "SupplyHydronic" : system.Contains("_outlet") ? "ReturnHydronic"
                 : system.Contains("sewer") ? "Sanitary" : null;
             if (ductSystem != null)
             {
                 c.Add(new XAttribute("domain", "Hvac"), new XAttribute("system", ductSystem));
+                if (ductSystem == "SupplyAir")
+                    c.Add(new XAttribute("flow", system.Contains("supply") ? "In" : "Out"));
                 if (d2 < 0.01)
                     c.Add(new XAttribute("shape", "Round"), new XAttribute("diameter", d1.ToString(CultureInfo.InvariantCulture)));
                 else
