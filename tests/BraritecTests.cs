@@ -26,7 +26,7 @@ namespace Security.Tests
     /// the message boxes they find.
     /// </summary>
     [Collection("Braritec")]
-    public class BraritecTests : IDisposable
+    public class BraritecTests : IDisposable, IClassFixture<SharedParameterSetting>
     {
         private const string Caption = "Braritec Revit Plugin 2017.5.1";
         private static readonly string tempRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Braritec", "Braritec Revit Plugin", "temp");

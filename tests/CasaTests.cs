@@ -27,7 +27,7 @@ namespace Security.Tests
     /// page's form would. Alone, so that the message boxes it closes are its own.
     /// </summary>
     [Collection("Casa")]
-    public class CasaTests : IDisposable
+    public class CasaTests : IDisposable, IClassFixture<SharedParameterSetting>
     {
         private const string SettingsKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Zenrilix\Casa Revit Plugin\General\Settings";
         private readonly int port = Ports.Free();

@@ -26,7 +26,7 @@ namespace Security.Tests
     /// answers every dialog of the process and the picks are the host's, so these tests run alone.
     /// </summary>
     [Collection("Solribex")]
-    public class SolribexTests : IDisposable
+    public class SolribexTests : IDisposable, IClassFixture<SharedParameterSetting>
     {
         private const string SettingsKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Solribex\ExSelect\Any Version\General";
         private readonly int port = Ports.Free();
