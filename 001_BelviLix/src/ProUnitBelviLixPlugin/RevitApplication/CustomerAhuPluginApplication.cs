@@ -386,6 +386,7 @@ namespace ProUnitBelviLixPlugin.RevitApplication
       System.Windows.Media.ImageSource bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
               ip, IntPtr.Zero, System.Windows.Int32Rect.Empty,
               System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+      bitmap.Dispose();
 
       // A failed DeleteObject is reported through the last Win32 error, which SetLastError on the
       // import makes available to Win32Exception.
