@@ -20,6 +20,10 @@ namespace BrivoLin.Utils
 			= DependencyProperty.RegisterAttached("StringFilterControl", typeof(IFilterControl<string>), typeof(ContentFilterHelper),
 			new PropertyMetadata(null, OnStringFilterSet));
 
+		private static readonly DependencyProperty AttachedHelperProperty
+			= DependencyProperty.RegisterAttached("AttachedHelper", typeof(ContentFilterHelper), typeof(ContentFilterHelper),
+			new PropertyMetadata(null));
+
 		/// <summary>
 		/// Gets attached property value.
 		/// </summary>
@@ -41,8 +45,8 @@ namespace BrivoLin.Utils
 		}
 
 		/// <summary>
-		/// No field keeps the helper; only the delegate on FilterConditionChanged refers to it, so
-		/// it lives as long as the filter source does.
+		/// The helper is stored on the target element so it can be detached later; the delegate on
+		/// FilterConditionChanged also refers to it.
 		/// </summary>
 		private static ContentFilterHelper Create(IFilterControl<string> filterSource, FrameworkElement filterTarget)
 		{
@@ -54,8 +58,7 @@ namespace BrivoLin.Utils
 		}
 
 		/// <summary>
-		/// Setting the property to null also throws, because null fails the
-		/// IFilterControl&lt;string&gt; cast.
+		/// Setting the property to null detaches the current filter.
 		/// </summary>
 		private static void OnStringFilterSet(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
@@ -65,11 +68,16 @@ namespace BrivoLin.Utils
 				throw new InvalidOperationException("StringFilterControl attached property must be used with FrameworkElement.");
 			}
 			IFilterControl<string> filter = e.NewValue as IFilterControl<string>;
-			if(filter == null)
+			if(filter == null && e.NewValue != null)
 			{
 				throw new InvalidOperationException("Given filter control doesn't implement IFilterControl<string>.");
 			}
-			Create(filter, target);
+			ContentFilterHelper old = (ContentFilterHelper)target.GetValue(AttachedHelperProperty);
+			if(old != null)
+			{
+				old.source.FilterConditionChanged -= old.OnFilterConditionChanged;
+			}
+			target.SetValue(AttachedHelperProperty, filter == null ? null : Create(filter, target));
 		}
 
 		/// <summary>
