@@ -48,6 +48,8 @@ namespace BrivoLin.Utils
 			DataGrid grid = (DataGrid)s;
 			//Auto scroll to current item option
 			AutoScrollToCurrentItem autoScroll = (AutoScrollToCurrentItem)e.NewValue;
+			grid.SelectionChanged -= OnAutoScrollToCurrentItem;
+			grid.PreviewMouseLeftButtonDown -= OnPreviewMouseLeftButtonDown;
 			if (autoScroll == AutoScrollToCurrentItem.Enabled)
 			{
 				grid.SelectionChanged += OnAutoScrollToCurrentItem;
