@@ -110,6 +110,8 @@ namespace BrivoLin.Utils
         {
             ListBox lb = s as ListBox;
             AutoScrollToCurrentItem state = (AutoScrollToCurrentItem)e.NewValue;
+            lb.SelectionChanged -= OnAutoScrollToCurrentItem;
+            lb.PreviewMouseLeftButtonDown -= OnPreviewMouseLeftButtonDown;
 
             // DisableOnUserAction also watches mouse presses, so a click that changes the
             // selection skips the next scroll.
@@ -180,10 +182,15 @@ namespace BrivoLin.Utils
             {
                 return;
             }
+            listBox.SelectionChanged -= HandleListBoxSelectionChanged;
             if (e.NewValue is ISelectionObserverVM)
             {
                 listBox.SelectionChanged += HandleListBoxSelectionChanged;
                 Observers[listBox.Uid] = (ISelectionObserverVM)e.NewValue;
+            }
+            else if (e.OldValue != null && Observers.ContainsKey(listBox.Uid) && ReferenceEquals(Observers[listBox.Uid], e.OldValue))
+            {
+                Observers.Remove(listBox.Uid);
             }
         }
 
