@@ -26,6 +26,16 @@ namespace BrivoLin.Utils
 					false, new PropertyChangedCallback(OnHandleCurrentItemSynchronization)));
 
 		/// <summary>
+		/// Holds the handlers attached to a selector so that the same instances can be detached later.
+		/// </summary>
+		private static readonly DependencyProperty SynchronizationHandlersProperty
+			= DependencyProperty.RegisterAttached(
+				"SynchronizationHandlers",
+				typeof(Tuple<EventHandler, SelectionChangedEventHandler>),
+				typeof(SelectorUtils),
+				new PropertyMetadata(null));
+
+		/// <summary>
 		/// This getter only exists to be able to attach the property
 		/// in XAML syntax instead of the method syntax.
 		/// </summary>
@@ -74,8 +84,8 @@ namespace BrivoLin.Utils
 				if (view == null)
 				{
 					// When ItemsSource is not itself a view, the default view is requested for the
-					// selector object.
-					view = CollectionViewSource.GetDefaultView(synchronizedSelector);
+					// items source.
+					view = CollectionViewSource.GetDefaultView(synchronizedSelector.ItemsSource);
 				}
 			};
 			// This event handler synchronizes the ListBox selected item changes with the view.
@@ -103,12 +113,20 @@ namespace BrivoLin.Utils
 				var descriptor = TypeDescriptor.GetProperties(synchronizedSelector)["ItemsSource"];
 				descriptor.AddValueChanged(synchronizedSelector, onViewChanged);
 				synchronizedSelector.SelectionChanged += onSelectionChanged;
+				synchronizedSelector.SetValue(SynchronizationHandlersProperty,
+					Tuple.Create(onViewChanged, onSelectionChanged));
 			}
 			else
 			{
 				var descriptor = TypeDescriptor.GetProperties(synchronizedSelector)["ItemsSource"];
-				descriptor.RemoveValueChanged(synchronizedSelector, onViewChanged);
-				synchronizedSelector.SelectionChanged -= onSelectionChanged;
+				var handlers = (Tuple<EventHandler, SelectionChangedEventHandler>)synchronizedSelector.GetValue(SynchronizationHandlersProperty);
+				if (handlers == null)
+				{
+					return;
+				}
+				descriptor.RemoveValueChanged(synchronizedSelector, handlers.Item1);
+				synchronizedSelector.SelectionChanged -= handlers.Item2;
+				synchronizedSelector.ClearValue(SynchronizationHandlersProperty);
 			}
 		}
 	}
