@@ -199,25 +199,26 @@ namespace BrivoLin.Utils
 
             // Title becomes the dialog's description and the new-folder button is hidden.
             // InitialPath is used only when that directory exists.
-            var dlg = new System.Windows.Forms.FolderBrowserDialog();
-
-            dlg.Description = stdDlgMan.Title;
-            dlg.ShowNewFolderButton = false;
-
-            if (Directory.Exists(stdDlgMan.InitialPath))
+            using (var dlg = new System.Windows.Forms.FolderBrowserDialog())
             {
-                dlg.SelectedPath = stdDlgMan.InitialPath;
-            }
+                dlg.Description = stdDlgMan.Title;
+                dlg.ShowNewFolderButton = false;
 
-            // On cancel, ResultPath keeps whatever value it had before.
-            if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-            {
-                stdDlgMan.ResultPath = dlg.SelectedPath;
-                stdDlgMan.Cancelled = false;
-            }
-            else
-            {
-                stdDlgMan.Cancelled = true;
+                if (Directory.Exists(stdDlgMan.InitialPath))
+                {
+                    dlg.SelectedPath = stdDlgMan.InitialPath;
+                }
+
+                // On cancel, ResultPath keeps whatever value it had before.
+                if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    stdDlgMan.ResultPath = dlg.SelectedPath;
+                    stdDlgMan.Cancelled = false;
+                }
+                else
+                {
+                    stdDlgMan.Cancelled = true;
+                }
             }
         }
 
@@ -257,7 +258,7 @@ namespace BrivoLin.Utils
                 {
                     var drives = DriveInfo.GetDrives();
 
-                    var matchingDrives = drives.Where(drive => drive.Name == driveStr);
+                    var matchingDrives = drives.Where(drive => string.Equals(drive.Name, driveStr, System.StringComparison.OrdinalIgnoreCase));
                     if (matchingDrives == null || !matchingDrives.Any())
                     {
                         initialPath = string.Empty;
