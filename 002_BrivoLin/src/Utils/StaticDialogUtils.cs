@@ -94,8 +94,12 @@ namespace BrivoLin.Utils
         public static childItemType FindLogicalChild<childItemType>(DependencyObject obj)
        where childItemType : DependencyObject
         {
-            foreach (DependencyObject item in LogicalTreeHelper.GetChildren(obj))
+            foreach (object child in LogicalTreeHelper.GetChildren(obj))
             {
+                DependencyObject item = child as DependencyObject;
+                if (item == null)
+                    continue;
+
                 if (item is childItemType)
                     return (childItemType)item;
 
