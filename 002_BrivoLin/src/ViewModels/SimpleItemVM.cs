@@ -474,18 +474,14 @@ namespace BrivoLin.ViewModels
         }
 
         /// <summary>
-        /// The hash picks the key in the same order as Equals, but an item with a UniqueId hashes
-        /// by it even when compared to one without.
+        /// Items with a UniqueId or an Id can equal each other across keys in Equals, so they
+        /// share one hash; items without either hash by instance.
         /// </summary>
         public override int GetHashCode()
         {
-            if (UniqueId != Guid.Empty)
+            if (UniqueId != Guid.Empty || Id != 0)
             {
-                return UniqueId.GetHashCode();
-            }
-            if (Id != 0)
-            {
-                return Id.GetHashCode();
+                return 0;
             }
             return base.GetHashCode();            
         }
