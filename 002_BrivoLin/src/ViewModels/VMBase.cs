@@ -325,10 +325,10 @@ namespace BrivoLin.ViewModels
                 }
 
                 // Reads through the property getter, which for dictionary-backed properties stores
-                // the value itself first; the Add after it may then hit an existing key.
+                // the value itself first; the store after it then overwrites that entry.
                 value = propertyDescriptor.GetValue(this);
 
-                this.propertyValues.Add(propertyName, value);
+                this.propertyValues[propertyName] = value;
             }
 
             return value;
