@@ -27,7 +27,10 @@ namespace BrivoLin.Views.Utils
                   // second time.
                   CancelActionExecuted = true;
                   Close();
-                  CancelAction(null);
+                  if (CancelActionExecuted)
+                  {
+                     CancelAction(null);
+                  }
                }
             });
 
@@ -36,6 +39,7 @@ namespace BrivoLin.Views.Utils
             {
                if (OkAction != null)
                {
+                  ModelessDialogResult = true;
                   OkActionExecuted = true;
                   Close();
                   OkAction(null);
@@ -137,7 +141,10 @@ namespace BrivoLin.Views.Utils
          {
             CancelActionExecuted = true;
             Close();
-            CancelAction(null);
+            if (CancelActionExecuted)
+            {
+               CancelAction(null);
+            }
          }
          else
          {
@@ -151,6 +158,7 @@ namespace BrivoLin.Views.Utils
          {
             if (DataContext is IConfirmOnExitVM && !(DataContext as IConfirmOnExitVM).ConfirmOnCancel())
             {
+               CancelActionExecuted = false;
                e.Cancel = true;
                return;
             }
@@ -166,7 +174,6 @@ namespace BrivoLin.Views.Utils
          if (OkActionExecuted == false && OkAction != null && CancelActionExecuted == false && CancelAction != null)
          {
             CancelActionExecuted = true;
-            Close();
             CancelAction(null);
          }
 
