@@ -22,6 +22,8 @@ namespace BrivoLin.Views.Utils
 
       public static readonly DependencyProperty ExternalUIResultProperty = DependencyProperty.Register("ExternalUIResult", typeof(int), typeof(WindowBase), new UIPropertyMetadata(0));
 
+      private bool cancelConfirmed;
+
       #endregion
 
       #region construction
@@ -142,7 +144,9 @@ namespace BrivoLin.Views.Utils
       protected override void OnClosing(CancelEventArgs e)
       {
          // handle non-modal windows, modal windows must handle closing and cancel logic themselfs.
-         if (DialogResult == null || DialogResult == false)
+         bool alreadyConfirmed = cancelConfirmed;
+         cancelConfirmed = false;
+         if (!alreadyConfirmed && (DialogResult == null || DialogResult == false))
          {
             if (DataContext is IConfirmOnExitVM && !(DataContext as IConfirmOnExitVM).ConfirmOnCancel())
             {
@@ -235,6 +239,7 @@ namespace BrivoLin.Views.Utils
             }
          }
 
+         cancelConfirmed = true;
          DialogResult = false;
          Close();
       }
