@@ -28,8 +28,8 @@ namespace BrivoLin.Views.Utils
       private static WindowManager instance;
 
       /// <summary>
-      /// Holds only the most recent modeless window; opening another one overwrites the id and view
-      /// model that are saved on close.
+      /// Holds the most recent modeless window; each window's close handler sets its own id and view
+      /// model here before they are saved.
       /// </summary>
       private string modelessVmId;
 
@@ -159,7 +159,12 @@ namespace BrivoLin.Views.Utils
          wnd.Show();
          // Subscribed after Show; the handler saves state only for a ModelessWindowBase closed
          // with a true result.
-         wnd.Closed += new EventHandler(ModelessWindowClosed);
+         wnd.Closed += (sender, args) =>
+         {
+            modelessVm = vm;
+            modelessVmId = vmId;
+            ModelessWindowClosed(sender, args);
+         };
       }
 
       public void ShowModelessWindow(Window wnd, WindowConfiguration conf)
