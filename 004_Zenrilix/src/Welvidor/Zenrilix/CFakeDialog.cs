@@ -113,6 +113,11 @@ namespace Welvidor.Zenrilix
     /// </summary>
     public void configuratorExited(object sender, System.EventArgs e)
     {
+      if (InvokeRequired)
+      {
+        BeginInvoke(new EventHandler(configuratorExited), sender, e);
+        return;
+      }
       this.DialogResult = DialogResult.OK;
       Close();
     }

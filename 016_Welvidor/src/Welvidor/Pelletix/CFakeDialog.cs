@@ -33,6 +33,11 @@ namespace Welvidor.Pelletix
         // --------------------------------------------------------------------
         public void configuratorExited(object sender, EventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler(configuratorExited), sender, e);
+                return;
+            }
             DialogResult = DialogResult.OK;
             Close();
         }
