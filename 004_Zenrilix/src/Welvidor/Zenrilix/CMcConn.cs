@@ -204,15 +204,20 @@ namespace Welvidor.Zenrilix
       {
         ex = e;
         System.Windows.Forms.MessageBox.Show("Process exception:\n" + ex.Message, "Zenrilix Revit Plugin", System.Windows.Forms.MessageBoxButtons.OK);
+        webConfiguratorProcess.Dispose();
+        fakeDialog.Dispose();
         return false;
       }
 
       // init waits for the process to become input-idle before its window can be found.
       fakeDialog.init(webConfiguratorProcess, configuratorName, title);
       fakeDialog.ShowDialog();
+      fakeDialog.Dispose();
 
       // ExitCode is readable here because the dialog only closes after the Exited event.
-      if (webConfiguratorProcess.ExitCode == 0)
+      int exitCode = webConfiguratorProcess.ExitCode;
+      webConfiguratorProcess.Dispose();
+      if (exitCode == 0)
         return false;
       else
         return true;
@@ -248,9 +253,11 @@ namespace Welvidor.Zenrilix
         {
           sessionUrl = m_configuratorResponceUrl + m_sessionId;
 
-          webclient = new WebClient();
-          webclient.DownloadFile(sessionUrl + ".xml", m_xmlFilePath);
-          webclient.DownloadFile(sessionUrl + ".qpd", m_qpdFilePath);
+          using (webclient = new WebClient())
+          {
+            webclient.DownloadFile(sessionUrl + ".xml", m_xmlFilePath);
+            webclient.DownloadFile(sessionUrl + ".qpd", m_qpdFilePath);
+          }
         }
         catch (WebException e)
         {
