@@ -53,13 +53,16 @@ namespace Welvidor.RevitCommonUtils
         }
 
         /// <summary>
-        /// Releases only when the pointer is non-null. The pointer is not reset afterwards, so a
-        /// second call would release the same model again.
+        /// Releases only when the pointer is non-null. The pointer is reset afterwards, so a
+        /// second call does nothing.
         /// </summary>
         private unsafe void releaseNative()
         {
             if (m_gmModel != null)
+            {
                 GmModelNative.gmModel_release(m_gmModel);
+                m_gmModel = null;
+            }
         }
 
         #region プロパティ
