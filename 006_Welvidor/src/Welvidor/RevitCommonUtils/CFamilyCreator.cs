@@ -126,12 +126,12 @@ namespace Welvidor.RevitCommonUtils
                 // The rotation runs only when the sketch plane's normal is parallel to Z (a
                 // horizontal plane) or to Y. The 1E-05 tolerance treats nearly parallel normals as
                 // parallel. In any other plane the instance keeps its placed orientation.
-                if (view.SketchPlane.GetPlane().Normal.CrossProduct(XYZ.BasisZ).GetLength() < 1E-05)
+                if ((view != null) && (view.SketchPlane != null) && (view.SketchPlane.GetPlane().Normal.CrossProduct(XYZ.BasisZ).GetLength() < 1E-05))
                 {
-                    // AngleTo returns an unsigned angle from 0 to pi. A direction of (0,-1,0)
-                    // therefore gives pi/2, the same as (0,1,0), so the instance is rotated the
-                    // same way for both.
-                    double num2 = XYZ.BasisX.AngleTo(symbolDirection);
+                    // AngleOnPlaneTo returns the angle measured counterclockwise about Z, from 0
+                    // to 2*pi. A direction of (0,-1,0) therefore gives 3*pi/2, while (0,1,0)
+                    // gives pi/2.
+                    double num2 = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisZ);
                     if (num2 != 0.0)
                     {
                         // The axis is a one-unit line through the origin along Z, so the symbol
@@ -139,9 +139,9 @@ namespace Welvidor.RevitCommonUtils
                         ElementTransformUtils.RotateElement(rfa3DDoc, symbolInstance.Id, Autodesk.Revit.DB.Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisZ.Multiply(1.0))), num2);
                     }
                 }
-                else if (view.SketchPlane.GetPlane().Normal.CrossProduct(XYZ.BasisY).GetLength() < 1E-05)
+                else if ((view != null) && (view.SketchPlane != null) && (view.SketchPlane.GetPlane().Normal.CrossProduct(XYZ.BasisY).GetLength() < 1E-05))
                 {
-                    double num3 = XYZ.BasisX.AngleTo(symbolDirection);
+                    double num3 = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisY);
                     if (num3 != 0.0)
                     {
                         ElementTransformUtils.RotateElement(rfa3DDoc, symbolInstance.Id, Autodesk.Revit.DB.Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisY.Multiply(1.0))), num3);
@@ -196,6 +196,7 @@ namespace Welvidor.RevitCommonUtils
                         // The generated symbol document is closed without saving once its family
                         // has been loaded.
                         document.Close(false);
+                        document = null;
                     }
                     transaction.Start();
                     // The loaded family is renamed so that findFamily will find it under the same
@@ -216,13 +217,22 @@ namespace Welvidor.RevitCommonUtils
                     }
                     StaticUtils.traceError(rfa3DDoc.Application, "CFamilyCreator/Load 2D family: " + "\n" + exception.ToString());
                     MessageBox.Show("Error: loading 2D file.", "BelviLix Notice:", MessageBoxButtons.OK);
-                    transaction.RollBack();
+                    if (document != null)
+                    {
+                        document.Close(false);
+                    }
+                    if (transaction.GetStatus() == TransactionStatus.Started)
+                    {
+                        transaction.RollBack();
+                    }
                     return false;
                 }
                 List<FamilySymbol> source = new List<FamilySymbol>(Welvidor.RevitAPI.Element.FamilyExtension.Symbols(family));
-                // Exactly one type is required. Both zero types and several types end here. The
+                // Exactly one type is required, or two when the second is an earlier "_2nd" copy.
+                // Zero types and too many types end here. The
                 // open transaction is then rolled back when it is disposed.
-                if ((source.Count == 0) || (source.Count > 1))
+                FamilySymbol secondType = familyExisted ? source.FirstOrDefault(s => s.Name.EndsWith("_2nd")) : null;
+                if ((source.Count == 0) || (source.Count > ((secondType != null) ? 2 : 1)))
                 {
                     MessageBox.Show("Error: Too few or too many family symbols (2D).", "BelviLix Notice:", MessageBoxButtons.OK);
                     return false;
@@ -230,10 +240,14 @@ namespace Welvidor.RevitCommonUtils
                 FamilySymbol element = Welvidor.RevitAPI.Element.FamilyExtension.LookupSymbol(family);
                 // A newly created family's type takes the family name. For a family that already
                 // existed, a copy named with "_2nd" is made instead. A later call on the same
-                // family would try to create that name a second time.
+                // family reuses that copy.
                 if (!familyExisted)
                 {
                     element.Name = familyName;
+                }
+                else if (secondType != null)
+                {
+                    element = secondType;
                 }
                 else
                 {
@@ -280,6 +294,7 @@ namespace Welvidor.RevitCommonUtils
                 {
                     // On a failed load the host document is closed without saving. Callers must
                     // not use it after a null return.
+                    transaction.RollBack();
                     familyDocHost.Close(false);
                     familyDocHost.Application.WriteJournalComment("CFamilyCreator/Load generic to family doc\n" + exception.ToString(), false);
                     return null;
