@@ -550,15 +550,15 @@ namespace Welvidor.RevitCommonUtils
                     param = fs.LookupParameter(parameterByProperty(prop));
                     if( param != null) {
                         if (param.StorageType == StorageType.String) {
-                            // Because the result is combined with OR starting from true, success
-                            // stays true whatever each Set returns.
-                            success = success | param.Set("");
+                            // The result is combined with AND starting from true, so success
+                            // becomes false if any Set fails.
+                            success = success & param.Set("");
                         }
                         else if (param.StorageType == StorageType.ElementId) {
-                            success = success | param.Set(ElementId.InvalidElementId);
+                            success = success & param.Set(ElementId.InvalidElementId);
                         }
                         else{
-                            success = success | param.Set(0);
+                            success = success & param.Set(0);
                         }
                     }
                 }
