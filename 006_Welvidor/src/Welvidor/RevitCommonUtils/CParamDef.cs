@@ -161,9 +161,7 @@ namespace Welvidor.RevitCommonUtils
         }
 
         /// <summary>
-        /// Uses the first available binding. Because parameterBinding throws when there are no
-        /// bindings at all, a definition with no bindings makes this throw instead of returning
-        /// false.
+        /// Uses the first available binding. A definition with no bindings at all returns false.
         /// </summary>
         public bool isInstance
         {
@@ -171,7 +169,8 @@ namespace Welvidor.RevitCommonUtils
             {
                 CParameterBinding paramBinding = null;
 
-                paramBinding = parameterBinding(BuiltInCategory.INVALID, 0);
+                if (partClassBindings.Count > 0 || categoryBindings.Count > 0)
+                    paramBinding = parameterBinding(BuiltInCategory.INVALID, 0);
 
                 if (paramBinding != null)
                     return paramBinding.isInstance;
@@ -462,7 +461,8 @@ namespace Welvidor.RevitCommonUtils
             map = document.ParameterBindings;
 
             ret = true;
-            paramBind = parameterBinding(BuiltInCategory.INVALID, 0);
+            if (partClassBindings.Count > 0 || categoryBindings.Count > 0)
+                paramBind = parameterBinding(BuiltInCategory.INVALID, 0);
             if (paramBind != null)
                 ret = !paramBind.isInstance;
 
