@@ -1074,16 +1074,19 @@ namespace Welvidor.RevitCommonUtils
             catch (Exception exception)
             {
 #pragma warning restore 0168
-                // Throwing here leaves the application pointed at the add-in's file, because the
-                // restore below is not reached. The same holds for the null check and the
-                // duplicate-name check that follow.
+                // The original setting is put back before throwing here, and likewise for the null
+                // check and the duplicate-name check that follow.
+                app.SharedParametersFilename = sharedParamFile;
                 throw new EParamHandlingException(ParamHandlingStatus.SharedParamFileInvalid,
                     "Shared parameter file is invalid");
             }
 
             if (paramFile == null)
+            {
+                app.SharedParametersFilename = sharedParamFile;
                 throw new EParamHandlingException(ParamHandlingStatus.SharedParamFileNotFound,
                     "Shared parameter file not found");
+            }
 
             Boolean isNotEmpty = false;
             foreach (DefinitionGroup parmGroup1 in paramFile.Groups)
@@ -1099,8 +1102,11 @@ namespace Welvidor.RevitCommonUtils
                         // is keyed by name. A second definition with the same name in any group
                         // stops the whole read.
                         if (m_externalDefinitions.ContainsKey(extDef.Name))
+                        {
+                            app.SharedParametersFilename = sharedParamFile;
                             throw new EParamHandlingException(ParamHandlingStatus.DuplicateSharedParam,
                                 "Shared parameter file contains duplicate parameter name");
+                        }
                         // Linking by GUID happens before the name is added to the lookup, so a
                         // shared definition gets its external definition even when names differ.
                         // Only the GUID has to match.
