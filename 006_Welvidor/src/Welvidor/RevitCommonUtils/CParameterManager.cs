@@ -201,12 +201,18 @@ namespace Welvidor.RevitCommonUtils
             parameterBinding = def.parameterBinding(cat, partClassId);
             originalSharedParamFileName = m_application.SharedParametersFilename;
             // The application-wide shared parameter file is switched for the time of the
-            // AddParameter call. If AddParameter throws, the original file name is not put back.
+            // AddParameter call. The original file name is put back even if AddParameter throws.
             m_application.SharedParametersFilename = CParamDefs.instance(m_application).defaultSharedParamFilePath;
-            // Only the instance-or-type setting of the binding is used here. Its default value and
-            // formula are not applied to the family parameter.
-            result = m_document.FamilyManager.AddParameter(def.externalDefinition, def.group, parameterBinding.isInstance);
-            m_application.SharedParametersFilename = originalSharedParamFileName;
+            try
+            {
+                // Only the instance-or-type setting of the binding is used here. Its default value and
+                // formula are not applied to the family parameter.
+                result = m_document.FamilyManager.AddParameter(def.externalDefinition, def.group, parameterBinding.isInstance);
+            }
+            finally
+            {
+                m_application.SharedParametersFilename = originalSharedParamFileName;
+            }
             return result;
         }
 
