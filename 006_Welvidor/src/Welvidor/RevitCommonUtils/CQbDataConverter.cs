@@ -79,10 +79,11 @@ namespace Welvidor.RevitCommonUtils
         // https://stackoverflow.com/questions/311165/how-do-you-convert-byte-array-to-hexadecimal-string-and-vice-versa
         static int getHexVal([MarshalAs(UnmanagedType.U2)] char hex)
         {
-            // Digits below '9' + 1 (58) subtract '0' (48), others subtract 55 so 'A' (65) maps to
-            // 10. Only digits and uppercase A-F give values in 0..15; lowercase or other
-            // characters are not rejected and give out-of-range results.
-            return hex - (hex < 58 ? 48 : 55);
+            // Digits below '9' + 1 (58) subtract '0' (48), uppercase subtracts 55 so 'A' (65) maps to
+            // 10, and from 'a' (97) on 87 is subtracted so 'a' also maps to 10. Only digits and A-F
+            // in either case give values in 0..15; other characters are not rejected and give
+            // out-of-range results.
+            return hex - (hex < 58 ? 48 : (hex < 97 ? 55 : 87));
 
         }
 
