@@ -114,7 +114,7 @@ namespace Welvidor.RevitCommonUtils
                     newParam = m_familyDoc.FamilyManager.AddParameter(oParamName, BuiltInParameterGroup.PG_GEOMETRY,ParameterType.Length, false);
                 }
                 //set fFormula
-                dMult = 360 / i;
+                dMult = 360.0 / i;
                 // The apothem formula is R*Cos(half the sector angle). Example: a hexagon loop has
                 // 7 entries (center plus 6 sides), so i = 6, dMult = 60 and the formula is
                 // "R*Cos(30)". Revit formula trig takes degrees, so the number is written without
@@ -180,8 +180,16 @@ namespace Welvidor.RevitCommonUtils
                     {
                         addDimRefToRef2(vW_Profile, refArr, fArcLn.Center, c1.GeometryCurve.Evaluate(0.5, true), newParam, false);
                         // The vertex dimension is labelled with the user's radius parameter
-                        // directly. The side dimension gets the derived CenSd_ apothem parameter.
-                        addDimRefToRef2(vW_Profile, refArrDim, fArcLn.Center, c1.GeometryCurve.Evaluate(0, true), polygonRadParam, false);
+                        // directly, and is left unlabelled when that parameter is a diameter.
+                        // The side dimension gets the derived CenSd_ apothem parameter.
+                        if (isDimByDiameter)
+                        {
+                            addDimRefToRef2(vW_Profile, refArrDim, fArcLn.Center, c1.GeometryCurve.Evaluate(0, true), false);
+                        }
+                        else
+                        {
+                            addDimRefToRef2(vW_Profile, refArrDim, fArcLn.Center, c1.GeometryCurve.Evaluate(0, true), polygonRadParam, false);
+                        }
                     }
                 }
             }
@@ -259,7 +267,7 @@ namespace Welvidor.RevitCommonUtils
                     newParam = m_familyDoc.FamilyManager.AddParameter(oParamName, BuiltInParameterGroup.PG_GEOMETRY, ParameterType.Length, false);
                 }
                 //set fFormula
-                dMult = 360 / n;
+                dMult = 360.0 / n;
                 sFormula = polygonRadParam.Definition.Name + "*" + "Cos(" + Convert.ToString(dMult / 2.0) + ")";
                 if (isDimByDiameter)
                 {
