@@ -38,6 +38,7 @@ namespace Autodesk.Revit.DB
         internal abstract XYZ PointAt(double parameter);
         internal abstract Curve Copy();
         public abstract Curve CreateTransformed(Transform transform);
+        public abstract Curve CreateReversed();
 
         public Curve Clone() => Copy();
 
@@ -133,6 +134,8 @@ namespace Autodesk.Revit.DB
             double scale = d.GetLength();
             return new Line(o, d, Start * scale, End * scale, IsBound);
         }
+
+        public override Curve CreateReversed() => new Line(Origin, Direction.Negate(), -End, -Start, IsBound);
     }
 
     public class Arc : Curve, IConic
@@ -226,6 +229,8 @@ namespace Autodesk.Revit.DB
             XYZ x = transform.OfVector(XDirection);
             return new Arc(transform.OfPoint(Center), Radius * x.GetLength(), x, transform.OfVector(YDirection), Start, End) { IsBound = IsBound };
         }
+
+        public override Curve CreateReversed() => new Arc(Center, Radius, XDirection, YDirection.Negate(), -End, -Start) { IsBound = IsBound };
     }
 
     public class CurveLoop : IEnumerable<Curve>

@@ -76,6 +76,8 @@ namespace Autodesk.Revit.DB
             XYZ x = transform.OfVector(XDirection), y = transform.OfVector(YDirection);
             return new Ellipse(transform.OfPoint(Center), RadiusX * x.GetLength(), RadiusY * y.GetLength(), x, y, Start, End, IsBound);
         }
+
+        public override Curve CreateReversed() => new Ellipse(Center, RadiusX, RadiusY, XDirection, YDirection.Negate(), -End, -Start, IsBound);
     }
 
     public class CurveArray : IEnumerable<Curve>

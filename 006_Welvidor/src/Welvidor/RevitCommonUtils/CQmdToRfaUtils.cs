@@ -404,7 +404,7 @@ namespace Welvidor.RevitCommonUtils {
                     // A short chord from the arc start gives the local direction; comparing its
                     // side normal with the outward radius decides whether the arc grows or
                     // shrinks.
-                    inLine = Line.CreateBound(curve.GetEndPoint(0), curve.Evaluate(0.1, false));
+                    inLine = Line.CreateBound(curve.GetEndPoint(0), curve.Evaluate(0.1, true));
                     XYZ lNormal = profileNormal.CrossProduct(inLine.Direction);
                     arc = (Arc)curve;
                     // Radius direction at the chord midpoint; an angle under 90 degrees means the
@@ -480,7 +480,7 @@ namespace Welvidor.RevitCommonUtils {
                         curveList[ii] = Line.CreateBound(curveList[ii].GetEndPoint(0), point);
                         // A third point taken from the old arc keeps the rebuilt arc on the same
                         // side between the new start and old end.
-                        curveList[ii + 1] = Arc.Create(point, curveList[ii + 1].GetEndPoint(1), curveList[ii + 1].Evaluate(0.8, false));
+                        curveList[ii + 1] = Arc.Create(point, curveList[ii + 1].GetEndPoint(1), curveList[ii + 1].Evaluate(0.8, true));
                     }
                 } else if (curveList[ii].IsCyclic && !curveList[ii + 1].IsCyclic) {
                     IntersectionResultArray resultArray0 = new IntersectionResultArray();
@@ -500,7 +500,7 @@ namespace Welvidor.RevitCommonUtils {
                                 point = point1;
                             }
                         }
-                        curveList[ii] = Arc.Create(curveList[ii].GetEndPoint(0), point, curveList[ii].Evaluate(0.2, false));
+                        curveList[ii] = Arc.Create(curveList[ii].GetEndPoint(0), point, curveList[ii].Evaluate(0.2, true));
                         curveList[ii + 1] = Line.CreateBound(point, curveList[ii + 1].GetEndPoint(1));
                     }
                 }
@@ -508,7 +508,7 @@ namespace Welvidor.RevitCommonUtils {
             // Each piece's end points are swapped and the list is reversed below, so the offset
             // loop runs opposite to the input loop.
             for (int ii = 0; ii < curveList.Count; ii++) {
-                curveList[ii] = Line.CreateBound(curveList[ii].GetEndPoint(1), curveList[ii].GetEndPoint(0));
+                curveList[ii] = curveList[ii].CreateReversed();
             }
             curveList.Reverse();
             retCurveArr = new CurveArray();
