@@ -62,8 +62,8 @@ namespace Welvidor.RevitCommonUtils
             if (m_validCategories.Count != 0)
             {
                 // Looks the element up by its built-in category id. Elements whose Category is
-                // null reach this cast through a null reference.
-                if (!m_validCategories.Contains((BuiltInCategory) element.Category.Id.IntegerValue))
+                // null are rejected.
+                if (element.Category == null || !m_validCategories.Contains((BuiltInCategory) element.Category.Id.IntegerValue))
                 {
                     rc = false;
                 }
