@@ -300,7 +300,7 @@ namespace Welvidor.RevitCommonUtils
                 // Three points define the outer arc: the start rim, the mid-height corner and the
                 // end rim. The corner is passed as the middle point, so it has to lie between the
                 // two ends on the arc.
-                arcflA = Arc.Create( endPoint1 , corner , endPoint3 );
+                arcflA = Arc.Create( endPoint1 , endPoint3 , corner );
 
                 curveArray.Append( arcflA );
                 curveArray.Append( boundComponent1 );
