@@ -214,11 +214,11 @@ namespace Welvidor.RevitCommonUtils
 
                 Arc CCarc_1 = Arc.Create(my2, my7, my4); Arc CCarc_2 = Arc.Create(my7, my10, my5); Arc CCarc_3 = Arc.Create(my10, my13, my14); Arc CCarc_4 = Arc.Create(my13, my2, my15);
                 C_curveArray.Append(CCarc_1); C_curveArray.Append(CCarc_2); C_curveArray.Append(CCarc_3); C_curveArray.Append(CCarc_4);
-                // The inner rectangle is only the wall thickness smaller in each direction in
-                // total, which is half a wall on each side, unlike the circle, which loses a full
+                // The inner rectangle is two wall thicknesses smaller in each direction in
+                // total, which is a full wall on each side, like the circle, which loses a full
                 // wall from its radius.
-                double my_width = m_width - m_faceThickness;
-                double my_length = m_length - m_faceThickness;
+                double my_width = m_width - 2 * m_faceThickness;
+                double my_length = m_length - 2 * m_faceThickness;
 
                 C_1 = c1.Multiply(my_width / 2); C_1 = C_1.Add(m_startDir.Multiply(my_length / 2));
                 C_2 = m_startDir.Multiply(my_length); C_2 = C_2.Negate();
