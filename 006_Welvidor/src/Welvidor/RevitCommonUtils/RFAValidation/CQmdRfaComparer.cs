@@ -439,12 +439,17 @@ namespace Welvidor.RevitCommonUtils.RFAValidation
             }
             else if (CQmrConnectionPoint.isRect(qmrConnector))
             {
-                // Here a rectangular shape mismatch is always reported, even when the id has
-                // already failed, and the id is not added to m_failedQmdPrimitives.
+                // Here a rectangular shape mismatch is reported once per id, and the id is added
+                // to m_failedQmdPrimitives.
                 if (connectorElement.Shape != ConnectorProfileType.Rectangular)
                 {
                     message3 = "RFA Connector: " + connectorElement.Id.IntegerValue + ", QMD Connector: " + qmrConnector->iQmdPrimitiveId;
-                    m_result.addMessage(COperationResultMessage.MessageType.Error, message3, "Rfa connector shape is different than qmd connector shape");
+                    if (!m_failedQmdPrimitives.ContainsKey(qmrConnector->iQmdPrimitiveId)) //the error is not found in go
+                    {
+                        m_lastError = "Rfa connector shape is different than qmd connector shape";
+                        m_result.addMessage(COperationResultMessage.MessageType.Error, message3, m_lastError);
+                    }
+                    m_failedQmdPrimitives[qmrConnector->iQmdPrimitiveId] = "Failed";
                 }
                 else if (Math.Abs(qmrConnector->iSizeB - connectorElement.Width * 304.8) > 0.8 ||
                          Math.Abs(qmrConnector->iSizeA - connectorElement.Height * 304.8) > 0.8)
@@ -842,14 +847,15 @@ namespace Welvidor.RevitCommonUtils.RFAValidation
             }
             else
             {
-                // Unlike the other solid kinds, the first time a sweep is not found its id is not
-                // stored in m_failedQmdPrimitives, so the same id can be reported again.
+                // Like the other solid kinds, the first time a sweep is not found its id is
+                // stored in m_failedQmdPrimitives, so the same id is reported only once.
                 if (!m_failedQmdPrimitives.ContainsKey(CQmrSolid.getQmdPrimitiveId(qmrSolid)))
                 {
                     qmdPrimitiveId = CQmrSolid.getQmdPrimitiveId(qmrSolid);
                     message = "QMD Sweep: " + qmdPrimitiveId;
                     m_lastError = "Qmd sweep is not found in Rfa";
                     m_result.addMessage(COperationResultMessage.MessageType.Error, message, m_lastError);
+                    m_failedQmdPrimitives[CQmrSolid.getQmdPrimitiveId(qmrSolid)] = "Failed";
                 }
                 else
                 {
