@@ -175,12 +175,11 @@ namespace Welvidor.SymbolUtils.Creation
                         }
                         catch (Exception ex)
                         {
-                            success = false;
                             m_errorInfo = ex.Message;
                             m_errCount++;
                         }
-                        // Only the outcome of the last shape decides whether the batch commits,
-                        // because success is overwritten on every pass.
+                        // The batch commits when at least one shape was created; a failed shape
+                        // does not clear success.
                         continue;
                     }
 
@@ -396,19 +395,30 @@ namespace Welvidor.SymbolUtils.Creation
                             txtElem = null;
                             foreach (TextElement tx in textElements)
                             {
-                                txtElem = tx;
-                                // If no text element matches the placeholder, txtElem is left as
-                                // the last element in the list and is still rotated and restyled.
-                                if(txtElem.Text == parName)
+                                // Only a text element whose text matches the placeholder is
+                                // rotated and restyled.
+                                if(tx.Text == parName)
                                 {
+                                    txtElem = tx;
                                     txtElem.Text = labelData.tag;
                                     break;
                                 }
                             }
+                            if (txtElem == null)
+                            {
+                                m_errorInfo = "No text element found for " + parName;
+                                m_errCount++;
+                                i++;
+                                continue;
+                            }
 
-                            // The rotation uses the unsigned angle from the X axis, so base
-                            // vectors below the axis rotate the same way as those above.
+                            // The rotation takes its sign from the Y component of the base
+                            // vector, so base vectors below the axis rotate the other way.
                             double rad = labelData.baseVec.AngleTo(XYZ.BasisX);
+                            if (labelData.baseVec.Y < 0)
+                            {
+                                rad = -rad;
+                            }
                             Autodesk.Revit.DB.Line rotAxis = Line.CreateUnbound(XYZ.Zero, XYZ.BasisZ);
                             try
                             {
@@ -551,8 +561,10 @@ namespace Welvidor.SymbolUtils.Creation
                         {
                             annotation = CMCLabel.createDetailComponent(lSettings, CSupport.calculateOriginByAdd(data.origin, m_familyDocument.Application), curView, data.dataType);
                         }
-                        catch(Exception)
+                        catch(Exception ex)
                         {
+                            m_errorInfo = ex.Message;
+                            m_errCount++;
                         }
                         // If a label cannot be created, the rest of the transaction is discarded
                         // and the loop moves on to the next entry.
@@ -720,8 +732,10 @@ namespace Welvidor.SymbolUtils.Creation
                         {
                             annotation = CMCLabel.createAnnotation(lSettings, line, curView, data.dataType);
                         }
-                        catch(Exception)
+                        catch(Exception ex)
                         {
+                            m_errorInfo = ex.Message;
+                            m_errCount++;
                         }
 
                         if(annotation == null)
@@ -812,9 +826,11 @@ namespace Welvidor.SymbolUtils.Creation
                 maskingSize = h;
             }
 
+            double baseMaskingSize = maskingSize;
             for (int i = 0; i < connectorLocations.Count; i++)
             {
                 Autodesk.Revit.DB.Line connectorLine = connectorLocations[i];
+                maskingSize = baseMaskingSize;
 
                 XYZ p1 = connectorLine.GetEndPoint(0);
                 XYZ p2 = connectorLine.GetEndPoint(1);
@@ -1018,6 +1034,10 @@ namespace Welvidor.SymbolUtils.Creation
                 else if (Math.Abs(angleV - 180.0) < 0.1)
                 {
                     angleH = Math.PI;
+                }
+                if (endP.Y < startP.Y)
+                {
+                    angleH = -angleH;
                 }
 
                 // The template pair is copied with an offset of startP, so it is displaced by that
