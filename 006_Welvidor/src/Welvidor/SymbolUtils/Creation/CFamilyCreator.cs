@@ -483,6 +483,9 @@ namespace Welvidor.SymbolUtils.Creation
             {
                 if (trans is IDisposable)
                     (trans as IDisposable).Dispose();
+                // Without an instance nothing is returned, so the template document is closed.
+                if (fInst == null)
+                    rstDoc.Close(false);
             }
         }
 
