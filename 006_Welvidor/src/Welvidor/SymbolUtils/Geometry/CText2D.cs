@@ -483,6 +483,7 @@ namespace Welvidor.SymbolUtils.Geometry
                   parameterName = "IsVisible" + textIter.text + "_" + counter;
                 }
                 parameterNames.Add(parameterName);
+                guids.Add(txtNote.UniqueId);
                 // This is an instance Yes/No parameter in the General group, so each placed symbol
                 // can toggle its own texts.
                 familyParameter = familyDocument.FamilyManager.AddParameter(parameterName,
