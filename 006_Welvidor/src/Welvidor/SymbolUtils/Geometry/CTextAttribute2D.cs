@@ -207,22 +207,28 @@ namespace Welvidor.SymbolUtils.Geometry
 						paramBinding = paramDef.parameterBinding( category, partClassId );
 
 						// The active shared parameter file is switched to the default one before
-						// the parameter is added; the previous path is read into a local but not
-						// written back here.
+						// the parameter is added; the previous path is kept in a local and
+						// written back afterwards.
 						String defaultSharedParamFilePath ;
 						defaultSharedParamFilePath = document.Application.SharedParametersFilename ;
 						document.Application.SharedParametersFilename = CParamDefs.instance( document.Application ).defaultSharedParamFilePath ;
+						try
+						{
+							group = paramDef.group;
+							// Instance or type comes from the binding for this category and part
+							// class, overriding any value set above.
+							bIsInstance = paramBinding.isInstance;
+							type = paramDef.externalDefinition.ParameterType;
 
-						group = paramDef.group;
-						// Instance or type comes from the binding for this category and part
-						// class, overriding any value set above.
-						bIsInstance = paramBinding.isInstance;
-						type = paramDef.externalDefinition.ParameterType;
-
-						familyParam = document.FamilyManager.AddParameter( "Symbol_" + name ,
+							familyParam = document.FamilyManager.AddParameter( "Symbol_" + name ,
 																		   group ,
 																		   type ,
 																		   bIsInstance );
+						}
+						finally
+						{
+							document.Application.SharedParametersFilename = defaultSharedParamFilePath ;
+						}
 
 					}
 					else if( familyParam != null )
@@ -544,9 +550,9 @@ namespace Welvidor.SymbolUtils.Geometry
 							}
 
 							double textAngle ;
-							// AngleTo gives an unsigned angle between 0 and pi, so base vectors
-							// below the X axis rotate the same way as their mirror above it.
-							textAngle = textAttribute.baseVec.AngleTo( XYZ.BasisX );
+							// AngleOnPlaneTo gives the counterclockwise angle about Z from the X
+							// axis to the base vector, so base vectors below the X axis keep their side.
+							textAngle = XYZ.BasisX.AngleOnPlaneTo( textAttribute.baseVec, XYZ.BasisZ );
 							try
 							{
 								axis = Line.CreateUnbound( XYZ.Zero, XYZ.BasisZ ) ;
