@@ -65,9 +65,13 @@ namespace Welvidor.SymbolUtils.Utility
 
             }
 
+            if (String.IsNullOrEmpty(sketchPlaneID))
+            {
+                return null;
+            }
             int id = System.Convert.ToInt32(sketchPlaneID);
             _elem = _familyDoc.GetElement(sketchPlaneNote);
-            if ((_elem.Id.IntegerValue == id) && (_elem.GetType() == typeof(SketchPlane)))
+            if ((_elem != null) && (_elem.Id.IntegerValue == id) && (_elem.GetType() == typeof(SketchPlane)))
             {
                 return _elem;
             }
