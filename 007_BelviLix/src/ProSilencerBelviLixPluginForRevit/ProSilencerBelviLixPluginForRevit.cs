@@ -122,9 +122,13 @@ namespace ProSilencerBelviLixPluginForRevit
                 Assembly Assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 // The class name must match the namespace and name of InsertDevice, or Revit
                 // cannot start the command.
-                this.AddPluginButton(Assembly, ribbonPanel, Revit_Command_Insert_Device, "BelviLix.Plugins.Revit.ProSilencer.InsertDevice",
-                    ToImageSource(new Bitmap(BelviLix.Plugins.Revit.ProSilencer.Properties.Resources.ProSilencerInsert32x32)),
-                    ToImageSource(new Bitmap(BelviLix.Plugins.Revit.ProSilencer.Properties.Resources.ProSilencerInsert16x16)), "Insert Zenrilix silencer", "Insert Zenrilix silencer from Zenrilix's dimensioning software");
+                using (Bitmap largeBitmap = new Bitmap(BelviLix.Plugins.Revit.ProSilencer.Properties.Resources.ProSilencerInsert32x32))
+                using (Bitmap smallBitmap = new Bitmap(BelviLix.Plugins.Revit.ProSilencer.Properties.Resources.ProSilencerInsert16x16))
+                {
+                    this.AddPluginButton(Assembly, ribbonPanel, Revit_Command_Insert_Device, "BelviLix.Plugins.Revit.ProSilencer.InsertDevice",
+                        ToImageSource(largeBitmap),
+                        ToImageSource(smallBitmap), "Insert Zenrilix silencer", "Insert Zenrilix silencer from Zenrilix's dimensioning software");
+                }
             }
             catch (Exception ex)
             {
