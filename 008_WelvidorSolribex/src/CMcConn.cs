@@ -181,8 +181,10 @@ namespace Welvidor.Solribex
             try
             {
                 string address = this.m_serverRootUrl + this.m_tempFolder + this.m_sessionID;
-                client = new WebClient();
-                client.DownloadFile(address + ".xml", this.m_xmlFilePath);
+                using (client = new WebClient())
+                {
+                    client.DownloadFile(address + ".xml", this.m_xmlFilePath);
+                }
             }
             catch (WebException exception3)
             {
@@ -403,6 +405,10 @@ namespace Welvidor.Solribex
                                 else
                                 {
                                     data4 = data3.connectionDataByType(ConnectionTypeId.CONN_OUTDOOR_OUT);
+                                }
+                                if (data4 == null)
+                                {
+                                    continue;
                                 }
                                 target = CAhuFamilyCreatorBase.getConnector(instance2, data4.positionXYZ_mm);
                             }

@@ -111,8 +111,10 @@ namespace Welvidor.Zenrilix
 					MessageBox.Show("Cannot get XML document from the server.\nPlease try again.", "Zenrilix Revit Plugin", MessageBoxButtons.OK);
 					return false;
 				}
-				webClient = new WebClient();
-				webClient.DownloadFile(m_responseFile, m_unitXmlFilePath);
+				using (webClient = new WebClient())
+				{
+					webClient.DownloadFile(m_responseFile, m_unitXmlFilePath);
+				}
 			}
 			catch (Exception ex)
 			{
@@ -127,11 +129,13 @@ namespace Welvidor.Zenrilix
 			WebClient webClient = null;
 			try
 			{
-				webClient = new WebClient();
-				// Downloads a small XML whose //CASA//Database element names the product database
-				// file, relative to the same base URL; getDatabase depends on this having run
-				// first.
-				webClient.DownloadFile(m_databaseUrl + "DatabaseName.xml", m_database);
+				using (webClient = new WebClient())
+				{
+					// Downloads a small XML whose //CASA//Database element names the product database
+					// file, relative to the same base URL; getDatabase depends on this having run
+					// first.
+					webClient.DownloadFile(m_databaseUrl + "DatabaseName.xml", m_database);
+				}
 			}
 			catch (Exception ex)
 			{
@@ -155,8 +159,10 @@ namespace Welvidor.Zenrilix
 					// If the element is absent the navigator is null and the next line throws,
 					// which the catch turns into a false result.
 					XPathNavigator xPathNavigator = cXmlParser.navigatorToElement("//CASA//Database");
-					WebClient webClient = new WebClient();
-					webClient.DownloadFile(m_databaseUrl + xPathNavigator.InnerXml, m_qpdFilePath);
+					using (WebClient webClient = new WebClient())
+					{
+						webClient.DownloadFile(m_databaseUrl + xPathNavigator.InnerXml, m_qpdFilePath);
+					}
 				}
 			}
 			catch (Exception ex)
