@@ -20,11 +20,17 @@ namespace BelviLix.Plugins
         exporter.Export(typeof(T));
         // Only schemas in the root element's namespace are written, all into the same stream one
         // after another.
-        foreach (XmlSchema schema in exporter.Schemas.Schemas(exporter.GetRootElementName(typeof(T)).Namespace))
+        try
         {
-          schema.Write(fs);
+          foreach (XmlSchema schema in exporter.Schemas.Schemas(exporter.GetRootElementName(typeof(T)).Namespace))
+          {
+            schema.Write(fs);
+          }
         }
-        fs.Close();
+        finally
+        {
+          fs.Close();
+        }
       }
     }
 
@@ -37,10 +43,15 @@ namespace BelviLix.Plugins
       // Serialize the file.
       DataContractSerializer ser =
         new DataContractSerializer(typeof(T));
-      ser.WriteObject(fs, obj);
-
-      // Close the file.
-      fs.Close();
+      try
+      {
+        ser.WriteObject(fs, obj);
+      }
+      finally
+      {
+        // Close the file.
+        fs.Close();
+      }
     }
 
     public static T DeserializeObject<T>(string file_name)
@@ -57,11 +68,17 @@ namespace BelviLix.Plugins
           new DataContractSerializer(typeof(T));
       // Passing true requires the root element name to match the contract of T. Otherwise
       // ReadObject throws.
-      T obj = (T)ser.ReadObject(reader, true);
-
-      // Close the file.
-      reader.Close();
-      fs.Close();
+      T obj;
+      try
+      {
+        obj = (T)ser.ReadObject(reader, true);
+      }
+      finally
+      {
+        // Close the file.
+        reader.Close();
+        fs.Close();
+      }
       return obj;
     }
   }

@@ -26,10 +26,15 @@ namespace BelviLix.Plugins
         ser = new XmlSerializer(typeof(T), extra_types);
       else
         ser = new XmlSerializer(typeof(T));
-      ser.Serialize(fs, obj);
-
-      // Close the file.
-      fs.Close();
+      try
+      {
+        ser.Serialize(fs, obj);
+      }
+      finally
+      {
+        // Close the file.
+        fs.Close();
+      }
     }
 
     public static string SerializeObject<T>(this T obj, Type[] extra_types = null)
@@ -72,10 +77,16 @@ namespace BelviLix.Plugins
       else
         ser = new XmlSerializer(typeof(T));
 
-      T obj = (T) ser.Deserialize(fs);
-
-      // Close the file.
-      fs.Close();
+      T obj;
+      try
+      {
+        obj = (T) ser.Deserialize(fs);
+      }
+      finally
+      {
+        // Close the file.
+        fs.Close();
+      }
 
       return obj;
     }
