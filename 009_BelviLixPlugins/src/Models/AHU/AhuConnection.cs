@@ -2,6 +2,7 @@ namespace BelviLix.Plugins.Models.AHU
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Runtime.Serialization;
     using System.Windows.Media.Media3D;
     using System.Xml.Serialization;
@@ -139,10 +140,10 @@ namespace BelviLix.Plugins.Models.AHU
             {
                 double d;
 
-                // TryParse uses the current culture while ToString("r") does too, so a file
-                // written under one decimal separator may not parse under another and is then
+                // ToString("r") writes with the current culture, so the invariant culture is
+                // tried first and the current culture second; a value neither accepts is
                 // silently skipped.
-                if (double.TryParse(value, out d))
+                if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) || double.TryParse(value, out d))
                 {
                     this.dimension1 = d;
                 }
@@ -162,7 +163,7 @@ namespace BelviLix.Plugins.Models.AHU
             {
                 double d;
 
-                if (double.TryParse(value, out d))
+                if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) || double.TryParse(value, out d))
                 {
                     this.dimension2 = d;
                 }
