@@ -373,12 +373,11 @@ namespace BelviLix.Plugins.Models.AHU
             foreach (PluginAhu component in Childs)
             {
                 // Matching is first by ID and then by ProductCode, and both also need the same
-                // first-connection SystemType; a component without connections makes
-                // Connections[0] throw.
-                PluginAhu temp = copyFromAhu.Childs.Find(c => c.ID == component.ID && c.Connections[0].SystemType == component.Connections[0].SystemType);
+                // first-connection SystemType; a component without connections has no such type.
+                PluginAhu temp = copyFromAhu.Childs.Find(c => c.ID == component.ID && GetFirstConnectionSystemType(c) == GetFirstConnectionSystemType(component));
                 if (temp == null)
                 {
-                    temp = copyFromAhu.Childs.Find(c => c.ProductCode == component.ProductCode && c.Connections[0].SystemType == component.Connections[0].SystemType);
+                    temp = copyFromAhu.Childs.Find(c => c.ProductCode == component.ProductCode && GetFirstConnectionSystemType(c) == GetFirstConnectionSystemType(component));
                 }
 
                 if (temp != null)
@@ -577,26 +576,25 @@ namespace BelviLix.Plugins.Models.AHU
             }
 
             // A side whose summed airflow is zero falls back to the first connection with the
-            // matching type code; if no such connection exists, FirstOrDefault returns null and
-            // reading Qv_ls throws.
-            Properties.SetPropertyValue("AirFlowSupply_ls", supplyAirflow == 0.0 ? GetFirstSupplyConnection().Qv_ls : supplyAirflow);
-            Properties.SetPropertyValue("AirFlowExtract_ls", extractAirflow == 0.0 ? GetFirstExtractConnection().Qv_ls : extractAirflow);
-            Properties.SetPropertyValue("AirFlowOutdoor_ls", outdoorAirflow == 0.0 ? GetFirstOutdoorConnection().Qv_ls : outdoorAirflow);
-            Properties.SetPropertyValue("AirFlowExhaust_ls", exhaustAirflow == 0.0 ? GetFirstExhaustConnection().Qv_ls : exhaustAirflow);
+            // matching type code; if no such connection exists, the value is 0.
+            Properties.SetPropertyValue("AirFlowSupply_ls", supplyAirflow == 0.0 ? GetQvOrZero(GetFirstSupplyConnection()) : supplyAirflow);
+            Properties.SetPropertyValue("AirFlowExtract_ls", extractAirflow == 0.0 ? GetQvOrZero(GetFirstExtractConnection()) : extractAirflow);
+            Properties.SetPropertyValue("AirFlowOutdoor_ls", outdoorAirflow == 0.0 ? GetQvOrZero(GetFirstOutdoorConnection()) : outdoorAirflow);
+            Properties.SetPropertyValue("AirFlowExhaust_ls", exhaustAirflow == 0.0 ? GetQvOrZero(GetFirstExhaustConnection()) : exhaustAirflow);
 
             if (separateInletAndOutlet)
             {
-                Properties.SetPropertyValue("PressureDropSupply_Pa", supplyPressureDrop == 0.0 ? GetFirstSupplyConnection().Dp_Pa : supplyPressureDrop);
-                Properties.SetPropertyValue("PressureDropExtract_Pa", extractPressureDrop == 0.0 ? GetFirstExtractConnection().Dp_Pa : extractPressureDrop);
-                Properties.SetPropertyValue("PressureDropOutdoor_Pa", outdoorPressureDrop == 0.0 ? GetFirstOutdoorConnection().Dp_Pa : outdoorPressureDrop);
-                Properties.SetPropertyValue("PressureDropExhaust_Pa", exhaustPressureDrop == 0.0 ? GetFirstExhaustConnection().Dp_Pa : exhaustPressureDrop);
+                Properties.SetPropertyValue("PressureDropSupply_Pa", supplyPressureDrop == 0.0 ? GetDpOrZero(GetFirstSupplyConnection()) : supplyPressureDrop);
+                Properties.SetPropertyValue("PressureDropExtract_Pa", extractPressureDrop == 0.0 ? GetDpOrZero(GetFirstExtractConnection()) : extractPressureDrop);
+                Properties.SetPropertyValue("PressureDropOutdoor_Pa", outdoorPressureDrop == 0.0 ? GetDpOrZero(GetFirstOutdoorConnection()) : outdoorPressureDrop);
+                Properties.SetPropertyValue("PressureDropExhaust_Pa", exhaustPressureDrop == 0.0 ? GetDpOrZero(GetFirstExhaustConnection()) : exhaustPressureDrop);
             }
             else
             {
                 supplyPressureDrop = supplyPressureDrop + outdoorPressureDrop;
-                Properties.SetPropertyValue("PressureDropSupply_Pa", supplyPressureDrop == 0.0 ? GetFirstSupplyConnection().Dp_Pa : supplyPressureDrop);
+                Properties.SetPropertyValue("PressureDropSupply_Pa", supplyPressureDrop == 0.0 ? GetDpOrZero(GetFirstSupplyConnection()) : supplyPressureDrop);
                 extractPressureDrop = extractPressureDrop + exhaustPressureDrop;
-                Properties.SetPropertyValue("PressureDropExtract_Pa", extractPressureDrop == 0.0 ? GetFirstExtractConnection().Dp_Pa : extractPressureDrop);
+                Properties.SetPropertyValue("PressureDropExtract_Pa", extractPressureDrop == 0.0 ? GetDpOrZero(GetFirstExtractConnection()) : extractPressureDrop);
             }
         }
 
@@ -642,6 +640,21 @@ namespace BelviLix.Plugins.Models.AHU
         public AhuConnection GetFirstExhaustConnection()
         {
             return Connections.FirstOrDefault(c => c.SystemTypeID == "251");
+        }
+
+        private static double GetQvOrZero(AhuConnection connection)
+        {
+            return connection != null ? connection.Qv_ls : 0.0;
+        }
+
+        private static double GetDpOrZero(AhuConnection connection)
+        {
+            return connection != null ? connection.Dp_Pa : 0.0;
+        }
+
+        private static string GetFirstConnectionSystemType(PluginAhu ahu)
+        {
+            return ahu.Connections.Count > 0 ? ahu.Connections[0].SystemType : null;
         }
 
         public List<AhuConnection> GetSupplyAndOutdoorConnections()
