@@ -176,9 +176,9 @@ namespace BelviLix.Plugins.Models.Shunt {
         /// <returns>Dictionary with key value pairs for qParameters</returns>
         public Dictionary<string, string> CreateQModelParamsDictionary()
         {
-            // Expects key=value pairs split by semicolons; a trailing semicolon leaves an empty
-            // pair and throws, as does a duplicate key, and a null QModelParams throws.
-            string[] keysValues = this.QModelParams.Split(';');
+            // Expects key=value pairs split by semicolons; empty pairs are skipped and a null
+            // QModelParams gives an empty dictionary, while a duplicate key throws.
+            string[] keysValues = (this.QModelParams ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
             var qmodelParams = new Dictionary<string, string>();
             foreach (string keyValue in keysValues)
