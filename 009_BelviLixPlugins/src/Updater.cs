@@ -77,7 +77,9 @@ namespace BelviLix.Plugins
 			// again.
 			updatesChecked = true;
 			
-			return proc.ExitCode;
+			int exitCode = proc.ExitCode;
+			proc.Dispose();
+			return exitCode;
 		}
 		
 		/// <summary>
@@ -98,7 +100,7 @@ namespace BelviLix.Plugins
 			{
 				string curVer = (string)autoCadRegistry.GetValue("CurVer"); // "ACAD-A003:409"
 				
-				RegistryKey curVerRegistry = autoCadRegistry.OpenSubKey(curVer);
+				RegistryKey curVerRegistry = curVer == null ? null : autoCadRegistry.OpenSubKey(curVer);
 				
 				if (curVerRegistry != null)
 				{
@@ -109,9 +111,15 @@ namespace BelviLix.Plugins
 					if (version != null)
 					{
 						// A missing value yields null, which Check treats the same as empty.
-						return (string)version.GetValue("CurrentGuid");
+						string guid = (string)version.GetValue("CurrentGuid");
+						version.Close();
+						curVerRegistry.Close();
+						autoCadRegistry.Close();
+						return guid;
 					}
+					curVerRegistry.Close();
 				}
+				autoCadRegistry.Close();
 			}
 
 			return string.Empty;
@@ -130,8 +138,12 @@ namespace BelviLix.Plugins
 
 				if(version != null)
 				{
-					return (string)version.GetValue("CurrentGuid");
+					string guid = (string)version.GetValue("CurrentGuid");
+					version.Close();
+					revitRegistry.Close();
+					return guid;
 				}
+				revitRegistry.Close();
 			}
 
 			return string.Empty;
