@@ -41,7 +41,7 @@ namespace Security.Tests
             var round = new DimensionData(200);
             var rect = new DimensionData(300, 100);
             Assert.Equal(1, round.CompareTo(rect));
-            Assert.Equal(-1, rect.CompareTo(null));
+            Assert.Equal(1, rect.CompareTo(null));
             Assert.True(rect.IsSwapped(new DimensionData(100, 300)));
             Assert.True(new DimensionData(0.123456).Equals(new DimensionData(0.1234561)));
             Assert.Equal(800.0, rect.Perimeter);

@@ -128,15 +128,15 @@ namespace Welvidor.RevitAPI.Common
 
         /// <summary>
         /// Ordering is by area only, so a round and a rectangular section of equal area compare as
-        /// 0 even though Equals is false for them. A null argument sorts as bigger than this
-        /// instance (-1).
+        /// 0 even though Equals is false for them. A null argument sorts as smaller than this
+        /// instance (1).
         /// </summary>
         public virtual int CompareTo(DimensionData size)
         {
             int result;
             if (size == null)
             {
-                result = -1;
+                result = 1;
             }
             else if (IsBiggerThan(size))
             {

@@ -219,7 +219,7 @@ namespace Welvidor.RevitAPI.Common
     public virtual int CompareTo(DimensionData size)
     {
       if (size == null)
-        return -1;
+        return 1;
 
       if (IsBiggerThan(size))
         return 1;
