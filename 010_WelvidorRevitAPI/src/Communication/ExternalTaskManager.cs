@@ -81,11 +81,18 @@ namespace Welvidor.RevitAPI.Communication
             UnRegisterIdlingEvent();
 
             // The loop also runs tasks enqueued while it is draining. An exception from a task
-            // stops the loop and leaves the remaining tasks queued until the next raise.
+            // is contained so the remaining tasks still run.
             while (taskQueue.Count > 0)
             {
                 var task = taskQueue.Dequeue();
-                task.Execute(app);
+                try
+                {
+                    task.Execute(app);
+                }
+                catch (System.Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             }
 
         }

@@ -21,7 +21,15 @@ namespace Welvidor.RevitAPI.Communication
       {
         IExternalTask task = taskQueue.Dequeue();
 
-        task.Execute(app);
+        // An exception from a task is contained so the remaining tasks still run.
+        try
+        {
+          task.Execute(app);
+        }
+        catch (System.Exception ex)
+        {
+          System.Diagnostics.Debug.WriteLine(ex);
+        }
       }
     }
 
