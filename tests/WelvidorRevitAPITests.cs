@@ -99,7 +99,7 @@ namespace Security.Tests
 
             List<Element> found = doc.ElementInstancesInSearchCircle(XYZ.Zero, 50, XYZ.BasisZ, 500, BuiltInCategory.OST_DuctTerminal);
             Assert.Equal(new Element[] { near }, found);
-            // A single candidate of the outline pass is returned without the cylinder test.
+            // A single candidate of the outline pass also goes through the cylinder test.
             Assert.Equal(new Element[] { off }, doc.ElementInstancesInSearchCircle(new XYZ(300 * mm, 0, 0), 50, XYZ.BasisZ, 250, BuiltInCategory.OST_DuctTerminal));
             Assert.Throws<ArgumentException>(() => doc.ElementInstancesInSearchCircle(XYZ.Zero, 0.1, XYZ.BasisZ, 500, BuiltInCategory.INVALID));
             Assert.Empty(doc.ElementInstancesInSearchCircle(XYZ.Zero, 50, new XYZ(1, -1, 0), 500, BuiltInCategory.INVALID));

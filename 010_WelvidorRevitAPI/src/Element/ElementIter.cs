@@ -230,10 +230,8 @@ namespace Welvidor.RevitAPI.Element
             }
 
             instances = document.ElementInstancesIntersecting(outline, category);
-            // Zero or one candidate is returned as is, without the cylinder test, so a single
-            // element whose bounding box touches the outline is returned even if it lies outside
-            // the radius.
-            if (instances.Count <= 1)
+            // Zero candidates are returned as is; any other count goes through the cylinder test.
+            if (instances.Count == 0)
             {
                 return instances;
             }
@@ -243,7 +241,7 @@ namespace Welvidor.RevitAPI.Element
                 searchRadius_mm, searchDirection, searchDepth_mm);
             if (searchSolid == null)
             {
-                // With two or more candidates, the cylinder is built and a second, exact
+                // With one or more candidates, the cylinder is built and a second, exact
                 // solid-intersection pass runs only over the ids found by the outline pass.
                 return tmpElements;
             }
@@ -296,8 +294,8 @@ namespace Welvidor.RevitAPI.Element
             // Candidates are gathered per category and may contain duplicates if a category
             // repeats in the list; only the count is used here.
             instances = document.ElementInstancesIntersecting(outline, categories);
-            // As in the single-category overload, zero or one candidate skips the cylinder test.
-            if (instances.Count <= 1)
+            // As in the single-category overload, zero candidates are returned as is.
+            if (instances.Count == 0)
             {
                 return instances;
             }
@@ -321,10 +319,9 @@ namespace Welvidor.RevitAPI.Element
             LogicalAndFilter finalFilter = new LogicalAndFilter(combinedFilter, new ElementIntersectsSolidFilter(searchSolid));
 
 
-            // This pass collects from the active view over the whole document rather than from the
-            // candidate ids, so elements not visible in the active view are dropped and the
-            // outline result only decides whether this pass runs.
-            FilteredElementCollector filter = new FilteredElementCollector(document, document.ActiveView.Id);
+            // This pass collects only from the candidate ids found by the outline pass.
+            FilteredElementCollector filter = new FilteredElementCollector(document,
+                instances.Select(elem => elem.Id).Distinct().ToList());
             filter.WhereElementIsNotElementType();
             filter.WherePasses(finalFilter);
 
