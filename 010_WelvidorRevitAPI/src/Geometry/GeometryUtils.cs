@@ -62,8 +62,8 @@ namespace Welvidor.RevitAPI.Geometry
         }
 
         /// <summary>
-        /// Returns an outline from the point along the direction, or null if neither corner order
-        /// yields a non-empty outline.
+        /// Returns the axis-aligned outline from the point to the point moved along the direction,
+        /// or null if it is empty.
         /// </summary>
         public static Outline CreateOutline(XYZ point, XYZ direction, double length_mm)
         {
@@ -72,13 +72,12 @@ namespace Welvidor.RevitAPI.Geometry
             // input.
             var oppositePoint = point.Add(direction.Multiply(Math.Abs(length)));
 
-            var outline = new Outline(point, oppositePoint);
+            var outline = new Outline(
+                new XYZ(Math.Min(point.X, oppositePoint.X), Math.Min(point.Y, oppositePoint.Y), Math.Min(point.Z, oppositePoint.Z)),
+                new XYZ(Math.Max(point.X, oppositePoint.X), Math.Max(point.Y, oppositePoint.Y), Math.Max(point.Z, oppositePoint.Z)));
 
-            // Outline needs the minimum corner first, so the points are swapped when the first
-            // order is empty.
-            if (outline == null || outline.IsEmpty)
-                outline = new Outline(oppositePoint, point);
-            if (outline == null || outline.IsEmpty)
+            // Outline needs the minimum corner first, so the corners are taken componentwise.
+            if (outline.IsEmpty)
                 return null;
 
             return outline;
