@@ -150,8 +150,10 @@ namespace BelviLix.Plugins.Models.Device
 							instances = installBendSilencer(RvtApp, UiDoc, familySymbol);
 							if (instances == null)
 							{
-								// Returns while the transaction and group are still open, so
-								// nothing from this attempt is merged.
+								// Rolls back the transaction and group, so nothing from this
+								// attempt is kept.
+								t.RollBack();
+								trans.RollBack();
 								return false;
 							}
 
@@ -171,9 +173,9 @@ namespace BelviLix.Plugins.Models.Device
 					// is written with zeros.
 					if (instances != null && instances.Count > 0)
 					{
+						Transaction t3 = new Transaction(UiDoc.Document, "Set instance parameters");
 						try
 						{
-							Transaction t3 = new Transaction(UiDoc.Document, "Set instance parameters");
 							t3.Start();
 							{
 								foreach (Element instance in instances)
@@ -184,7 +186,7 @@ namespace BelviLix.Plugins.Models.Device
 									// pressure parameters.
 									if (instance.Category.Id.IntegerValue == (int)BuiltInCategory.OST_DuctTerminal)
 									{
-										instanceParameters.setValue(BuiltInParameter.RBS_DUCT_STATIC_PRESSURE_RISE_PARAM, volumeFlowSecondary, Autodesk.Revit.DB.DisplayUnitType.DUT_LITERS_PER_SECOND);
+										instanceParameters.setValue(BuiltInParameter.RBS_DUCT_STATIC_PRESSURE_RISE_PARAM, supplyPressureLoss, Autodesk.Revit.DB.DisplayUnitType.DUT_PASCALS);
 									}
 									else
 									{
@@ -204,7 +206,10 @@ namespace BelviLix.Plugins.Models.Device
 						}
 						catch (Autodesk.Revit.Exceptions.InvalidOperationException)
 						{
-
+							if (t3.GetStatus() == TransactionStatus.Started)
+								t3.RollBack();
+							trans.RollBack();
+							return false;
 						}
 					}
 				}
@@ -445,8 +450,12 @@ namespace BelviLix.Plugins.Models.Device
 					}
 				}
 
-				// If the bend pick is cancelled, bend stays null and this lookup is called with
-				// it.
+				// If the bend pick is cancelled, the probe silencer is deleted and this fails.
+				if (bend == null)
+				{
+					silencer.Document.Delete(silencer.Id);
+					return false;
+				}
 				List<Connector> bendConnectors = BelviLixMgr.getEndConnectors(bend);
 				Connector bendConn1 = getNeighbourDuctConnector(bendConnectors[0]);
 				Connector bendConn2 = getNeighbourDuctConnector(bendConnectors[1]);
@@ -466,10 +475,10 @@ namespace BelviLix.Plugins.Models.Device
 						return false;
 					}
 
-					if (element.Id.IntegerValue == bendConn1.Owner.Id.IntegerValue)
+					if (bendConn1 != null && element.Id.IntegerValue == bendConn1.Owner.Id.IntegerValue)
 						adjacentDuctConnector = bendConn1;
 
-					if (element.Id.IntegerValue == bendConn2.Owner.Id.IntegerValue)
+					if (bendConn2 != null && element.Id.IntegerValue == bendConn2.Owner.Id.IntegerValue)
 					    adjacentDuctConnector = bendConn2;
 
 					if (adjacentDuctConnector == null)
@@ -677,9 +686,9 @@ namespace BelviLix.Plugins.Models.Device
                 return false;
             }
 
+            using (Transaction trans = new Transaction(UiDoc.Document, "Set system"))
             try
             {
-                Transaction trans = new Transaction(UiDoc.Document, "Set system");
                 trans.Start();
                 // The first connector becomes the base equipment; later ones are added as members.
                 if (system.BaseEquipmentConnector == null)
