@@ -315,9 +315,8 @@ namespace BelviLix.Plugins.Revit
 
                     magiOriginalAhu.RemoveChildren(this.uiDoc, this.app, true);
 
-                    // The Add decision of the first new unit applies to every original unit in the
-                    // loop.
-                    if (projectOut.Ahus[0].UpdateAction == UpdateActions.Add)
+                    // The Add decision of the matched new unit applies to this original unit.
+                    if (selectedAhu.UpdateAction == UpdateActions.Add)
                     {
                         magiOriginalAhu.Remove();
                     }
