@@ -56,8 +56,14 @@ namespace BelviLix.Plugins
                             // Each entry path is checked before extraction so no file is written
                             // outside the temporary folder.
                             string destination = GetExtractionPath(temporaryFolder, entry.FullName);
+                            if (string.IsNullOrEmpty(entry.Name))
+                            {
+                                Directory.CreateDirectory(destination);
+                                continue;
+                            }
                             if (entry.FullName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
                                 xmlFilename = destination;
+                            Directory.CreateDirectory(Path.GetDirectoryName(destination));
                             entry.ExtractToFile(destination, true);
                         }
                     }
