@@ -277,9 +277,12 @@ namespace BelviLix.Plugins.ConnectionModule
                     dev.CustomerData = customerData;
                     dev.UserCode = vm.UserCode;
                     // Every returned device takes its replaceable element and shape from the first
-                    // input device, so projectIn must hold a device here.
-                    dev.ReplacableElement = projectIn.Devices[0].ReplacableElement;
-                    dev.Properties.SetPropertyValue("Shape_ID", projectIn.Devices[0].Properties.GetPropertyValue<int>("Shape_ID"));
+                    // input device, when one is given.
+                    if (projectIn != null && projectIn.Devices != null && projectIn.Devices.Count > 0)
+                    {
+                        dev.ReplacableElement = projectIn.Devices[0].ReplacableElement;
+                        dev.Properties.SetPropertyValue("Shape_ID", projectIn.Devices[0].Properties.GetPropertyValue<int>("Shape_ID"));
+                    }
                 }
             }
 
@@ -288,6 +291,7 @@ namespace BelviLix.Plugins.ConnectionModule
 
             if (project != null && projectIn != null && projectIn.Devices != null && projectIn.Devices.Count > 0)
             {
+                project.ID = tempFileName;
                 foreach (PluginDevice dev in project.Devices)
                 {
                     dev.CustomerData = customerData;
