@@ -60,7 +60,7 @@ namespace BelviLix.Plugins.ViewModels
 						{
 							property.Value = property.Content;
 						}
-						else if(string.Compare(property.Type.ToLower(), "pdf") == 0)
+						else if(string.Compare(property.Type.ToLower(), "pdf") == 0 && property.FileName != string.Empty)
 						{
 							property.Value = "Open";
 						}
