@@ -2,6 +2,7 @@ using BelviLix.Plugins.UI;
 using BrivoLin.Utils;
 using BrivoLin.ViewModels;
 using System;
+using System.Globalization;
 using System.Net;
 using System.Threading;
 using System.Windows;
@@ -151,10 +152,10 @@ namespace BelviLix.Plugins.ViewModels
           {
             float value = 0;
             int idx = 0;
-            if (float.TryParse(item, out value))
+            if (float.TryParse(item, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
             {
-              // Parsed and written back using the current culture.
-              postData = AddPostDataItem(postData, names[name_idx++], value.ToString());
+              // Parsed and written back using the invariant culture.
+              postData = AddPostDataItem(postData, names[name_idx++], value.ToString(CultureInfo.InvariantCulture));
             }
             else if (int.TryParse(item, out idx))
             {
@@ -238,8 +239,8 @@ namespace BelviLix.Plugins.ViewModels
     }
 
     /// <summary>
-    /// An empty DownloadUri skips the request. Any download error is swallowed and leaves
-    /// downloadingResults as it was.
+    /// An empty DownloadUri skips the request. Any download error is swallowed and clears
+    /// downloadingResults.
     /// </summary>
     private void DownloadFile()
     {
@@ -254,7 +255,7 @@ namespace BelviLix.Plugins.ViewModels
           }
           catch (Exception)
           {
-            // Do nothing.
+            downloadingResults = string.Empty;
           }
         }
       }
