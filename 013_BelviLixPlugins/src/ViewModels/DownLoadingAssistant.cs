@@ -41,7 +41,7 @@ namespace BelviLix.Plugins.ViewModels
                 if (!string.IsNullOrEmpty(ahu.DxfFileName))
                 {
                     downloadables.Add(ahu.DxfFileName);
-                    ahu.Childs.ForEach(child => downloadables.Add(child.DxfFileName));
+                    ahu.Childs.ForEach(child => { if (!string.IsNullOrEmpty(child.DxfFileName)) downloadables.Add(child.DxfFileName); });
                 }
             }
 
@@ -67,14 +67,16 @@ namespace BelviLix.Plugins.ViewModels
             {
                 // Each file runs one blocking download; a failed download throws and leaves the
                 // rest of the queue unprocessed.
-                WebClient client = new WebClient();
-                string url = string.Empty;
-                if (this.downloadUrls.TryDequeue(out url))
+                using (WebClient client = new WebClient())
                 {
-                    string filename = Path.GetFileName(url);
-                    // Files with the same name overwrite each other; DownloadPath must end with a
-                    // separator.
-                    client.DownloadFile(url, this.DownloadPath + filename);
+                    string url = string.Empty;
+                    if (this.downloadUrls.TryDequeue(out url))
+                    {
+                        string filename = Path.GetFileName(url);
+                        // Files with the same name overwrite each other; DownloadPath must end with a
+                        // separator.
+                        client.DownloadFile(url, this.DownloadPath + filename);
+                    }
                 }
             }
         }
