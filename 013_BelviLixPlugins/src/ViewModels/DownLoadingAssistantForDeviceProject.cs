@@ -78,7 +78,8 @@ namespace BelviLix.Plugins.ViewModels
             {
                 try
                 {
-                    WebClient client = new WebClient();
+                    using (WebClient client = new WebClient())
+                    {
 
                     string url = string.Empty;
 
@@ -89,6 +90,7 @@ namespace BelviLix.Plugins.ViewModels
                         // The target path is DownloadPath plus the URL's file name, so
                         // DownloadPath needs its own trailing separator.
                         client.DownloadFile(url, DownloadPath + file);
+                    }
                     }
                 }
                 catch (Exception ex)
