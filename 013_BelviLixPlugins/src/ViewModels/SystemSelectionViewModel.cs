@@ -37,6 +37,7 @@ namespace BelviLix.Plugins.ViewModels
 			this.systems = systems;
 			connections = ahuConnections;
 			this.ahu = ahu;
+			this.isCooling = isCooling;
 			IsEnabled = isEnabled;
 			IsAhusSystem = isAhusSystem;
 
@@ -88,7 +89,7 @@ namespace BelviLix.Plugins.ViewModels
 				{
 					return GetConnectionSystem(connections[0]);
 				}
-				return systems.Find(system => system.ID.Equals(ahu.SystemID));
+				return systems?.Find(system => system.ID.Equals(ahu.SystemID));
 			}
 			set
 			{
@@ -102,7 +103,7 @@ namespace BelviLix.Plugins.ViewModels
 						// AutoCAD, together with the matching return connections.
 						if (connections[0].ConnectionType.ToLower().Equals("duct"))
 						{
-							ahu.SetConnectionSystemToComponents(systems.Find(system => system.Equals(value)).ID, connections[0].SystemType);
+							ahu.SetConnectionSystemToComponents(systems.Find(system => system.Equals(value))?.ID ?? string.Empty, connections[0].SystemType);
 						}
 						else
 						{
@@ -113,13 +114,13 @@ namespace BelviLix.Plugins.ViewModels
 							{
 								SetConnectionSystem(value, conn);
 							}
-							ahu.SetPipeConnectionSystemToComponents(systems.Find(system => system.Equals(value)).ID, isCooling);
+							ahu.SetPipeConnectionSystemToComponents(systems.Find(system => system.Equals(value))?.ID ?? string.Empty, isCooling);
 							}
 						}
 					}
 					else if (IsAhusSystem)
 					{
-						ahu.SystemID = systems.Find(system => system.Equals(value)).ID;
+						ahu.SystemID = systems.Find(system => system.Equals(value))?.ID ?? string.Empty;
 					}
 				
 			}
@@ -192,7 +193,7 @@ namespace BelviLix.Plugins.ViewModels
 		{
 			if (connection != null)
 			{
-				return systems.Find(system => system.ID.Equals(connection.SystemID));
+				return systems?.Find(system => system.ID.Equals(connection.SystemID));
 			}
 			return null;
 		}
