@@ -184,7 +184,7 @@ namespace BelviLix.Plugins.ViewModels
         private void DownloadFile()
         {
             // With no DownloadUri nothing is fetched. Network errors are swallowed here, and
-            // earlier results are kept.
+            // earlier results are cleared.
             if (string.IsNullOrEmpty(this.DownloadUri) == false)
             {
                 using (WebClient client = new WebClient())
@@ -195,7 +195,7 @@ namespace BelviLix.Plugins.ViewModels
                         this.downloadingResults = client.DownloadString(new Uri(this.DownloadUri));
                     }
                     catch (Exception)
-                    { }
+                    { this.downloadingResults = string.Empty; }
                 }
             }
         }
