@@ -581,13 +581,24 @@ internal partial class Module1
     internal static unsafe ATL.CHandle* MoveAssignHandle(ATL.CHandle* target, ATL.CHandle* h)
     {
         // The source is read and cleared before the target is set, so only one CHandle owns the
-        // handle afterwards. Any handle the target already held is overwritten without being
-        // closed.
+        // handle afterwards. Any other handle the target already held is closed first.
+        if (target == h)
+        {
+            return target;
+        }
+        void* previous = *(void**)target;
+        if (previous != null && previous != *(void**)h)
+        {
+            CloseHeldHandle(previous);
+        }
         void* handle = *(void**)h;
         *(void**)h = null;
         *(void**)target = handle;
         return target;
     }
+
+    [DllImport("kernel32.dll", EntryPoint = "CloseHandle")]
+    private static extern unsafe int CloseHeldHandle(void* hObject);
 
     internal static unsafe void SetHandle(ATL.CHandle* target, void* h)
     {
