@@ -1634,9 +1634,9 @@ namespace BelviLix.Plugins.Models.AHU
                 return false;
             }
 
+            using (Transaction connectToSystem = new Transaction(UiDoc.Document, "Set system"))
             try
             {
-                Transaction connectToSystem = new Transaction(UiDoc.Document, "Set system");
                 connectToSystem.Start();
                 // The first connector set on a system without base equipment becomes its base
                 // equipment. Later connectors are added only when they are still free and
@@ -1675,9 +1675,9 @@ namespace BelviLix.Plugins.Models.AHU
                 return false;
             }
 
+            using (Transaction connectToSystem = new Transaction(UiDoc.Document, "Set system"))
             try
             {
-                Transaction connectToSystem = new Transaction(UiDoc.Document, "Set system");
                 connectToSystem.Start();
                 var conns = new ConnectorSet();
                 conns.Insert(connector);
