@@ -14,8 +14,9 @@ namespace BelviLix.Plugins.Revit.BL
     {
         public bool AllowElement(Element e)
         {
-            // Assumes every element under the cursor has a category. An element without one would
-            // throw here.
+            // An element without a category is rejected.
+            if (e.Category == null)
+                return false;
             BuiltInCategory category = (BuiltInCategory)e.Category.Id.IntegerValue;
             switch (category)
             {
@@ -51,6 +52,8 @@ namespace BelviLix.Plugins.Revit.BL
     {
         public new bool AllowElement(Element e)
         {
+            if (e.Category == null)
+                return false;
             BuiltInCategory category = (BuiltInCategory)e.Category.Id.IntegerValue;
 
             if (category == BuiltInCategory.OST_DuctFitting)

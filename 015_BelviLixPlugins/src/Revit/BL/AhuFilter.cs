@@ -10,7 +10,7 @@ namespace BelviLix.Plugins.Revit.BL
     {
         public bool AllowElement(Element e)
         {
-            return (e.Category.Id.IntegerValue.Equals((int)BuiltInCategory.OST_MechanicalEquipment));
+            return (e.Category != null && e.Category.Id.IntegerValue.Equals((int)BuiltInCategory.OST_MechanicalEquipment));
         }
 
         public bool AllowReference(Reference r, XYZ p)

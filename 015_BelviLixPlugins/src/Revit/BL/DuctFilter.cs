@@ -10,7 +10,7 @@ namespace BelviLix.Plugins.Revit.BL
         /// </summary>
         public bool AllowElement(Element e)
         {
-            return (e.Category.Id.IntegerValue.Equals((int)BuiltInCategory.OST_DuctCurves));
+            return (e.Category != null && e.Category.Id.IntegerValue.Equals((int)BuiltInCategory.OST_DuctCurves));
         }
 
         public bool AllowReference(Reference r, XYZ p)
