@@ -188,13 +188,18 @@ namespace Welvidor.Pelletix
             {
                 ex = e;
                 MessageBox.Show("Process exception:\n" + ex.Message, "PelleTix Revit Plugin", MessageBoxButtons.OK);
+                fakeDialog.Dispose();
+                proc.Dispose();
                 return false;
             }
 
             fakeDialog.init(proc, configuratorName, title);
             fakeDialog.ShowDialog();
 
-            return proc.ExitCode == 0 ? false : true;
+            bool result = proc.ExitCode == 0 ? false : true;
+            fakeDialog.Dispose();
+            proc.Dispose();
+            return result;
         }
 
         /// <summary>
@@ -221,8 +226,10 @@ namespace Welvidor.Pelletix
             // Download the result xml file.
             try
             {
-                client = new WebClient();
-                client.DownloadFile(queryUrl, tempXmlfilePath);
+                using (client = new WebClient())
+                {
+                    client.DownloadFile(queryUrl, tempXmlfilePath);
+                }
             }
             catch (WebException e)
             {

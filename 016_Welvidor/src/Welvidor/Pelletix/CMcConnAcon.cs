@@ -177,8 +177,10 @@ namespace Welvidor.Pelletix
 
             try
             {
-                myWebClient = new WebClient();
-                myWebClient.DownloadFile(m_url, m_DxfFilePath);
+                using (myWebClient = new WebClient())
+                {
+                    myWebClient.DownloadFile(m_url, m_DxfFilePath);
+                }
             }
             catch (Exception )
             {
