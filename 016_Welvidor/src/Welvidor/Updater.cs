@@ -108,6 +108,7 @@ namespace Welvidor
 
                 // Get the exit code.
                 code = updaterProcess.ExitCode;
+                updaterProcess.Dispose();
             }
             // Codes -1 to -4 come from the checks above, tested in that order so the first failing
             // one wins. Any other value is the updater's own exit code. The call blocks until the
@@ -130,11 +131,13 @@ namespace Welvidor
             currentCompanyVersion = currentWindowsVersion = null;
             registySubKeyToSearch = @"Software\Autodesk\AutoCAD";
 
+            try
+            {
             registyCompanyKey = Registry.CurrentUser.OpenSubKey(registySubKeyToSearch);
             if (registyCompanyKey != null)
             {
                 currentCompanyVersion = (string)registyCompanyKey.GetValue("CurVer");
-                registyVersionKey = registyCompanyKey.OpenSubKey(currentCompanyVersion);
+                registyVersionKey = currentCompanyVersion == null ? null : registyCompanyKey.OpenSubKey(currentCompanyVersion);
                 if (registyVersionKey != null)
                 {
                     currentWindowsVersion = (string)registyVersionKey.GetValue("CurVer");
@@ -144,6 +147,13 @@ namespace Welvidor
                         return (string)registyWindowsVersionKey.GetValue("CurrentGuid");
                     }
                 }
+            }
+            }
+            finally
+            {
+                if (registyWindowsVersionKey != null) registyWindowsVersionKey.Close();
+                if (registyVersionKey != null) registyVersionKey.Close();
+                if (registyCompanyKey != null) registyCompanyKey.Close();
             }
 
             return "";
@@ -162,6 +172,8 @@ namespace Welvidor
             registySubKey = registyLocalMachineSubKey = null;
 
             registySubKeyToSearch = @"Software\Welvidor Oy\Plugins\ForRevit";
+            try
+            {
             registyLocalMachineSubKey = Registry.LocalMachine.OpenSubKey(registySubKeyToSearch);
             if (registyLocalMachineSubKey != null)
             {
@@ -170,7 +182,13 @@ namespace Welvidor
                 {
                     return (string)registySubKey.GetValue("CurrentGuid");
                 }
-            }            
+            }
+            }
+            finally
+            {
+                if (registySubKey != null) registySubKey.Close();
+                if (registyLocalMachineSubKey != null) registyLocalMachineSubKey.Close();
+            }
             return "";
         }
         #region IDisposable Members
