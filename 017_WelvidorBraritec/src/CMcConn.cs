@@ -110,9 +110,11 @@ namespace Welvidor.Braritec
       try 
       {
         XmlSerializer serializer = new XmlSerializer(typeof(XmlProject));
-        FileStream fs = new FileStream(m_xmlFile, FileMode.Open);
-        m_project = (XmlProject)serializer.Deserialize(fs);
-        fs.Close();
+        using (FileStream fs = new FileStream(m_xmlFile, FileMode.Open))
+        {
+          m_project = (XmlProject)serializer.Deserialize(fs);
+          fs.Close();
+        }
       }
       catch (Exception ex)
       {
