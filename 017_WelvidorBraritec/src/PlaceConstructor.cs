@@ -821,7 +821,18 @@ namespace Welvidor.Braritec
             Autodesk.Revit.DB.FamilySymbol family = familyCreator.CreateFamily();
             if (family != null)
             {
-               m_location = getXYZ(props.Position, false);
+               XYZ direction;
+               XYZ normal;
+               try
+               {
+                  m_location = getXYZ(props.Position, false);
+                  direction = getXYZ(props.Direction, true);
+                  normal = getXYZ(props.Normal, false);
+               }
+               catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException || ex is OverflowException)
+               {
+                  return null;
+               }
                trSave = new Autodesk.Revit.DB.Transaction(m_uiDoc.Document, "Place components");
                trSave.Start();
                family.Activate();
@@ -834,9 +845,6 @@ namespace Welvidor.Braritec
                   try
                   {
                      trSave.Commit();
-
-                     XYZ direction = getXYZ(props.Direction, true);
-                     XYZ normal = getXYZ(props.Normal, false);
 
                      trSave.Start();
                      CInstanceCreator.rotateInstance(newInstance, direction, normal);
@@ -945,6 +953,7 @@ namespace Welvidor.Braritec
          if (result.Length < (idx + 1))
          {
             MessageBox.Show(diagMsg, "Braritec Revit Plugin" + " " + "2017.5.1", MessageBoxButtons.OK);
+            throw new ArgumentException(diagMsg);
          }
 
          try
@@ -955,6 +964,7 @@ namespace Welvidor.Braritec
          {
             MessageBox.Show(diagMsg + " " + ex.Message, "Braritec Revit Plugin" + " " + "2017.5.1", MessageBoxButtons.OK);
             CJournal.WriteToJournal(m_app, ex, diagMsg);
+            throw;
          }
 
          if (false == direction)
