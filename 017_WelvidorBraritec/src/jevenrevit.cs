@@ -76,6 +76,7 @@ public class CAssembly : IDisposable
 
 	public bool CreateAssembly(List<ElementId> elementIds, string assemblyName)
 	{
+		Transaction transaction = null;
 		try
 		{
 			if (elementIds == null || elementIds.Count == 0)
@@ -84,17 +85,21 @@ public class CAssembly : IDisposable
 			}
 			StaticUtils.RemoveIllegalRevitCharacters(ref assemblyName);
 			assemblyName = assemblyName.Replace("\r", "").Replace("\n", "").Trim();
-			Transaction transaction = new Transaction(m_uiDoc.Document, "Create assembly");
+			transaction = new Transaction(m_uiDoc.Document, "Create assembly");
 			transaction.Start();
 			FilteredElementCollector filteredElementCollector = new FilteredElementCollector(m_uiDoc.Document, elementIds);
 			IList<Element> list = filteredElementCollector.OfCategory(BuiltInCategory.OST_MechanicalEquipment).ToElements();
 			Category category = null;
 			if (list.Count == 0)
 			{
-				list = filteredElementCollector.OfCategory(BuiltInCategory.OST_DuctTerminal).ToElements();
+				list = new FilteredElementCollector(m_uiDoc.Document, elementIds).OfCategory(BuiltInCategory.OST_DuctTerminal).ToElements();
 				if (list.Count == 0)
 				{
 					category = m_uiDoc.Document.GetElement(elementIds[0]).Category;
+				}
+				else
+				{
+					category = list[0].Category;
 				}
 			}
 			else
@@ -152,6 +157,14 @@ public class CAssembly : IDisposable
 		}
 		catch (System.Exception innerException)
 		{
+			if (transaction != null)
+			{
+				if (transaction.GetStatus() == TransactionStatus.Started)
+				{
+					transaction.RollBack();
+				}
+				transaction.Dispose();
+			}
 			CJournal.WriteToJournal(m_uiDoc.Application.Application, innerException, null);
 			return false;
 		}
