@@ -17,7 +17,7 @@ namespace Welvidor.RevitAPI.Electrical
       {
         if (element is FamilyInstance instance)
         {
-          if (instance.MEPModel.ElectricalSystems != null)
+          if (instance.MEPModel != null && instance.MEPModel.ElectricalSystems != null)
           {
             foreach (var item in instance.MEPModel.ElectricalSystems)
             {
