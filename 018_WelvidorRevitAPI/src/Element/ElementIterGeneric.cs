@@ -109,7 +109,7 @@ namespace Welvidor.RevitAPI.Element
     /// <returns>List of instances of defined class from defined category</returns>
     public static List<T> Instances<T>(this Document document, BuiltInCategory category) where T: Autodesk.Revit.DB.Instance
     {
-      ElementClassFilter classType = new ElementClassFilter(typeof(FamilyInstance));
+      ElementClassFilter classType = new ElementClassFilter(typeof(FamilyInstance).IsAssignableFrom(typeof(T)) ? typeof(FamilyInstance) : typeof(T));
       var collector = new FilteredElementCollector(document);
       collector.OfCategory(category);
       collector.WherePasses(classType);
