@@ -54,7 +54,7 @@ internal partial class Module1
 		direction = chordMiddle.Subtract(center);
 		// For a half circle the chord midpoint is the centre, so there is no direction to the
 		// apex.
-		if (direction.GetLength() == 0.0)
+		if (direction.IsZeroLength())
 		{
 			iErr = -1;
 			return center;

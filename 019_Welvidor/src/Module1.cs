@@ -75,7 +75,7 @@ internal partial class Module1
 
     direction = chordMiddle.Subtract( center );
     // A semicircle's chord midpoint is its centre, and its end tangents are parallel.
-    if( direction.GetLength() == 0d )
+    if( direction.IsZeroLength() )
     {
       *iErr = -1;
       return center;
