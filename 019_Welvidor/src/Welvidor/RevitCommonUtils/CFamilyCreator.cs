@@ -134,15 +134,15 @@ public partial class CFamilyCreator : IDisposable
                     default:
                         return false;
                 }
-                if (((Plane)view.SketchPlane.GetPlane()).Normal.CrossProduct(XYZ.BasisZ).GetLength() < 1E-05)
+                if (view != null && view.SketchPlane != null && ((Plane)view.SketchPlane.GetPlane()).Normal.CrossProduct(XYZ.BasisZ).GetLength() < 1E-05)
                 {
-                    angle = XYZ.BasisX.AngleTo(symbolDirection);
+                    angle = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisZ);
                     if (angle != 0.0)
                         ElementTransformUtils.RotateElement((Document)rfa3DDoc, ((Element)symbolInstance).Id, Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisZ.Multiply(1.0))), angle);
                 }
-                else if (((Plane)view.SketchPlane.GetPlane()).Normal.CrossProduct(XYZ.BasisY).GetLength() < 1E-05)
+                else if (view != null && view.SketchPlane != null && ((Plane)view.SketchPlane.GetPlane()).Normal.CrossProduct(XYZ.BasisY).GetLength() < 1E-05)
                 {
-                    angle_2nd = XYZ.BasisX.AngleTo(symbolDirection);
+                    angle_2nd = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisY);
                     if (angle_2nd != 0.0)
                         ElementTransformUtils.RotateElement((Document)rfa3DDoc, ((Element)symbolInstance).Id, Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisY.Multiply(1.0))), angle_2nd);
                 }
@@ -199,8 +199,14 @@ public partial class CFamilyCreator : IDisposable
                transaction.Commit();
                if (mcsFamily == null)
                {
-                  mcsFamily = rfaTempDoc.LoadFamily(rfa3DDoc, loadOptions);
-                  rfaTempDoc.Close(false);
+                  try
+                  {
+                     mcsFamily = rfaTempDoc.LoadFamily(rfa3DDoc, loadOptions);
+                  }
+                  finally
+                  {
+                     rfaTempDoc.Close(false);
+                  }
                }
 
                transaction.Start();
@@ -213,13 +219,15 @@ public partial class CFamilyCreator : IDisposable
                (loadOptions as IDisposable)?.Dispose();
                StaticUtils.traceError(rfa3DDoc.Application, "CFamilyCreator/Load 2D family: " + "\n" + error.ToString());
                MessageBox.Show("Error: loading 2D file.", "BelviLix Notice:", MessageBoxButtons.OK);
-               transaction.RollBack();
+               if (transaction.GetStatus() == TransactionStatus.Started)
+                  transaction.RollBack();
                return false;
             }
 
             symbol2D = null;
             familySymbols = new List<FamilySymbol>(mcsFamily.Symbols());
-            if (familySymbols.Count == default(int) || familySymbols.Count > 1)
+            FamilySymbol secondType = isAlreadyExistingFamily ? familySymbols.FirstOrDefault(s => s.Name.EndsWith("_2nd")) : null;
+            if (familySymbols.Count == default(int) || familySymbols.Count > (secondType != null ? 2 : 1))
             {
                MessageBox.Show("Error: Too few or too many family symbols (2D).", "BelviLix Notice:",
                   MessageBoxButtons.OK);
@@ -230,6 +238,8 @@ public partial class CFamilyCreator : IDisposable
 
             if (isAlreadyExistingFamily == false)
                symbol2D.Name = mcsName;
+            else if (secondType != null)
+               symbol2D = secondType;
             else 
                symbol2D = symbol2D.Duplicate(symbol2D.Name + "_2nd") as FamilySymbol;
 
@@ -275,6 +285,7 @@ public partial class CFamilyCreator : IDisposable
                 catch (Exception ex)
                 {
                     exception = ex;
+                    sub.RollBack();
                     familyDocHost.Close(false);
                     familyDocHost.Application.WriteJournalComment(string.Concat(new
                          object[] { "CFamilyCreator/Load generic to family doc\n", exception.ToString() }), false);
