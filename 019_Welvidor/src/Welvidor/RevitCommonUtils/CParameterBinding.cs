@@ -456,8 +456,14 @@ namespace Welvidor.RevitCommonUtils
 
             FilePath = m_application.SharedParametersFilename;
             m_application.SharedParametersFilename = CParamDefs.instance(m_application).defaultSharedParamFilePath;
-            fp = m_document.FamilyManager.AddParameter(def.externalDefinition, def.group, bnd.isInstance);
-            m_application.SharedParametersFilename = FilePath;
+            try
+            {
+                fp = m_document.FamilyManager.AddParameter(def.externalDefinition, def.group, bnd.isInstance);
+            }
+            finally
+            {
+                m_application.SharedParametersFilename = FilePath;
+            }
             v = fp;
             return v;
         } // addSharedFamilyParameter
