@@ -103,6 +103,12 @@ namespace Security.Tests
             Assert.Equal(new Element[] { off }, doc.ElementInstancesInSearchCircle(new XYZ(300 * mm, 0, 0), 50, XYZ.BasisZ, 250, BuiltInCategory.OST_DuctTerminal));
             Assert.Throws<ArgumentException>(() => doc.ElementInstancesInSearchCircle(XYZ.Zero, 0.1, XYZ.BasisZ, 500, BuiltInCategory.INVALID));
             Assert.Empty(doc.ElementInstancesInSearchCircle(XYZ.Zero, 50, new XYZ(1, -1, 0), 500, BuiltInCategory.INVALID));
+            // A direction with a negative component: the only candidate lies in the outline but off the axis.
+            XYZ diagonal = new XYZ(1, -1, 0).Normalize();
+            StandInDocument.Place(doc, grille, 300 * mm, -50 * mm, 0);
+            Assert.Empty(doc.ElementInstancesInSearchCircle(XYZ.Zero, 50, diagonal, 500, BuiltInCategory.OST_DuctTerminal));
+            FamilyInstance onAxis = StandInDocument.Place(doc, grille, 200 * mm, -200 * mm, 0);
+            Assert.Equal(new Element[] { onAxis }, doc.ElementInstancesInSearchCircle(XYZ.Zero, 50, diagonal, 500, BuiltInCategory.OST_DuctTerminal));
         }
 
         private static Schema TestSchema()
