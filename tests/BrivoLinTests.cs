@@ -20,6 +20,7 @@ namespace Security.Tests
             [RestorableProperty] public List<int> Unclonable { get; set; }
             [RestorableProperty(true)] public ChildVM Child { get; set; } = new ChildVM();
             public string NotRestorable { get; set; }
+            public string Note { get => PropertyValue(() => Note); set => SetPropertyValue(() => Note, value); }
         }
 
         [Fact]
@@ -63,6 +64,13 @@ namespace Security.Tests
             Assert.Equal(string.Empty, state.GetValue("missing"));
             Assert.Single(state.GetEntries());
             Assert.Throws<System.ArgumentNullException>(() => state.AddValue("k", null));
+        }
+
+        [Fact]
+        public void ValidatingAPropertyNeverSetGivesNoError()
+        {
+            // Note is kept in the view model's value store, which its getter fills on first read.
+            Assert.Equal(string.Empty, ((System.ComponentModel.IDataErrorInfo)new SampleVM())["Note"]);
         }
 
         [Fact]
