@@ -183,7 +183,7 @@ namespace Security.Tests
         {
             var vm = new DeviceWebApplicationViewModel("ProSilencer", false) { ShapeID = "1", Diameter_mm = "315", Sound_dB = "40 42.5  45", SessionID = "S" };
             string post = Encoding.UTF8.GetString(vm.GetPostData());
-            Assert.StartsWith("CON=1&DMM=315&LW63=40&LW125=" + 42.5f + "&LW500=45&SID=S&CID=AutoCAD", post);
+            Assert.StartsWith("CON=1&DMM=315&LW63=40&LW125=42.5&LW500=45&SID=S&CID=AutoCAD", post);
         }
 
         [Fact]
