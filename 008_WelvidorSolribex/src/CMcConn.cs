@@ -305,9 +305,9 @@ namespace Welvidor.Solribex
 
         private bool placeComponents(Autodesk.Revit.ApplicationServices.Application app, UIDocument uiDoc, FamilyInstance ahu, List<FamilySymbol> symbols)
         {
-            bool flag = true;
-            List<FamilyInstance> list = new List<FamilyInstance>();
-            bool flag2 = false;
+            bool placed = true;
+            List<FamilyInstance> placedInstances = new List<FamilyInstance>();
+            bool coolingUnitVertical = false;
             using (Transaction transaction = new Transaction(uiDoc.Document, "Place components"))
             {
                 transaction.Start();
@@ -317,21 +317,21 @@ namespace Welvidor.Solribex
                     Connector newConnector = null;
                     foreach (string componentId in data.componentIds)
                     {
-                        CExUnitData data3 = this.m_unitData.componentData(componentId);
+                        CExUnitData component = this.m_unitData.componentData(componentId);
                         Connector connector = newConnector ?? CAhuFamilyCreatorBase.getConnector(ahu, data.positionXYZ_mm);
                         if (connector == null)
                         {
-                            flag = false;
+                            placed = false;
                             break;
                         }
-                        if (data3.description == "Cooling unit")
+                        if (component.description == "Cooling unit")
                         {
                             if (connector.CoordinateSystem.BasisZ.Negate().IsAlmostEqualTo(XYZ.BasisZ) || connector.CoordinateSystem.BasisZ.IsAlmostEqualTo(XYZ.BasisZ))
                             {
-                                flag2 = true;
+                                coolingUnitVertical = true;
                                 continue;
                             }
-                            if (flag2)
+                            if (coolingUnitVertical)
                             {
                                 continue;
                             }
@@ -340,114 +340,114 @@ namespace Welvidor.Solribex
                         {
                             this.setDummySystem(uiDoc.Document, transaction, connector);
                         }
-                        FamilySymbol item = null;
+                        FamilySymbol componentSymbol = null;
                         foreach (FamilySymbol symbol in symbols)
                         {
                             if (symbol.Name.Contains(componentId))
                             {
-                                item = symbol;
+                                componentSymbol = symbol;
                             }
                         }
                         try
                         {
-                            bool flag3 = false;
-                            FamilyInstance instance2 = null;
-                            foreach (FamilyInstance instance3 in list)
+                            bool alreadyPlaced = false;
+                            FamilyInstance componentInstance = null;
+                            foreach (FamilyInstance placedInstance in placedInstances)
                             {
-                                if (instance3.Symbol.Name.Equals(item.Name))
+                                if (placedInstance.Symbol.Name.Equals(componentSymbol.Name))
                                 {
-                                    instance2 = instance3;
-                                    flag3 = true;
+                                    componentInstance = placedInstance;
+                                    alreadyPlaced = true;
                                 }
                             }
-                            if (!flag3)
+                            if (!alreadyPlaced)
                             {
-                                item.Activate();
-                                instance2 = uiDoc.Document.Create.NewFamilyInstance(connector.Origin, item, uiDoc.Document.GetElement(ahu.LevelId), Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                                componentSymbol.Activate();
+                                componentInstance = uiDoc.Document.Create.NewFamilyInstance(connector.Origin, componentSymbol, uiDoc.Document.GetElement(ahu.LevelId), Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
                                 uiDoc.Document.Regenerate();
-                                list.Add(instance2);
+                                placedInstances.Add(componentInstance);
                             }
-                            CExConnectionData data4 = null;
+                            CExConnectionData componentConnection = null;
                             Connector target = null;
-                            if (data3.description == "Cooling unit")
+                            if (component.description == "Cooling unit")
                             {
                                 if (data.connectionTypeId != ConnectionTypeId.CONN_EXHAUST)
                                 {
                                     if (data.connectionTypeId == ConnectionTypeId.CONN_SUPPLY)
                                     {
-                                        data4 = data3.connectionDataByType(ConnectionTypeId.CONN_SUPPLY_IN);
+                                        componentConnection = component.connectionDataByType(ConnectionTypeId.CONN_SUPPLY_IN);
                                     }
                                     if (data.connectionTypeId == ConnectionTypeId.CONN_OUTDOOR)
                                     {
-                                        data4 = data3.connectionDataByType(ConnectionTypeId.CONN_OUTDOOR_IN);
+                                        componentConnection = component.connectionDataByType(ConnectionTypeId.CONN_OUTDOOR_IN);
                                     }
-                                    if (data4 == null)
+                                    if (componentConnection == null)
                                     {
                                         continue;
                                     }
-                                    target = CAhuFamilyCreatorBase.getConnector(instance2, data4.positionXYZ_mm);
+                                    target = CAhuFamilyCreatorBase.getConnector(componentInstance, componentConnection.positionXYZ_mm);
                                 }
                             }
                             else
                             {
                                 if (data.connectionTypeId == ConnectionTypeId.CONN_SUPPLY)
                                 {
-                                    data4 = data3.connectionDataByType(ConnectionTypeId.CONN_SUPPLY_IN);
+                                    componentConnection = component.connectionDataByType(ConnectionTypeId.CONN_SUPPLY_IN);
                                 }
                                 else if (data.connectionTypeId == ConnectionTypeId.CONN_EXHAUST)
                                 {
-                                    data4 = data3.connectionDataByType(ConnectionTypeId.CONN_EXHAUST_IN);
+                                    componentConnection = component.connectionDataByType(ConnectionTypeId.CONN_EXHAUST_IN);
                                 }
                                 else if (data.connectionTypeId == ConnectionTypeId.CONN_EXTRACT)
                                 {
-                                    data4 = data3.connectionDataByType(ConnectionTypeId.CONN_EXTRACT_OUT);
+                                    componentConnection = component.connectionDataByType(ConnectionTypeId.CONN_EXTRACT_OUT);
                                 }
                                 else
                                 {
-                                    data4 = data3.connectionDataByType(ConnectionTypeId.CONN_OUTDOOR_OUT);
+                                    componentConnection = component.connectionDataByType(ConnectionTypeId.CONN_OUTDOOR_OUT);
                                 }
-                                if (data4 == null)
+                                if (componentConnection == null)
                                 {
                                     continue;
                                 }
-                                target = CAhuFamilyCreatorBase.getConnector(instance2, data4.positionXYZ_mm);
+                                target = CAhuFamilyCreatorBase.getConnector(componentInstance, componentConnection.positionXYZ_mm);
                             }
-                            if (!flag3 && (target != null))
+                            if (!alreadyPlaced && (target != null))
                             {
                                 if (!CInstanceCreator.rotateInstance(uiDoc.Document, connector, target))
                                 {
-                                    flag = false;
+                                    placed = false;
                                     break;
                                 }
                                 XYZ direction = connector.CoordinateSystem.BasisZ;
                                 double distance = m_unitData.componentDistance * 0.00328084;
                                 XYZ offset = connector.Origin.Add(direction.Multiply(distance)) - connector.Origin;
-                                instance2.Location.Move(offset);
+                                componentInstance.Location.Move(offset);
                             }
                             if (!this.drawDuct(uiDoc.Document, connector, target))
                             {
-                                flag = false;
+                                placed = false;
                                 break;
                             }
                             if (data.componentIds.Count > 1)
                             {
-                                foreach (Connector connector3 in instance2.MEPModel.ConnectorManager.Connectors)
+                                foreach (Connector componentConnector in componentInstance.MEPModel.ConnectorManager.Connectors)
                                 {
-                                    if (connector3.CoordinateSystem.BasisZ.Negate().IsAlmostEqualTo(target.CoordinateSystem.BasisZ) && (connector3.DuctSystemType == target.DuctSystemType))
+                                    if (componentConnector.CoordinateSystem.BasisZ.Negate().IsAlmostEqualTo(target.CoordinateSystem.BasisZ) && (componentConnector.DuctSystemType == target.DuctSystemType))
                                     {
-                                        newConnector = connector3;
+                                        newConnector = componentConnector;
                                     }
                                 }
                             }
                         }
                         catch (Autodesk.Revit.Exceptions.ArgumentNullException)
                         {
-                            flag = false;
+                            placed = false;
                             break;
                         }
                     }
                 }
-                if (flag)
+                if (placed)
                 {
                     transaction.Commit();
                 }
@@ -456,19 +456,19 @@ namespace Welvidor.Solribex
                     transaction.RollBack();
                 }
             }
-            return flag;
+            return placed;
         }
 
         private bool getInputData(UIDocument activeDocument)
         {
-            using (CInputDlg dlg2 = new CInputDlg())
+            using (CInputDlg dlg = new CInputDlg())
             {
-                if (dlg2.ShowDialog() == DialogResult.Cancel)
+                if (dlg.ShowDialog() == DialogResult.Cancel)
                 {
                     return false;
                 }
-                this.m_unitData.hexType = dlg2.hexType();
-                if (dlg2.selectDucts)
+                this.m_unitData.hexType = dlg.hexType();
+                if (dlg.selectDucts)
                 {
                     this.selectDuct(activeDocument, this.m_ducts.supply, "Select supply duct connection, press ESC to skip");
                     this.selectDuct(activeDocument, this.m_ducts.extract, "Select extract duct connection, press ESC to skip");
@@ -493,18 +493,18 @@ namespace Welvidor.Solribex
                     return true;
                 }
                 Duct duct = (Duct)element;
-                double num = 0.0;
-                double num2 = 0.0;
+                double airflow = 0.0;
+                double staticPressure = 0.0;
                 using (parameters = new CElementParameters(element))
                 {
-                    parameters.tryGetValue(BuiltInParameter.RBS_DUCT_FLOW_PARAM, ref num, DisplayUnitType.DUT_LITERS_PER_SECOND);
-                    parameters.tryGetValue(CSharedParamId.CONFIGURATOR_STATIC_PRESSURE, ref num2, DisplayUnitType.DUT_PASCALS);
-                    if (num2 == 0.0)
+                    parameters.tryGetValue(BuiltInParameter.RBS_DUCT_FLOW_PARAM, ref airflow, DisplayUnitType.DUT_LITERS_PER_SECOND);
+                    parameters.tryGetValue(CSharedParamId.CONFIGURATOR_STATIC_PRESSURE, ref staticPressure, DisplayUnitType.DUT_PASCALS);
+                    if (staticPressure == 0.0)
                     {
-                        parameters.tryGetValue(BuiltInParameter.RBS_FRICTION, ref num2, DisplayUnitType.DUT_PASCALS);
+                        parameters.tryGetValue(BuiltInParameter.RBS_FRICTION, ref staticPressure, DisplayUnitType.DUT_PASCALS);
                     }
-                    ductConnection.flow_ls = num.ToString("0.00");
-                    ductConnection.pressureDrop_pa = num2.ToString("0.00");
+                    ductConnection.flow_ls = airflow.ToString("0.00");
+                    ductConnection.pressureDrop_pa = staticPressure.ToString("0.00");
                 }
             }
             return true;
