@@ -131,20 +131,20 @@ namespace Welvidor.RevitCommonUtils
                     // AngleOnPlaneTo returns the angle measured counterclockwise about Z, from 0
                     // to 2*pi. A direction of (0,-1,0) therefore gives 3*pi/2, while (0,1,0)
                     // gives pi/2.
-                    double num2 = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisZ);
-                    if (num2 != 0.0)
+                    double angle = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisZ);
+                    if (angle != 0.0)
                     {
                         // The axis is a one-unit line through the origin along Z, so the symbol
                         // turns about its own insertion point.
-                        ElementTransformUtils.RotateElement(rfa3DDoc, symbolInstance.Id, Autodesk.Revit.DB.Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisZ.Multiply(1.0))), num2);
+                        ElementTransformUtils.RotateElement(rfa3DDoc, symbolInstance.Id, Autodesk.Revit.DB.Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisZ.Multiply(1.0))), angle);
                     }
                 }
                 else if ((view != null) && (view.SketchPlane != null) && (view.SketchPlane.GetPlane().Normal.CrossProduct(XYZ.BasisY).GetLength() < 1E-05))
                 {
-                    double num3 = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisY);
-                    if (num3 != 0.0)
+                    double angle2nd = XYZ.BasisX.AngleOnPlaneTo(symbolDirection, XYZ.BasisY);
+                    if (angle2nd != 0.0)
                     {
-                        ElementTransformUtils.RotateElement(rfa3DDoc, symbolInstance.Id, Autodesk.Revit.DB.Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisY.Multiply(1.0))), num3);
+                        ElementTransformUtils.RotateElement(rfa3DDoc, symbolInstance.Id, Autodesk.Revit.DB.Line.CreateBound(symbolOrigin, symbolOrigin.Add(XYZ.BasisY.Multiply(1.0))), angle2nd);
                     }
                 }
                 transaction.Commit();
