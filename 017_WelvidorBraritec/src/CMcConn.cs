@@ -113,7 +113,6 @@ namespace Welvidor.Braritec
         using (FileStream fs = new FileStream(m_xmlFile, FileMode.Open))
         {
           m_project = (XmlProject)serializer.Deserialize(fs);
-          fs.Close();
         }
       }
       catch (Exception ex)
