@@ -150,6 +150,67 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void SmartTextNotesAreShownByTheirVisibilityParameters()
+        {
+            // Each note is hidden until its own IsVisible parameter is turned on.
+            var app = new Application();
+            Func<string, Document> template = name =>
+            {
+                Document doc = app.NewFamilyDocument(BuiltInCategory.OST_GenericAnnotation, name);
+                using (var t = new Transaction(doc, "type"))
+                {
+                    t.Start();
+                    doc.FamilyManager.NewType("Standard");
+                    t.Commit();
+                }
+                return doc;
+            };
+            Document inner = template("Notes");
+            View sheet = Add(inner, new ViewSheet(inner));
+            Add(inner, new TextNoteType(inner));
+            var notes = Internal.New("Welvidor.SymbolUtils.Geometry.CText2D");
+            notes.Call("newTextNote", "A", 2.5, XYZ.Zero, XYZ.BasisX, XYZ.BasisY, textAlignmentFlag.TopRight);
+            notes.Call("newTextNote", "B", 2.5, new XYZ(10, 0, 0), XYZ.BasisX, XYZ.BasisY, textAlignmentFlag.TopRight);
+            object[] args = { inner, notes.Get("textNoteDataList"), sheet, null, false };
+            Assert.True((bool)Internal.Static("Welvidor.SymbolUtils.Geometry.CText2D", "createSmartTextNotes", args));
+            Assert.Equal(new[] { "IsVisibleA", "IsVisibleB" }, (System.Collections.Generic.List<string>)args[3]);
+            using (var t = new Transaction(inner, "show A"))
+            {
+                t.Start();
+                inner.FamilyManager.Set(inner.FamilyManager.get_Parameter("IsVisibleA"), 1);
+                t.Commit();
+            }
+            Assert.Equal(new[] { "A:1", "B:0" }, new FilteredElementCollector(inner).OfClass(typeof(TextNote)).Cast<TextNote>()
+                .Select(n => n.Text + ":" + n.get_Parameter(BuiltInParameter.IS_VISIBLE_PARAM).AsInteger()));
+
+            // A label whose nested family has no sheet for notes is loaded back unchanged.
+            Document label = template("Label");
+            View labelView = Add(label, new ViewSheet(label));
+            Document noSheet = template("Plain");
+            FamilySymbol plain = (FamilySymbol)label.GetElement(CSupport.loadFamily(ref noSheet, label).GetFamilySymbolIds().First());
+            using (var t = new Transaction(label, "nest"))
+            {
+                t.Start();
+                plain.Activate();
+                label.FamilyCreate.NewFamilyInstance(XYZ.Zero, plain, labelView);
+                t.Commit();
+            }
+            Document project = app.NewProjectDocument(string.Empty);
+            FamilySymbol labelType = (FamilySymbol)project.GetElement(CSupport.loadFamily(ref label, project).GetFamilySymbolIds().First());
+            FamilyInstance placed;
+            using (var t = new Transaction(project, "label"))
+            {
+                t.Start();
+                labelType.Activate();
+                placed = project.Create.NewFamilyInstance(XYZ.Zero, labelType, project.ActiveView);
+                t.Commit();
+            }
+            var data = Internal.New("Welvidor.SymbolUtils.Creation.CLabelData", DataType.TextNote);
+            ((System.Collections.Generic.List<ElementId>)data.Get("labelElemIds")).Add(placed.Id);
+            Assert.True((bool)Internal.Static("Welvidor.SymbolUtils.Geometry.CText2D", "updateSmartTextSymbol", data.Target, notes.Get("textNoteDataList"), project));
+        }
+
+        [Fact]
         public void LabelsComeFromTheTemplateLabelInstances()
         {
             Document family = NewFamily(BuiltInCategory.OST_DetailComponents);

@@ -511,7 +511,7 @@ namespace Welvidor.SymbolUtils.Geometry
                             //作成したファミリパラメータをTextNoteに割り当てる
                             if (null != fp)
                             {
-                                converParam = textNote.get_Parameter(BuiltInParameter.TEXT_SHOW_BORDER);
+                                converParam = textNote.get_Parameter(BuiltInParameter.IS_VISIBLE_PARAM);
                                 familyDocument.FamilyManager.AssociateElementParameterToFamilyParameter(converParam, fp);
                                 familyDocument.FamilyManager.Set(fp, 0);
                                 retFlag = retFlag & true;
@@ -564,7 +564,7 @@ namespace Welvidor.SymbolUtils.Geometry
             List<string> isVisibleParamList = null;
             foreach (ElementId eId in lData.labelElemIds)
             {
-                isVisibleParamList = null;
+                isVisibleParamList = new List<string>();
                 lFinst = document.GetElement(eId) as FamilyInstance;
                 if (null != lFinst)
                 {
@@ -665,6 +665,10 @@ namespace Welvidor.SymbolUtils.Geometry
                         }
 
                         family = CSupport.loadFamily(ref loadDoc, document);
+                        if (null == family)
+                        {
+                            continue;
+                        }
 
                         using (transF2 = new CTransaction(document, "Family Document 03"))
                         {
