@@ -29,7 +29,7 @@ namespace BrivoLin.Utils
             typeof(ListBoxExtenders),
             new PropertyMetadata(null, OnSelectionObserverChanged));
 
-        private static readonly Dictionary<string, ISelectionObserverVM> Observers = new Dictionary<string, ISelectionObserverVM>();
+        private static readonly Dictionary<ListBox, ISelectionObserverVM> Observers = new Dictionary<ListBox, ISelectionObserverVM>();
 
         private static bool userChanged = false;
 
@@ -172,8 +172,8 @@ namespace BrivoLin.Utils
         }
 
         /// <summary>
-        /// Observers are keyed by the list's Uid, so lists with the same Uid share one entry. A
-        /// value that is not an observer adds neither a handler nor an entry.
+        /// Observers are keyed by the list, one entry each. A value that is not an observer adds
+        /// neither a handler nor an entry.
         /// </summary>
         private static void OnSelectionObserverChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -186,11 +186,11 @@ namespace BrivoLin.Utils
             if (e.NewValue is ISelectionObserverVM)
             {
                 listBox.SelectionChanged += HandleListBoxSelectionChanged;
-                Observers[listBox.Uid] = (ISelectionObserverVM)e.NewValue;
+                Observers[listBox] = (ISelectionObserverVM)e.NewValue;
             }
-            else if (e.OldValue != null && Observers.ContainsKey(listBox.Uid) && ReferenceEquals(Observers[listBox.Uid], e.OldValue))
+            else if (e.OldValue != null && Observers.ContainsKey(listBox) && ReferenceEquals(Observers[listBox], e.OldValue))
             {
-                Observers.Remove(listBox.Uid);
+                Observers.Remove(listBox);
             }
         }
 
@@ -204,9 +204,9 @@ namespace BrivoLin.Utils
             {
                 return;
             }
-            if (Observers.ContainsKey(lb.Uid))
+            if (Observers.ContainsKey(lb))
             {
-                Observers[lb.Uid].SelectionHasChanged = true;
+                Observers[lb].SelectionHasChanged = true;
             }
         }
     }

@@ -268,8 +268,8 @@ namespace BrivoLin.Utils
                 {
                     // A path with an extension is treated as a file: it is preselected if it
                     // exists, and the dialog starts in its folder. A path without an extension
-                    // that is not an existing directory starts in its parent. An existing
-                    // directory sets no start location here.
+                    // that is not an existing directory starts in its parent; an existing
+                    // directory is the start location itself.
                     if (Path.HasExtension(initialPath))
                     {
                         if (File.Exists(initialPath))
@@ -282,6 +282,10 @@ namespace BrivoLin.Utils
                     else if (!Directory.Exists(initialPath))
                     {
                         dlg.InitialDirectory = Path.GetDirectoryName(initialPath);
+                    }
+                    else
+                    {
+                        dlg.InitialDirectory = initialPath;
                     }
                 }
                 catch (System.ArgumentException)

@@ -171,8 +171,9 @@ namespace BrivoLin.Views.Utils
       {
          if (DataContext is IWindowVM)
          {
-            // A DialogResult that was never set counts as false.
-            bool dlgRes = (bool)(DialogResult.HasValue == false ? false : DialogResult);
+            // A modeless window reports its ModelessDialogResult; a DialogResult that was never
+            // set counts as false.
+            bool dlgRes = this is ModelessWindowBase ? ((ModelessWindowBase)this).ModelessDialogResult : (bool)(DialogResult.HasValue == false ? false : DialogResult);
             (DataContext as IWindowVM).OnWindowClosed(dlgRes);
          }
 
