@@ -134,9 +134,9 @@ namespace Welvidor.Solribex
             url += "lang=";
             url += this.m_language;
             url += "&email=";
-            url += this.m_email;
+            url += WebUtility.UrlEncode(this.m_email);
             url += "&passw=";
-            url += this.m_password;
+            url += WebUtility.UrlEncode(this.m_password);
             url += "&hex=";
             url += this.m_unitData.hexType;
             url += "&supqv=";

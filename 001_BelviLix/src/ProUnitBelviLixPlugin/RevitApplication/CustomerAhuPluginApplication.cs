@@ -85,8 +85,8 @@ namespace ProUnitBelviLixPlugin.RevitApplication
         CustomerData.Logo = Properties.Resources.logo;
         knownTypes = AhuProject.GetKnownTypes();
         knownTypes.AddRange(BelviLixAhu.GetKnownTypes());
-        CustomerData.XMLDownloadUrl = "http://ahu-design.example/ProUnit/Tempfiles/";
-        CustomerData.WebApplicationUrl = "http://ahu-design.example/ProUnit/CAD2015.aspx";
+        CustomerData.XMLDownloadUrl = "https://ahu-design.example/ProUnit/Tempfiles/";
+        CustomerData.WebApplicationUrl = "https://ahu-design.example/ProUnit/CAD2015.aspx";
         // The logout address is derived by swapping the page name, so it stays on the same host
         // and folder as WebApplicationUrl; if the page name is changed, this replacement silently
         // leaves the URL unchanged.
