@@ -173,7 +173,7 @@ namespace BrivoLin.Views.Utils
          {
             // A modeless window reports its ModelessDialogResult; a DialogResult that was never
             // set counts as false.
-            bool dlgRes = this is ModelessWindowBase ? ((ModelessWindowBase)this).ModelessDialogResult : (bool)(DialogResult.HasValue == false ? false : DialogResult);
+            bool dlgRes = this is ModelessWindowBase modeless ? modeless.ModelessDialogResult : (bool)(DialogResult.HasValue == false ? false : DialogResult);
             (DataContext as IWindowVM).OnWindowClosed(dlgRes);
          }
 
